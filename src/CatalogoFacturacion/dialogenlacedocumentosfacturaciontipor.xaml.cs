@@ -1,0 +1,110 @@
+using Controller.FaseII;
+using Model.Abstract;
+using Model.Concrete;
+using Model.Entities;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Model.Entities.Reports;
+
+namespace Sylania.CatalogoFacturacion
+{
+    /// <summary>
+    /// Interaction logic for DialogEnlaceDocumentosFacturacionTipoR.xaml
+    /// </summary>
+    public partial class DialogEnlaceDocumentosFacturacionTipoR : Window
+    {
+        EnlaceDocumentosFacturacionTipoRController controller;
+        public DialogEnlaceDocumentosFacturacionTipoR()
+        {
+            InitializeComponent();
+            this.Loaded += DialogEnlaceDocumentos_Loaded;
+        }
+
+        /// <summary>
+        /// The controller is built once, on first load; key presses before Loaded would find it
+        /// null.
+        /// </summary>
+        void DialogEnlaceDocumentos_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (controller == null)
+            {
+                controller = new EnlaceDocumentosFacturacionTipoRController(new
+                SqlClienteSaeRepository(null),new SqlAltaFacturaRemisionSaeRepository());
+            }
+        }
+        private void txtClaveCliente_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Tab as well as Return triggers the lookup, so leaving the field also loads the
+            // customer's delivery notes.
+            if (e.Key == Key.Return || e.Key == Key.Tab)
+            {
+                TextBox txtClave = sender as TextBox;
+                string clave = txtClave.Text;
+                bool existe = controller.existCliente(clave);
+                // An unknown key leaves Cliente and the grid as they were.
+                if (existe)
+                {
+                    Cliente = controller.getCliente(clave);
+                    buscarRemisionesPorCliente();          
+                }
+            }
+        }
+        private void btnAceptar_Click(object sender, RoutedEventArgs e)
+        {
+            // Remisiones is only assigned when at least one row is selected, so it stays null
+            // after a cancel.
+            if (datagridRemisiones.SelectedItems.Count > 0)
+            {
+                Remisiones = new List<AltaFacturaRemisionSae>();
+                // Copies every selected row in selection order, so several delivery notes can be
+                // linked at once.
+                foreach (AltaFacturaRemisionSae remision in datagridRemisiones.SelectedItems)
+                {
+                    Remisiones.Add(remision);
+                }
+                DialogResult = true;
+            }
+            else
+            {
+                MessageBox.Show("Debe seleccionar una remisión para realizar esta acción", "Sylania",
+               MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
+        }
+        private void btnCancelar_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = false;
+        }
+        private void btnSearchCliente_Click(object sender, RoutedEventArgs e)
+        {
+            DialogSelectorClientesSae dialog = new DialogSelectorClientesSae();
+            bool? result = dialog.ShowDialog();
+            if (result ?? false)
+            {
+                // The chosen customer's CLAVE is written back to the key box so it matches
+                // Cliente.
+                Cliente = dialog.ItemSeleccionado;
+                txtClaveCliente.Text = Cliente.CLAVE;
+                buscarRemisionesPorCliente();
+            }
+        }
+        private void buscarRemisionesPorCliente()
+        {
+            // Requires Cliente to be set; both callers assign it first.
+            List<AltaFacturaRemisionSae> ordenes = controller.getDocumentosPorCliente(Cliente.CLAVE);
+            datagridRemisiones.ItemsSource = ordenes;
+                
+        }
+        public ClienteSae Cliente
+        {
+            get;
+            internal set;
+        }
+        public List<AltaFacturaRemisionSae> Remisiones
+        {
+            get;
+            internal set;
+        }
+    }
+}

@@ -4,7 +4,7 @@ using Sylania.Catalogos;
 using Sylania.Helpers;
 using Sylania.Sucursales;
 using Sylania.ViewModel;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 using Model.Entities;
 using System;
 using System.Collections.ObjectModel;

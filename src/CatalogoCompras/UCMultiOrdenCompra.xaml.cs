@@ -1,6 +1,6 @@
 using Sylania.Orden;
 using Sylania.ViewModel;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 using Model.Entities;
 using Controller.FaseII;
 using System;

@@ -10,7 +10,7 @@ using Fenix.Utils;
 using Sylania.CatalogoCompras;
 using PresentationControls;
 using Microsoft.Win32;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 
 using Model;
 using Model.Entities;

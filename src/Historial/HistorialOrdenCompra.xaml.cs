@@ -10,7 +10,7 @@ using Model.Concrete;
 using Model.Entities;
 using Sylania.Orden;
 using Sylania.Historial;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 using System.Collections;
 
 namespace Sylania.Historial

@@ -1,0 +1,10 @@
+using Model.Entities;
+
+namespace Model.Abstract
+{
+    public interface IDatabaseConfigRepository
+    {
+        Configuracion get();
+        bool update(Configuracion configuracion);
+    }
+}

@@ -1,0 +1,43 @@
+using Model.Concrete;
+using Npgsql;
+
+namespace Model.Shared
+{
+    /// <summary>
+    /// One connection to the ERP database with one transaction open on it. The repositories built with it never
+    /// commit or close it: its owner calls commit or rollback, then close and open to start the next transaction.
+    /// </summary>
+    public class TransactionSqlConnectionDB : ISqlConnectionDB
+    {
+        public NpgsqlConnection Connection { get; private set; }
+        public NpgsqlTransaction Transaction { get; private set; }
+
+        public TransactionSqlConnectionDB()
+        {
+            open();
+        }
+
+        public void open()
+        {
+            Connection = new NpgsqlConnection(XmlDatabaseConfigRepository.connectionString(c => c.ERP));
+            Connection.Open();
+            Transaction = Connection.BeginTransaction();
+        }
+
+        public void commit()
+        {
+            Transaction.Commit();
+        }
+
+        public void rollback()
+        {
+            Transaction.Rollback();
+        }
+
+        public void close()
+        {
+            Transaction.Dispose();
+            Connection.Close();
+        }
+    }
+}

@@ -1,4 +1,5 @@
 using Model.Entities;
+using System.Collections.Generic;
 
 namespace Model.Abstract
 {
@@ -8,5 +9,11 @@ namespace Model.Abstract
         string getPassword(string name);
         int getId(string name);
         Usuario getById(int id);
+        IEnumerable<Usuario> getAll();
+        /// <summary>Inserts the user (giving it its id) when it has none, else rewrites it; the password comes encrypted.</summary>
+        void save(Usuario usuario);
+        /// <summary>Rewrites the user's own data (name and full name); false when no user has that id.</summary>
+        bool update(Usuario usuario);
+        bool updatePassword(int id, string encrypted);
     }
 }

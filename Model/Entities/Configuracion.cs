@@ -1,7 +1,10 @@
+using System.Xml.Serialization;
+
 namespace Model.Entities
 {
     /// <summary>
-    /// The program's configuration: the database connections, kept in the XML settings file.
+    /// The program's configuration: the database connections, kept in the XML settings file, and the settings kept
+    /// in the ERP database.
     /// </summary>
     public class Configuracion
     {
@@ -11,6 +14,13 @@ namespace Model.Entities
         public ConexionBD ARSIS { get; set; } = new ConexionBD();
         public ConexionBD Porys { get; set; } = new ConexionBD();
         public ConexionBD COI { get; set; } = new ConexionBD();
-        public ConexionBD Sucursales { get; set; } = new ConexionBD();
+        public ConfiguracionSucursales Sucursales { get; set; } = new ConfiguracionSucursales();
+
+        [XmlIgnore]
+        public DatosEmpresa DatosEmpresa { get; set; } = new DatosEmpresa();
+        [XmlIgnore]
+        public ConfiguracionMultialmacen ConfiguracionMultialmacen { get; set; } = new ConfiguracionMultialmacen();
+        [XmlIgnore]
+        public ConfiguracionProvClie ConfiguracionProvClie { get; set; } = new ConfiguracionProvClie();
     }
 }

@@ -1,3 +1,3 @@
--- The first user; its password is given in the README.
+-- The first user, with every module; its password is given in the README.
 INSERT INTO usuario (name, password, nombre, puesto, modulos)
-VALUES ('sistemas', crypt('sistemas', gen_salt('bf')), 'Sistemas', 'Administrador', '');
+SELECT 'sistemas', crypt('sistemas', gen_salt('bf')), 'Sistemas', 'Administrador', string_agg(id::text, ',' ORDER BY id) FROM modulo;

@@ -1,10 +1,7 @@
 using System;
 using System.Windows;
 using Controller;
-using Model.Abstract;
 using Model.Concrete;
-using Model.Entities;
-using Controller.Entities;
 
 
 namespace Sylania.Configuracion
@@ -87,7 +84,7 @@ namespace Sylania.Configuracion
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
             // Nothing is written back; the edited instance is simply discarded with the window.
-            DialogResult = false;
+            Close();
         }
     }
 }

@@ -1,9 +1,5 @@
-using Model.Exceptions;
-using Model.Concrete;
-using Model.Abstract;
 using System.Windows;
 using System.Windows.Controls;
-using Model.Entities;
 using Microsoft.Win32;
 
 namespace Sylania.Configuracion
@@ -69,6 +65,11 @@ namespace Sylania.Configuracion
         private void passwordPorys_LostFocus(object sender, RoutedEventArgs e)
         {
             configuracion.Porys.Password = passwordPorys.Password;
+        }
+
+        private void passwordERP_LostFocus(object sender, RoutedEventArgs e)
+        {
+            configuracion.ERP.Password = passwordERP.Password;
         }
 
         private void passwordArsis_LostFocus(object sender, RoutedEventArgs e)

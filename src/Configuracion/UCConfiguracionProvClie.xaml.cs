@@ -1,9 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Model.Concrete;
-using Model.Abstract;
-using Controller;
-using Model.Entities;
 
 namespace Sylania.Configuracion
 {

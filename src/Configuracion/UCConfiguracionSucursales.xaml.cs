@@ -1,10 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Model.Concrete;
-using Model.Abstract;
-using Controller;
-using Model.Entities;
-using Model.Exceptions;
 
 namespace Sylania.Configuracion
 {

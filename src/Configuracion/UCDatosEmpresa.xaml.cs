@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Model.Entities;
 using Microsoft.Win32;
 
 namespace Sylania.Configuracion

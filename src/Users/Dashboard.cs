@@ -1,6 +1,5 @@
 using Controller.FaseII;
 using Sylania.Catalogos;
-using Model;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -13,6 +12,10 @@ namespace Sylania.Users
     /// </summary>
     public partial class Dashboard : Window, INotifyPropertyChanged
     {
+        public const string DASHBOARD_CEDIS = "Cedis";
+        public const string DASHBOARD_SUCURSAL = "Sucursal";
+        public const string DASHBOARD_CONSOLIDADO = "Consolidado";
+
         private int INDEX_USERS = 0;
 
         private bool isModeForm = false;

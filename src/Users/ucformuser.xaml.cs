@@ -83,6 +83,12 @@ namespace Sylania.Users
             cbPuestos.SelectionChanged += CbPuestos_SelectionChanged;
             cbPuestos.ItemsSource = controller.getPuestos();
             cbPuestos.SelectedIndex = 0;
+            // An existing user shows its own position and modules, not those of the first position.
+            if (VMUser.User.Id != 0)
+            {
+                cbPuestos.SelectedItem = cbPuestos.Items.Cast<Puesto>().FirstOrDefault(p => p.Nombre == VMUser.User.Puesto);
+                VMUser.RootList.SelectMany(r => r.Items).ToList().ForEach(i => i.IsSelected = VMUser.User.HasPermission(i.Tag));
+            }
             DataContext = VMUser.User;
         }
 

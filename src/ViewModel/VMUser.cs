@@ -47,9 +47,9 @@ namespace Sylania.ViewModel
             if (RootList != null)
             {
                 RootList.SelectMany(r => r.Items).ToList().ForEach(i => i.IsSelected = false);
-                selectModulosPorPuesto(puesto.Nombre, Dashboard.DASHBOARD_CEDIS.ToLower());
-                selectModulosPorPuesto(puesto.Nombre, Dashboard.DASHBOARD_SUCURSAL.ToLower());
-                selectModulosPorPuesto(puesto.Nombre, Dashboard.DASHBOARD_CONSOLIDADO.ToLower());
+                selectModulosPorPuesto(puesto.Nombre, Users.Dashboard.DASHBOARD_CEDIS.ToLower());
+                selectModulosPorPuesto(puesto.Nombre, Users.Dashboard.DASHBOARD_SUCURSAL.ToLower());
+                selectModulosPorPuesto(puesto.Nombre, Users.Dashboard.DASHBOARD_CONSOLIDADO.ToLower());
             }
         }
 

@@ -1,0 +1,14 @@
+namespace Model.Entities
+{
+    /// <summary>An SAE warehouse.</summary>
+    public class ALMACENES
+    {
+        public int CVE_ALM { get; set; }
+        public string DESCR { get; set; }
+
+        public override string ToString()
+        {
+            return CVE_ALM + " - " + DESCR;
+        }
+    }
+}

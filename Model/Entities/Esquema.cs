@@ -1,0 +1,13 @@
+namespace Model.Entities
+{
+    /// <summary>
+    /// An SAE tax scheme: its key and the IVA and IEPS rates it applies.
+    /// </summary>
+    public class Esquema
+    {
+        public string Clave { get; set; }
+        public string Descripcion { get; set; }
+        public double Iva { get; set; }
+        public double Ieps { get; set; }
+    }
+}

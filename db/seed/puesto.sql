@@ -1,0 +1,1 @@
+INSERT INTO puesto (nombre) VALUES ('Administrador'), ('Gerente Cedis'), ('Gerente Sucursal'), ('Supervisor Consolidado');

@@ -1,0 +1,5 @@
+CREATE TABLE configuracionprovclie (
+    proveedorautomatico boolean NOT NULL,
+    clienteautomatico   boolean NOT NULL,
+    emailavisos         varchar(200)
+);

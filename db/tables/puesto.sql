@@ -1,0 +1,4 @@
+CREATE TABLE puesto (
+    id     serial PRIMARY KEY,
+    nombre varchar(100) NOT NULL
+);

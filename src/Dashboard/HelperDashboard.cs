@@ -74,7 +74,7 @@ namespace Sylania.Dashboard
             // If the tag is not a number (e.g. "abc"), TryParse fails and permissionId becomes 0,
             // so permission 0 is checked.
             var validParserInt = int.TryParse(strTag.ToString() ?? "-1", out permissionId);
-            Usuario user = Usuario;
+            Usuario user = Sylania.ViewModel.SingletonSession.Usuario;
             var result = (user?.HasPermission(permissionId) ?? false) || openAlways;
             return result;
         }

@@ -233,7 +233,7 @@ namespace Sylania.Dashboard
 
         private void btnCatalogoMayoristas_Click(object sender, RoutedEventArgs e)
         {
-            Dashboard dialog = new Dashboard();
+            Sylania.Mayoristas.Dashboard dialog = new Sylania.Mayoristas.Dashboard();
             HelperDashboard.show(this, dialog, sender as Button);
         }
 

@@ -12,5 +12,6 @@ namespace Model.Entities
         public ConexionBD Porys { get; set; } = new ConexionBD();
         public ConexionBD COI { get; set; } = new ConexionBD();
         public ConexionBD Sucursales { get; set; } = new ConexionBD();
+        public ConfiguracionProvClie ConfiguracionProvClie { get; set; } = new ConfiguracionProvClie();
     }
 }

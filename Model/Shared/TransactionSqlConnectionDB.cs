@@ -1,5 +1,6 @@
 using Model.Concrete;
 using Npgsql;
+using System;
 
 namespace Model.Shared
 {
@@ -38,6 +39,37 @@ namespace Model.Shared
         {
             Transaction.Dispose();
             Connection.Close();
+        }
+
+        /// <summary>
+        /// Runs the work in a transaction of its own, committed when the work returns true, rolled back when it
+        /// returns false or throws; then closes the connection.
+        /// </summary>
+        public static bool ejecutar(Func<TransactionSqlConnectionDB, bool> trabajo)
+        {
+            var transaccion = new TransactionSqlConnectionDB();
+            try
+            {
+                bool ok = trabajo(transaccion);
+                if (ok)
+                {
+                    transaccion.commit();
+                }
+                else
+                {
+                    transaccion.rollback();
+                }
+                return ok;
+            }
+            catch
+            {
+                transaccion.rollback();
+                throw;
+            }
+            finally
+            {
+                transaccion.close();
+            }
         }
     }
 }

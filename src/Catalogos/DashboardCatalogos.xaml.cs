@@ -78,6 +78,7 @@ namespace Sylania.Catalogos
             // The handler is added after the children exist, because Ribbon_SelectionChanged adds
             // them to mainGrid.
             Ribbon.SelectionChanged += Ribbon_SelectionChanged;
+            Ribbon_SelectionChanged(Ribbon, null);
         }
 
         #region "Event Handler's"
@@ -130,6 +131,7 @@ namespace Sylania.Catalogos
             // Each type has one form instance, reused between records, so it has to be reset
             // before a new record.
             ucChildFormProveedor.IsSave = true;
+            ucChildFormProveedor.Proveedor = null;
             ucChildFormProveedor.inicializarUsersControls();
             ucChildFormProveedor.displayUsersControls();
 
@@ -145,6 +147,7 @@ namespace Sylania.Catalogos
         private void nuevoCliente_Click(object sender, RoutedEventArgs e)
         {
             ucChildFormClientes.IsSave = true;
+            ucChildFormClientes.Cliente = null;
             ucChildFormClientes.inicializarUsersControls();
             ucChildFormClientes.displayUsersControls();
 
@@ -181,6 +184,7 @@ namespace Sylania.Catalogos
            bool success = ucChildFormClientes.Save();
            if (success.Equals(true))
            {
+                ucChildClientes.Loading = true;
                 addChildToMainGrid(ucChildClientes);
                 IsModeForm = false;
            }
@@ -191,6 +195,7 @@ namespace Sylania.Catalogos
             bool success = ucChildFormProveedor.Save();
             if (success.Equals(true))
             {
+                ucChildProveedores.Loading = true;
                 addChildToMainGrid(ucChildProveedores);
                 IsModeForm = false;
             }
@@ -199,6 +204,7 @@ namespace Sylania.Catalogos
         private void Ribbon_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             int index = Ribbon.SelectedIndex;
+            IsModeForm = false;
 
             // Only the two known tab indices switch the view. Any other index leaves mainGrid as
             // it is.

@@ -36,9 +36,8 @@ namespace Sylania.Catalogos
             cbTipoActividad.Text = cliente.tipo_actividad;
             txtTipoCliente.Text = cliente.TIPO_CLIENTE;
             txtCuentaContable.Text = cliente.CUENTA_CONTABLE;
-            // Credit is always reset to "NO" on load, whatever the customer had. This also
-            // disables the credit fields through the handler.
-            cbCreditoAutorizado.SelectedIndex = CREDITO_AUTORIZADO_NO;
+            // Credit shows what the customer has; "NO" also disables the credit fields through the handler.
+            cbCreditoAutorizado.SelectedIndex = cliente.credito_autorizado == ClienteErp.CREDITO_SI ? CREDITO_AUTORIZADO_SI : CREDITO_AUTORIZADO_NO;
         }
 
         private void btnSearchCuentaContable_Click(object sender, RoutedEventArgs e)

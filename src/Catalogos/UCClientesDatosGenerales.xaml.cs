@@ -36,11 +36,15 @@ namespace Sylania.Catalogos
             this.DataContext = Cliente;
             
             this.cbEstados.ItemsSource = sepomexController.getEstados(); 
-            // Checking these fires rbMatriz_Checked and rbPersonaFisica_Checked, so every load
-            // resets TIPO_EMPRESA, MATRIZ and TIPO_PERSONA on Cliente. DataContext and Cliente
-            // must already be set.
-            this.rbMatriz.IsChecked = true;
-            this.rbPersonaFisica.IsChecked = true;
+            // Checking these fires their Checked handlers, which write TIPO_EMPRESA, MATRIZ and
+            // TIPO_PERSONA back as the customer has them. DataContext and Cliente must already be set.
+            string matriz = Cliente.MATRIZ;
+            (Cliente.TIPO_EMPRESA == ClienteErp.TIPO_SUCURSAL ? this.rbSucursal : this.rbMatriz).IsChecked = true;
+            if (Cliente.TIPO_EMPRESA == ClienteErp.TIPO_SUCURSAL)
+            {
+                Cliente.MATRIZ = matriz;
+            }
+            (Cliente.TIPO_PERSONA == ClienteErp.MORAL ? this.rbPersonaMoral : this.rbPersonaFisica).IsChecked = true;
             // getChecked is optional; without it the box starts unchecked. Starting checked raises
             // cbDatosFacturacion_Checked, which calls updateUsarDatos.
             this.cbDatosFacturacion.IsChecked = getChecked != null ? getChecked() : false;

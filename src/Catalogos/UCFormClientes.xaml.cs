@@ -131,12 +131,11 @@ namespace Sylania.Catalogos
         }
 
         /// <summary>
-        /// The result starts as true. If the controller throws, the error is shown but true is
-        /// still returned.
+        /// If the controller throws, the error is shown and false is returned.
         /// </summary>
         private bool saveOrUpdate()
         {
-            bool ok = true;
+            bool ok = false;
             try
             {
                 if (IsSave)

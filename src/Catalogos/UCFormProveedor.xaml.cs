@@ -91,12 +91,11 @@ namespace Sylania.Catalogos
 
         /// <summary>
         /// New suppliers go through saveAndUploadXml, existing ones through update. Any exception
-        /// is shown to the user, and the method still returns true in that case because save was
-        /// never set to false.
+        /// is shown to the user, and the method returns false.
         /// </summary>
         private bool saveOrUpdate()
         {
-            bool save = true;
+            bool save = false;
             try
             {
                 if (IsSave)

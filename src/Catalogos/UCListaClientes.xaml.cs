@@ -8,9 +8,6 @@ using System.ComponentModel;
 using System.Windows.Input;
 using System.Threading.Tasks;
 using System;
-using Fenix.Configuration;
-using Model.DataContext;
-using DiezFenix.Porys.DataAccess;
 
 namespace Sylania.Catalogos
 {
@@ -44,7 +41,7 @@ namespace Sylania.Catalogos
                 // assigned in the continuation on the UI scheduler, because WPF controls may only
                 // be touched from their own thread.
                 Task.Factory.StartNew(() => { clientes = controller.getClientesErp().ToList(); System.Threading.Thread.Sleep(1000); })
-                    .ContinueWith((prevTask) => { cache = clientes; datagridClientes.ItemsSource = cache; Loading = false; }
+                    .ContinueWith((prevTask) => { cache = clientes; refreshDataGrid(); Loading = false; }
                     , uiScheduler);
             }
         }

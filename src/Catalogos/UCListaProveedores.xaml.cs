@@ -40,7 +40,7 @@ namespace Sylania.Catalogos
                 // set in the continuation on the UI scheduler, because WPF controls may only be
                 // touched from their own thread.
                 Task.Factory.StartNew(() => { proveedores = controller.getProveedoresErp().ToList(); System.Threading.Thread.Sleep(3000); })
-                    .ContinueWith((prevTask) => { cache = proveedores; datagridProveedores.ItemsSource = cache; Loading = false; }
+                    .ContinueWith((prevTask) => { cache = proveedores; refreshDataGrid(); Loading = false; }
                     , uiScheduler);
             }
         }

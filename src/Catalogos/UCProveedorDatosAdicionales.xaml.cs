@@ -1,5 +1,4 @@
 using Controller;
-using Fenix.commons;
 using Model.Entities;
 using System;
 using System.Windows;

@@ -1,0 +1,13 @@
+using Model.Entities;
+using Model.Shared;
+
+namespace Model.Concrete
+{
+    /// <summary>
+    /// The ERP's suppliers (table proveedorerp).
+    /// </summary>
+    public class SqlProveedorErpRepository : SqlCatalogoRepository<ProveedorErp>
+    {
+        public SqlProveedorErpRepository(ISqlConnectionDB connection) : base(connection, c => c.ERP, "proveedorerp") { }
+    }
+}

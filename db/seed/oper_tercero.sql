@@ -1,0 +1,9 @@
+-- The DIOT operation types each third-party type allows.
+INSERT INTO oper_tercero (TIPO, TIP_TERCERO, DESCRIPCION) VALUES
+    (3, 4, 'PRESTACION DE SERVICIOS PROFESIONALES'),
+    (6, 4, 'ARRENDAMIENTO DE INMUEBLES'),
+    (85, 4, 'OTROS'),
+    (3, 5, 'PRESTACION DE SERVICIOS PROFESIONALES'),
+    (6, 5, 'ARRENDAMIENTO DE INMUEBLES'),
+    (85, 5, 'OTROS'),
+    (85, 15, 'OTROS');

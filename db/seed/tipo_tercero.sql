@@ -1,0 +1,5 @@
+-- The DIOT third-party types.
+INSERT INTO tipo_tercero (TIPO, DESCRIPCION) VALUES
+    (4, 'PROVEEDOR NACIONAL'),
+    (5, 'PROVEEDOR EXTRANJERO'),
+    (15, 'PROVEEDOR GLOBAL');

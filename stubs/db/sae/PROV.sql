@@ -1,0 +1,28 @@
+-- Stand-in for SAE's supplier table PROV (Model.Entities.ProveedorSae): only the columns the program uses.
+CREATE TABLE PROV (
+    CLAVE           text PRIMARY KEY,
+    STATUS          text,
+    NOMBRE          text,
+    RFC             text,
+    CURP            text,
+    CALLE           text,
+    NUMINT          text,
+    NUMEXT          text,
+    CRUZAMIENTOS    text,
+    CRUZAMIENTOS2   text,
+    COLONIA         text,
+    CODIGO          text,
+    LOCALIDAD       text,
+    MUNICIPIO       text,
+    ESTADO          text,
+    PAIS            text,
+    CLASIFIC        text,
+    CVE_ZONA        text,
+    EMAILPRED       text,
+    CUENTA_CONTABLE text,
+    CON_CREDITO     text,
+    LIMCRED         real,
+    DIASCRED        integer,
+    TIP_TERCERO     integer,
+    TIP_OPERA       integer
+);

@@ -147,7 +147,12 @@ namespace Tests
             {
                 cn.Open();
                 foreach (var (cuenta, tipo) in new[] { ("1105-000-" + sufijo, "A"), ("1105-001-" + sufijo, "D") })
-                    new FbCommand($"INSERT INTO CUENTAS (NUM_CTA, NOMBRE, TIPO) VALUES ('{cuenta}', 'Clientes prueba', '{tipo}')", cn).ExecuteNonQuery();
+                {
+                    var cmd = new FbCommand("INSERT INTO CUENTAS (NUM_CTA, NOMBRE, TIPO) VALUES (@p0, 'Clientes prueba', @p1)", cn);
+                    cmd.Parameters.AddWithValue("@p0", cuenta);
+                    cmd.Parameters.AddWithValue("@p1", tipo);
+                    cmd.ExecuteNonQuery();
+                }
             }
 
             var cuentas = new CuentaCOIController(new FireBirdCuentaCOIRepository()).getCuentas(sufijo).ToList();

@@ -3,7 +3,6 @@ using Controller.FaseII;
 using Model.Concrete;
 using Model.Entities;
 using Model.Shared;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -74,10 +73,10 @@ namespace Tests
         [Fact]
         public void SavedConfigurationReadsBackFromDatabaseAndXml()
         {
-            string original = File.ReadAllText(XmlDatabaseConfigRepository.Ruta);
+            var controller = new ConfiguracionController(new SqlConfiguracionRepository(), new XmlDatabaseConfigRepository());
+            Configuracion original = controller.getDatosEmpresa();
             try
             {
-                var controller = new ConfiguracionController(new SqlConfiguracionRepository(), new XmlDatabaseConfigRepository());
                 Configuracion configuracion = controller.getDatosEmpresa();
                 Assert.Equal("sylania", configuracion.ERP.BaseDeDatos);
                 configuracion.DatosEmpresa.Nombre = "Comercial Norte";
@@ -94,7 +93,7 @@ namespace Tests
             }
             finally
             {
-                File.WriteAllText(XmlDatabaseConfigRepository.Ruta, original);
+                controller.update(original);
             }
         }
 

@@ -12,5 +12,7 @@ namespace Model.Entities
         public ConexionBD Porys { get; set; } = new ConexionBD();
         public ConexionBD COI { get; set; } = new ConexionBD();
         public ConexionBD Sucursales { get; set; } = new ConexionBD();
+        public DatosEmpresa DatosEmpresa { get; set; } = new DatosEmpresa();
+        public ConfiguracionMultialmacen ConfiguracionMultialmacen { get; set; } = new ConfiguracionMultialmacen();
     }
 }

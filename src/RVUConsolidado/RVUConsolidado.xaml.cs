@@ -83,7 +83,7 @@ namespace Sylania.RVUConsolidado
                         dgCodigos.ItemsSource = codigos;
                         // The ?. prints an empty count instead of throwing when no result was
                         // stored.
-                        MessageBox.Show(String.Format("{0} Registro(s) cagado(s) con éxito.", codigos?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MessageBox.Show(String.Format("{0} Registro(s) cargado(s) con éxito.", codigos?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
                 };
                 dialogPrgress.ShowDialog();

@@ -1,17 +1,11 @@
 using Controller;
-using DiezFenix.Extensions;
-using Fenix.Business;
 using Sylania.Helpers;
-using Sylania.InventarioRotativo;
 using Sylania.ViewModel;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Win32;
 using Model.Abstract;
 using Model.Concrete;
-using Model.Concrete.Int;
-using Model.Doman.Concrete;
 using Model.Entities;
-using Model.Enums;
 using Model.Shared;
 using System;
 using System.Collections.Generic;
@@ -78,7 +72,7 @@ namespace Sylania.Zentedor
             }
             catch (Exception ex)
             {
-                MessageBox.Show($"Error al buscar compras: {ex}", "FENIX", MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show($"Error al buscar ventas: {ex}", "FENIX", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -185,7 +179,7 @@ namespace Sylania.Zentedor
 
         private void btnGenerarRemision_Click(object sender, RoutedEventArgs e)
         {
-            DateTime selectedDate = dpDay.SelectedDate.Value;
+            DateTime selectedDate = day;
 
             // Only one delivery note is allowed per date, so this check runs before any work is
             // started.
@@ -206,7 +200,7 @@ namespace Sylania.Zentedor
                     if (success)
                     {
                         /*Tomar la información que están en el dgv*/
-                        registros = dgPos.ItemsSource as List<PosVsSae>;
+                        registros = dgPos.ItemsSource as List<PosVsSae> ?? registros;
                         MessageBox.Show("Remisión generada con éxito", "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                     else
@@ -271,7 +265,7 @@ namespace Sylania.Zentedor
         private void previewNegativos_Click(object sender, RoutedEventArgs e)
         {
             //Productos negativos
-            List<PosVsSae> pos = registros.Where(p => p.Diferencia < 0).ToList();
+            List<PosVsSae> pos = registros?.Where(p => p.Diferencia < 0).ToList();
             ArsisUnidadesNegativas arsisUnidadesNegativas = new ArsisUnidadesNegativas(pos);
             arsisUnidadesNegativas.ShowDialog();
         }
@@ -279,7 +273,7 @@ namespace Sylania.Zentedor
         private void previewPreciosNegativos_Click(object sender, RoutedEventArgs e)
         {
             //Productos negativos
-            List<PosVsSae> pos = registros.Where(p => p.DiscountPrice < 0).ToList();
+            List<PosVsSae> pos = registros?.Where(p => p.DiscountPrice < 0).ToList();
             ArsisUnidadesNegativas arsisUnidadesNegativas = new ArsisUnidadesNegativas(pos);
             arsisUnidadesNegativas.ShowDialog();
         }

@@ -58,7 +58,7 @@ namespace Sylania.Zentedor
                 dialog.Callback = () =>
                 {
                     dgCodigos.ItemsSource = compras;
-                    MessageBox.Show(String.Format("{0} Registro(s) cagado(s) con éxito.", compras?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MessageBox.Show(String.Format("{0} Registro(s) cargado(s) con éxito.", compras?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 };
 
                 // Blocks until the dialog closes, so the search and its callback have both

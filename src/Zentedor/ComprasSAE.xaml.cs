@@ -49,7 +49,7 @@ namespace Sylania.Zentedor
                 dialog.Callback = () =>
                 {
                     this.dgCompras.ItemsSource = compras;
-                    MessageBox.Show(String.Format("{0} Registro(s) cagado(s) con éxito.", compras?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MessageBox.Show(String.Format("{0} Registro(s) cargado(s) con éxito.", compras?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 };
                 dialog.ShowDialog();
             }

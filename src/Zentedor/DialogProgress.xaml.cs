@@ -47,14 +47,17 @@ namespace Sylania.Zentedor
 
         /// <summary>
         /// Setting DialogResult closes the dialog and returns control to the caller's ShowDialog;
-        /// Callback then runs on the UI thread.
+        /// Callback then runs on the UI thread, unless Action failed: then its error is shown instead.
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             UiInvoke(() =>
             {
-                this.DialogResult = true;
-                Callback();
+                this.DialogResult = e.Error == null;
+                if (e.Error != null)
+                    MessageBox.Show(string.Format("Error: {0}", e.Error.Message), "Fenix", MessageBoxButton.OK, MessageBoxImage.Error);
+                else
+                    Callback();
             });
         }
 

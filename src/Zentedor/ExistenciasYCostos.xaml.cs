@@ -6,7 +6,6 @@ using Model;
 using Model.Abstract;
 using Model.Concrete;
 using Model.Entities;
-using Model.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -97,14 +96,14 @@ namespace Sylania.Zentedor
                             dgCodigos.ItemsSource = codigos;
                             // The null-conditional count prints an empty number instead of
                             // throwing if the query produced no list.
-                            MessageBox.Show(string.Format("{0} Registro(s) cagado(s) con éxito.", codigos?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
+                            MessageBox.Show(string.Format("{0} Registro(s) cargado(s) con éxito.", codigos?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
                         }
                         else
                         {
                             // The grid gets a copy of the list, so later changes to departamentos
                             // do not show in the grid until the next search.
                             dgCodigos.ItemsSource = departamentos.ToList();
-                            MessageBox.Show(string.Format("{0} Registro(s) cagado(s) con éxito.", departamentos?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
+                            MessageBox.Show(string.Format("{0} Registro(s) cargado(s) con éxito.", departamentos?.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
                         }
                     };
 

@@ -45,12 +45,12 @@ namespace Sylania.Zentedor
                 dialog.Action = () => inves = controller.getInves().ToList();
                 dialog.Callback = () => {
                     dgVentas.ItemsSource = inves;
-                    MessageBox.Show(String.Format("{0} Registro(s) cagado(s) con éxito.", inves?.Count),
+                    MessageBox.Show(String.Format("{0} Registro(s) cargado(s) con éxito.", inves?.Count),
                         "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
                 };
                 dialog.ShowDialog();
             } catch (Exception ex) {
-                MessageBox.Show(String.Format("Error al buscar compras: {0}", ex), "FENIX", MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(String.Format("Error al buscar inventario: {0}", ex), "FENIX", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

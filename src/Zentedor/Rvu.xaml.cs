@@ -84,14 +84,14 @@ namespace Sylania.Zentedor
                 progress.Callback = () => {
                     if(isCodigoSelected) {
                         dgCodigos.ItemsSource = codigos;
-                        MessageBox.Show(string.Format("{0} Registro(s) cagado(s) con éxito.", codigos?.Count),
+                        MessageBox.Show(string.Format("{0} Registro(s) cargado(s) con éxito.", codigos?.Count),
                             "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
                     } else {
                         // Consolidated results are shown in dgCodigos, projected to their Minve.
                         // dgDepartamentos is never bound here, because both radio handlers leave
                         // gridCodigo visible.
                         dgCodigos.ItemsSource = departamentos.Select(d => d.Minve).ToList();
-                        MessageBox.Show(string.Format("{0} Registro(s) cagado(s) con éxito.", departamentos?.Count), 
+                        MessageBox.Show(string.Format("{0} Registro(s) cargado(s) con éxito.", departamentos?.Count), 
                             "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 };

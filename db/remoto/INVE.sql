@@ -1,0 +1,1 @@
+CREATE TABLE INVE (CVE_ART varchar(16), DESCR varchar(40), LIN_PROD varchar(5), CVE_PROV varchar(10), CATEGORIA varchar(10));

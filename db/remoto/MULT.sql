@@ -1,0 +1,1 @@
+CREATE TABLE MULT (CVE_ART varchar(16), CVE_ALM integer, EXIST double precision);

@@ -1,0 +1,1 @@
+CREATE TABLE configuracionmultialmacen (AlmacenDefault integer, MultialmacenActivado integer);

@@ -1,0 +1,1 @@
+CREATE TABLE datosempresa (RutaLogoEmpresa varchar(255));

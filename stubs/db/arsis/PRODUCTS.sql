@@ -1,0 +1,1 @@
+CREATE TABLE PRODUCTS (ProductID integer, ProductName varchar(100), BarCode varchar(16));

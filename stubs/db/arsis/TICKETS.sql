@@ -1,0 +1,1 @@
+CREATE TABLE TICKETS (ID integer, TicketID integer, TicketDate timestamp, CreateDate timestamp);

@@ -1,0 +1,1 @@
+CREATE TABLE INFCLI (CVE_INFO integer, CVE_CLIE varchar(10), NOMBRE varchar(120), RFC varchar(15));

@@ -1,0 +1,1 @@
+CREATE TABLE INVE (CVE_ART varchar(16), DESCR varchar(40), LIN_PROD varchar(5), UNI_MED varchar(10), CVE_PROV varchar(10), CATEGORIA varchar(10), CVE_ESQIMPU integer, EXIST double precision, ULT_COSTO double precision, COSTO_PROM double precision);

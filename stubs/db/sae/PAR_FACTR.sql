@@ -1,0 +1,1 @@
+CREATE TABLE PAR_FACTR (CVE_DOC varchar(20), NUM_PAR integer, CVE_ART varchar(16), CANT double precision, PREC double precision, COST double precision, IMPU4 double precision, TOTIMP4 double precision, TOT_PARTIDA double precision, NUM_ALM integer);

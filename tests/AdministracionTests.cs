@@ -103,7 +103,7 @@ namespace Tests
             var controller = new EsquemaController(new SqlEsquemaRepository());
             Assert.True(controller.getEsquema().Count() >= 3);
             Esquema ieps = Assert.Single(controller.filter("ieps"));
-            Assert.Equal(("3", 16.0, 8.0), (ieps.Clave, ieps.Iva, ieps.Ieps));
+            Assert.Equal(("3", 16f, 8f), (ieps.Clave, ieps.Iva, ieps.Ieps));
             Assert.Empty(controller.filter("no existe"));
             Assert.True(new SqlEsquemaRepository().exist("1"));
             Assert.False(new SqlEsquemaRepository().exist("99"));
@@ -134,12 +134,12 @@ namespace Tests
             conexion.close();
             conexion.open();
             repositorio.save(new Usuario { Name = "confirmado", Password = "x", Estatus = Usuario.ACTIVO });
-            Assert.Equal(0L, Db.Erp("SELECT count(*) FROM usuario WHERE name = 'confirmado'"));
+            Assert.Equal(0L, Db.scalar("SELECT count(*) FROM usuario WHERE name = 'confirmado'"));
             conexion.commit();
             conexion.close();
 
-            Assert.Equal(0L, Db.Erp("SELECT count(*) FROM usuario WHERE name = 'descartado'"));
-            Assert.Equal(1L, Db.Erp("SELECT count(*) FROM usuario WHERE name = 'confirmado'"));
+            Assert.Equal(0L, Db.scalar("SELECT count(*) FROM usuario WHERE name = 'descartado'"));
+            Assert.Equal(1L, Db.scalar("SELECT count(*) FROM usuario WHERE name = 'confirmado'"));
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Model.Entities
     {
         public string Clave { get; set; }
         public string Descripcion { get; set; }
-        public double Iva { get; set; }
-        public double Ieps { get; set; }
+        public float Iva { get; set; }
+        public float Ieps { get; set; }
     }
 }

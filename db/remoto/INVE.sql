@@ -1,5 +1,3 @@
--- The linked server's stock of each product.
-CREATE TABLE inve (
-    cve_art varchar(20) PRIMARY KEY,
-    exist   numeric(18,4) NOT NULL DEFAULT 0
-);
+-- The linked server's and branches' products.
+CREATE TABLE INVE (CVE_ART varchar(16), DESCR varchar(40), LIN_PROD varchar(5), CVE_PROV varchar(10), CATEGORIA varchar(10),
+                   EXIST numeric(18,4) NOT NULL DEFAULT 0);

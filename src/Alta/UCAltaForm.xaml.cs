@@ -83,7 +83,7 @@ namespace Sylania.Alta
             this.ViewModel.Unidades = controller.getUnidades().ToList();
             this.ViewModel.CodigosSat = controller.getCodigosSat().ToList();
             this.ViewModel.Costeos = controller.getCosteos().ToList();
-            this.ViewModel.Esquemas = controller.getEsquemas().ToList();
+            this.ViewModel.Esquemas = controller.getAll().ToList();
             this.ViewModel.Categorias = controller.getCategorias().ToList();
             this.ViewModel.Proveedores = controller.getProveedores().ToList(); 
             // DataContext is set last, after every lookup list is filled, so the combo box columns

@@ -68,8 +68,7 @@ namespace Sylania.Alta
                     new SqlRemoteMultiInveRepository(sharedTransactionConnection));
                 // False means no folio has been fetched yet; the first save fetches one.
                 IsFirstSave = false;
-                // Producto is never set before this call, so the tabs receive null unless
-                // something else assigns it.
+                createProducto();
                 reload();
             }
             catch (Exception ex)

@@ -2,8 +2,6 @@ using Controller;
 using Controller.FaseII;
 using Sylania.Helpers;
 using Model;
-using Model.DAO;
-using Model.DAO.Facade; 
 using Model.Entities;
 using System; 
 using System.Collections.Generic;
@@ -297,11 +295,12 @@ namespace Sylania.Alta
                 if (result == true) 
                 {
                     Usuario usuario = Sylania.ViewModel.SingletonSession.Usuario;
-                    List<ALMACENES> almacenes = new List<ALMACENES>();
+                    List<ALMACENES> almacenes = dialog.AlmacenesSeleccionados;
 
                     bool success = controller.save(ViewModel.Productos.ToList(), usuario, almacenes);
                     if (success)
                     {
+                        Success = true;
                         MessageBoxResult result2 = MessageBox.Show("Guardado con éxito.\n¿Desea Limpiar los campos?", "Fenix. SI/NO", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
                         if (result2 == MessageBoxResult.Yes)
                         {

@@ -64,7 +64,7 @@ namespace Sylania.Alta
                                                                 , new SqlInveAltaRepository(null)
                                                                 , new SqlConfiguracionRepository()
                                                                 , new Model.ConcreteSae7.SqlMULTRepository(null)
-                                                                , new SqlMultiInveRepository(null));
+                                                                , new SqlRemoteMultiInveRepository(null));
                 }
 
                 IEnumerable<UnidadMedida> unidades = controller.getUnidades();

@@ -205,7 +205,7 @@ namespace Sylania.Alta
                 }
                 else
                 {
-                    Proveedor proveedor = p_.getBy(txt);
+                    Model.Entities.Proveedor proveedor = p_.getBy(txt);
                     producto.PreciosYControl.Proveedor1 = proveedor.Clave;
                     t.Text = proveedor.Clave;
 

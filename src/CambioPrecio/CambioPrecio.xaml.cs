@@ -1,7 +1,4 @@
 using Controller;
-using Fenix.Control;
-using Fenix.Principal;
-using Fenix.Utilities;
 using Sylania.ViewModel;
 using Model.Abstract;
 using Model.Concrete;
@@ -183,10 +180,8 @@ namespace Sylania.CambioPrecio
                 Sylania.Linea.DialogLinea dialog = new Linea.DialogLinea();
                 if (dialog.ShowDialog() == true)
                 {
-                    // The row comes from the grid selection, not from the clicked button, so the
-                    // button's row must be the selected one; with nothing selected pCP is null and
-                    // the catch shows the error.
-                    ProductoCambioPrecio pCP = (productosCambioPrecio.SelectedItem as ProductoCambioPrecio);
+                    // The row is the one of the clicked button.
+                    ProductoCambioPrecio pCP = ((sender as Button).DataContext as ProductoCambioPrecio);
                     Model.Entities.LineaProducto linea = dialog.ItemSeleccionado;
                     pCP.LineaProduccion = linea.Linea;
                     pCP.IsValidLineaProduccion = true;
@@ -217,7 +212,7 @@ namespace Sylania.CambioPrecio
                 Sylania.Unidad.DialogUnidades dialog = new Unidad.DialogUnidades();
                 if (dialog.ShowDialog() == true)
                 {
-                    ProductoCambioPrecio pCP = (productosCambioPrecio.SelectedItem as ProductoCambioPrecio);
+                    ProductoCambioPrecio pCP = ((sender as Button).DataContext as ProductoCambioPrecio);
                     Model.Entities.UnidadMedida unidad = dialog.ItemSeleccionado;
                     pCP.UnidadMedida = unidad.Clave;
                     pCP.IsValidUnidadMedida = true;
@@ -245,7 +240,7 @@ namespace Sylania.CambioPrecio
                 Sylania.Unidad.DialogUnidades dialog = new Unidad.DialogUnidades();
                 if (dialog.ShowDialog() == true)
                 {
-                    ProductoCambioPrecio pCP = (productosCambioPrecio.SelectedItem as ProductoCambioPrecio);
+                    ProductoCambioPrecio pCP = ((sender as Button).DataContext as ProductoCambioPrecio);
                     Model.Entities.UnidadMedida unidad = dialog.ItemSeleccionado;
                     pCP.UnidadAlta = unidad.Clave;
                     pCP.IsValidUnidadAlta = true;
@@ -274,7 +269,7 @@ namespace Sylania.CambioPrecio
                 if (dialog.ShowDialog() == true)
                 {
                     Model.Entities.Esquema esquema = dialog.ItemSeleccionado;
-                    ProductoCambioPrecio pCP = (productosCambioPrecio.SelectedItem as ProductoCambioPrecio);
+                    ProductoCambioPrecio pCP = ((sender as Button).DataContext as ProductoCambioPrecio);
                     // A scheme Clave that is not a whole number leaves esquemaID at 0 and is still
                     // marked valid.
                     int esquemaID = 0;
@@ -310,7 +305,7 @@ namespace Sylania.CambioPrecio
                 if (dialog.ShowDialog() == true)
                 {
                     Model.Entities.Proveedor proveedor = dialog.ItemSeleccionado;
-                    ProductoCambioPrecio pCP = (productosCambioPrecio.SelectedItem as ProductoCambioPrecio);
+                    ProductoCambioPrecio pCP = ((sender as Button).DataContext as ProductoCambioPrecio);
                     pCP.ClvProv = proveedor.Clave;
                     pCP.IsValidClvProv = true;
 
@@ -338,7 +333,7 @@ namespace Sylania.CambioPrecio
                 if (dialog.ShowDialog() == true)
                 {
                     Model.Entities.CategoriaProveedor categoriaProveedor = dialog.ItemSeleccionado;
-                    ProductoCambioPrecio pCP = (productosCambioPrecio.SelectedItem as ProductoCambioPrecio);
+                    ProductoCambioPrecio pCP = ((sender as Button).DataContext as ProductoCambioPrecio);
                     pCP.ClvCatProv = categoriaProveedor.Clave;
                     pCP.IsValidClvCatProv = true;
 
@@ -366,7 +361,7 @@ namespace Sylania.CambioPrecio
                 if (dialog.ShowDialog() == true)
                 {
                     Model.Entities.CodigoProdServ codigoProdServ = dialog.ItemSeleccionado;
-                    ProductoCambioPrecio pCP = (productosCambioPrecio.SelectedItem as ProductoCambioPrecio);
+                    ProductoCambioPrecio pCP = ((sender as Button).DataContext as ProductoCambioPrecio);
                     pCP.CVE_PRODSERV = codigoProdServ.Codigo;
                     pCP.IsValidCVE_PRODSERV = true;
 
@@ -429,6 +424,7 @@ namespace Sylania.CambioPrecio
                 }
                 else
                 {
+                    result = false;
                     MessageBox.Show("Revise que las celdas tengan los valores permitidos.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
 
@@ -503,9 +499,8 @@ namespace Sylania.CambioPrecio
         /// <param name="e">Evento en si</param>
         private void btnReplaceProducto_Click(object sender, RoutedEventArgs e)
         {
-            // The row being replaced is taken from the grid selection, while the new code comes
-            // from the clicked row's TextBox.
-            ProductoCambioPrecio productoCPToRemove = (productosCambioPrecio.SelectedItem as ProductoCambioPrecio);
+            // The row being replaced is the clicked button's, and the new code comes from its TextBox.
+            ProductoCambioPrecio productoCPToRemove = ((sender as Button).DataContext as ProductoCambioPrecio);
             // The default index 1 is the Clave TextBox between the "+" and "..." buttons in the
             // Articulo cell template.
             TextBox textbox = getTextbox(sender);
@@ -964,12 +959,10 @@ namespace Sylania.CambioPrecio
             TextBox textbox = sender as TextBox;
             ProductoCambioPrecio productoCP = (textbox.DataContext as ProductoCambioPrecio);
             string codigoProdServ = textbox.Text;
-            // This cell is checked against the supplier category catalogue, and the returned value
-            // is written to ClvCatProv while only IsValidCVE_PRODSERV changes.
-            if (this.controller.existCategoriaProveedor(codigoProdServ))
+            if (this.controller.existCodigoProdServ(codigoProdServ))
             {
                 productoCP.IsValidCVE_PRODSERV = true;
-                productoCP.ClvCatProv = this.controller.getCategoriaProveedor(codigoProdServ);
+                productoCP.CVE_PRODSERV = this.controller.getCodigoProdServ(codigoProdServ);
                 textbox.BorderBrush = Brushes.Black;
                 textbox.Foreground = Brushes.Black;
             }
@@ -977,7 +970,7 @@ namespace Sylania.CambioPrecio
             {
                 productoCP.IsValidCVE_PRODSERV = false;
                 if (showMessage)
-                    MessageBox.Show("La clave del proveedor no es válida.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show("El código SAT no es válido.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 this.Dispatcher.BeginInvoke(new ThreadStart(() =>
                 {
                     textbox.BorderBrush = Brushes.Red;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Model.Abstract;
 using Model.Concrete;
 using Model.Entities;
-using Model.Enums;
 using Controller;
 
 namespace Sylania.CategoriaProveedor

@@ -9,12 +9,9 @@ using System.Windows.Media.Animation;
 using Controller;
 using Model.Concrete;
 using Model.Entities;
-using Sylania.Editing;
 using Sylania.Zentedor;
-using Sylania.Report;
 using System.Collections;
 using Sylania.CambioPrecio;
-using Sylania.Report.Views;
 
 namespace Sylania.Historial
 {

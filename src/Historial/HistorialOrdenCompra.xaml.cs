@@ -100,7 +100,7 @@ namespace Sylania.Historial
         /// </summary>
         private void refresh()
         {
-            IEnumerable<RegistroHistorial> registros = controller.getHistorial(RegistroHistorialTipo.ORDEN_COMPRA);
+            IEnumerable<RegistroHistorial> registros = controller.getHistorial(RegistroHistorialTipo.ORDEN_DE_COMPRA);
             // Clearing the source first makes the grid rebind even if the same query object is
             // handed back.
             datagridRegistros.ItemsSource = null;

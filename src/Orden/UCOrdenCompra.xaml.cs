@@ -21,12 +21,12 @@ namespace Sylania.Orden {
         /// Set by reload; the print buttons pass it as is, so clicking before reload sends a null
         /// order to the controller.
         /// </summary>
-        private OrdenCompra orden;
+        private Model.Entities.OrdenCompra orden;
 
         public UCOrdenCompra() { InitializeComponent(); }
 
         // vuelve a pintar los datos de la orden en pantalla
-        public void reload(OrdenCompra orden) {
+        public void reload(Model.Entities.OrdenCompra orden) {
             this.orden = orden;
 
             this.DataContext = orden;

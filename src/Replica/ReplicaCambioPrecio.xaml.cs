@@ -89,9 +89,8 @@ namespace Sylania.Replica
                 {
                     MessageBox.Show(String.Format("El registro con id {0} ya ha sido procesado.", registro.ID), "Fenix", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 }
-                // Rebinds the cached list; rows are not reloaded, so any status shown can lag
-                // behind the processing just done.
-                dgTempProdChanges.ItemsSource = vmRegistros;
+                // Rebuilds the rows so the status shows the processing just done.
+                refreshDataGrid(vmRegistros.Select(vm => vm.TempProdChanges).ToList());
             }
             catch (Exception ex)
             {

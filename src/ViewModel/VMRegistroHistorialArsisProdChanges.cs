@@ -1,4 +1,4 @@
-using Fenix.Model.Entities;
+using Model.Entities;
 
 namespace Sylania.ViewModel
 {

@@ -1,0 +1,7 @@
+namespace Model.Abstract
+{
+    public interface IFolioCambioPrecioRepository
+    {
+        int getNextFolio();
+    }
+}

@@ -1,0 +1,6 @@
+using Model.Entities;
+
+namespace Model.Abstract
+{
+    public interface IUnidadMedidaRepository : ICatalogoRepository<UnidadMedida> { }
+}

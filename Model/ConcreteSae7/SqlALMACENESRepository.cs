@@ -1,0 +1,16 @@
+using Model.Entities;
+using Model.Shared;
+using System.Collections.Generic;
+
+namespace Model.ConcreteSae7
+{
+    public class SqlALMACENESRepository : SqlRepository
+    {
+        public SqlALMACENESRepository(ISqlConnectionDB connection = null) : base(connection, c => c.SAE) { }
+
+        public IEnumerable<ALMACENES> getAlmacenes()
+        {
+            return query<ALMACENES>("SELECT CVE_ALM, DESCR FROM ALMACENES ORDER BY CVE_ALM");
+        }
+    }
+}

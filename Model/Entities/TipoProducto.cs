@@ -1,0 +1,8 @@
+namespace Model.Entities
+{
+    public enum TipoProducto
+    {
+        Producto,
+        Servicio
+    }
+}

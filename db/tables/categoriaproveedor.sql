@@ -1,0 +1,4 @@
+CREATE TABLE categoriaproveedor (
+    clave       varchar(10) PRIMARY KEY,
+    descripcion varchar(60)
+);

@@ -1,0 +1,3 @@
+CREATE TABLE configuracionmultialmacen (
+    replicacionautomatica int NOT NULL DEFAULT 0
+);

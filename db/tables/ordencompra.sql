@@ -1,0 +1,5 @@
+CREATE TABLE ordencompra (
+    folio          int PRIMARY KEY,
+    claveproveedor varchar(10),
+    fecha          timestamp
+);

@@ -1,0 +1,5 @@
+CREATE TABLE unidadmedida (
+    id          serial PRIMARY KEY,
+    clave       varchar(10) NOT NULL,
+    descripcion varchar(50)
+);

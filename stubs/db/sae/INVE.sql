@@ -1,0 +1,17 @@
+-- SAE stand-in: the inventory (one row a product).
+CREATE TABLE INVE (
+    CVE_ART      varchar(16) PRIMARY KEY,
+    DESCR        varchar(40),
+    LIN_PROD     varchar(5),
+    CTRL_ALM     varchar(10),
+    TIEM_SURT    int,
+    UNI_MED      varchar(10),
+    UNI_ALT      varchar(10),
+    FAC_CONV     real,
+    UNI_EMP      real,
+    TIPO_ELE     char(1),
+    CVE_ESQIMPU  int,
+    CVE_PRODSERV varchar(9),
+    TIP_COSTEO   char(1),
+    CUENT_CONT   varchar(28)
+);

@@ -1,0 +1,6 @@
+-- SAE stand-in: the products of each warehouse.
+CREATE TABLE MULT (
+    CVE_ART varchar(16),
+    CVE_ALM int,
+    PRIMARY KEY (CVE_ART, CVE_ALM)
+);

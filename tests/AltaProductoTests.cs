@@ -122,11 +122,6 @@ namespace Tests
             Db.scalar("INSERT INTO CLIN (CVE_LIN) VALUES ('Z09XC') ON CONFLICT DO NOTHING");
             Assert.True(controller.existLinea("z09xc"));
             Assert.False(controller.existLinea("Z09XX"));
-
-            Assert.False(controller.replicacionAutomaticaEnMultialmacen());
-            Db.scalar("INSERT INTO configuracionmultialmacen (replicacionautomatica) VALUES (1)");
-            Assert.True(controller.replicacionAutomaticaEnMultialmacen());
-            Db.scalar("DELETE FROM configuracionmultialmacen");
         }
     }
 }

@@ -23,10 +23,10 @@ namespace Controller
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xml"); }
         }
 
-        private readonly Func<ISqlConnectionDB, SqlCatalogoRepository<TErp>> erp;
-        private readonly Func<ISqlConnectionDB, SqlCatalogoRepository<TSae>> sae;
+        private readonly Func<ISqlConnectionDB, SqlPersonaRepository<TErp>> erp;
+        private readonly Func<ISqlConnectionDB, SqlPersonaRepository<TSae>> sae;
 
-        protected CatalogoSaeController(Func<ISqlConnectionDB, SqlCatalogoRepository<TErp>> erp, Func<ISqlConnectionDB, SqlCatalogoRepository<TSae>> sae)
+        protected CatalogoSaeController(Func<ISqlConnectionDB, SqlPersonaRepository<TErp>> erp, Func<ISqlConnectionDB, SqlPersonaRepository<TSae>> sae)
         {
             this.erp = erp;
             this.sae = sae;
@@ -138,7 +138,7 @@ namespace Controller
         }
 
         /// <summary>Runs the work on the ERP and SAE tables in one transaction, kept only when the work returns true.</summary>
-        private bool enTransaccion(Func<SqlCatalogoRepository<TErp>, SqlCatalogoRepository<TSae>, bool> trabajo)
+        private bool enTransaccion(Func<SqlPersonaRepository<TErp>, SqlPersonaRepository<TSae>, bool> trabajo)
         {
             return TransactionSqlConnectionDB.ejecutar(transaccion => trabajo(erp(transaccion), sae(transaccion)));
         }

@@ -4,23 +4,13 @@ using System.Collections.Generic;
 
 namespace Controller
 {
-    public class EsquemaController
+    public class EsquemaController : CatalogoController<Esquema>
     {
-        private readonly IEsquemaRepository repository;
-
-        public EsquemaController(IEsquemaRepository repository)
-        {
-            this.repository = repository;
-        }
+        public EsquemaController(IEsquemaRepository repository) : base(repository) { }
 
         public IEnumerable<Esquema> getEsquema()
         {
             return repository.getAll();
-        }
-
-        public IEnumerable<Esquema> filter(string texto)
-        {
-            return repository.filter(texto);
         }
     }
 }

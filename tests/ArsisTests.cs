@@ -25,8 +25,8 @@ namespace Tests
         {
             Db.exec("DELETE FROM historialremisiones WHERE Fecha = @p0", dia);
             Db.exec("DELETE FROM FACTR WHERE FECHA_DOC = @p0", dia);
-            Db.exec("DELETE FROM IMPU WHERE Clave = '9025'");
-            Db.exec("INSERT INTO IMPU VALUES ('9025', 'IVA 16', 16, 0)");
+            Db.exec("DELETE FROM IMPU WHERE CVE_ESQIMPU = 9025");
+            Db.exec("INSERT INTO IMPU (CVE_ESQIMPU, DESCRIPESQ, IMPUESTO4, IMPUESTO1) VALUES (9025, 'IVA 16', 16, 0)");
             Db.exec("DELETE FROM CLIE WHERE CLAVE = @p0", ArsisController.CLIENTE_MOSTRADOR);
             Db.exec("INSERT INTO CLIE VALUES (@p0, 'PUBLICO EN GENERAL', 'XAXX010101000')", ArsisController.CLIENTE_MOSTRADOR);
             Db.exec("INSERT INTO FOLIOSF SELECT 'R', '', 0 WHERE NOT EXISTS (SELECT 1 FROM FOLIOSF WHERE TIP_DOC = 'R')");

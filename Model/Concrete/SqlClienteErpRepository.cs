@@ -7,7 +7,7 @@ namespace Model.Concrete
     /// <summary>
     /// The ERP's customers (table clienteerp).
     /// </summary>
-    public class SqlClienteErpRepository : SqlCatalogoRepository<ClienteErp>
+    public class SqlClienteErpRepository : SqlPersonaRepository<ClienteErp>
     {
         public SqlClienteErpRepository(ISqlConnectionDB connection) : base(connection, c => c.ERP, "clienteerp") { }
 

@@ -6,7 +6,7 @@ namespace Model.Concrete
     /// <summary>
     /// The ERP's suppliers (table proveedorerp).
     /// </summary>
-    public class SqlProveedorErpRepository : SqlCatalogoRepository<ProveedorErp>
+    public class SqlProveedorErpRepository : SqlPersonaRepository<ProveedorErp>
     {
         public SqlProveedorErpRepository(ISqlConnectionDB connection) : base(connection, c => c.ERP, "proveedorerp") { }
     }

@@ -6,7 +6,7 @@ namespace Model.ConcreteSae7
     /// <summary>
     /// SAE's customers (table CLIE).
     /// </summary>
-    public class SqlCLIERepository : SqlCatalogoRepository<ClienteSae>
+    public class SqlCLIERepository : SqlPersonaRepository<ClienteSae>
     {
         public SqlCLIERepository(ISqlConnectionDB connection) : base(connection, c => c.SAE, "CLIE") { }
     }

@@ -6,7 +6,7 @@ namespace Model.ConcreteSae7
     /// <summary>
     /// SAE's suppliers (table PROV).
     /// </summary>
-    public class SqlPROVRepository : SqlCatalogoRepository<ProveedorSae>
+    public class SqlPROVRepository : SqlPersonaRepository<ProveedorSae>
     {
         public SqlPROVRepository(ISqlConnectionDB connection) : base(connection, c => c.SAE, "PROV") { }
     }

@@ -1,8 +1,6 @@
 namespace Model.Entities
 {
-    /// <summary>
-    /// An SAE tax scheme: its key and the IVA and IEPS rates it applies.
-    /// </summary>
+    /// <summary>An SAE tax scheme (IMPU).</summary>
     public class Esquema
     {
         public string Clave { get; set; }

@@ -1,61 +1,47 @@
+using Model.Abstract;
 using Model.Entities;
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 
 namespace Model.Shared
 {
     /// <summary>
-    /// A catalogue table keyed by CLAVE (customers, suppliers, in the ERP or in SAE) whose columns are the
-    /// members of T: it lists, finds, inserts and updates whole rows.
+    /// A catalogue read by key: all its rows, the rows whose key or description holds a text, and the row of a key
+    /// (found whatever its case or surrounding blanks).
     /// </summary>
-    public abstract class SqlCatalogoRepository<T> : SqlRepository where T : new()
+    public abstract class SqlCatalogoRepository<T> : SqlRepository, ICatalogoRepository<T> where T : new()
     {
-        private static readonly PropertyInfo[] columnas = typeof(T).GetProperties().Where(p => p.CanWrite).ToArray();
-        protected readonly string tabla;
+        private readonly string select, clave, descripcion, orden;
 
-        protected SqlCatalogoRepository(ISqlConnectionDB connection, Func<Configuracion, ConexionBD> seccion, string tabla) : base(connection, seccion)
+        protected SqlCatalogoRepository(ISqlConnectionDB connection, Func<Configuracion, ConexionBD> seccion,
+                                        string select, string clave, string descripcion, string orden = null)
+            : base(connection, seccion)
         {
-            this.tabla = tabla;
+            this.select = select;
+            this.clave = clave;
+            this.descripcion = descripcion;
+            this.orden = orden ?? clave;
         }
 
-        public List<T> getAll()
+        public IEnumerable<T> getAll()
         {
-            return query<T>($"SELECT * FROM {tabla} ORDER BY CLAVE");
+            return query<T>(select + " ORDER BY " + orden);
         }
 
-        public bool existe(string clave)
+        public IEnumerable<T> filter(string texto)
         {
-            return scalar($"SELECT 1 FROM {tabla} WHERE TRIM(CLAVE) = TRIM(@p0)", clave) != null;
+            return query<T>(select + " WHERE " + clave + "::text ILIKE @p0 OR " + descripcion + " ILIKE @p0 ORDER BY " + orden,
+                            "%" + texto + "%");
         }
 
-        public bool isEmpty()
+        public T getBy(string valor)
         {
-            return scalar($"SELECT 1 FROM {tabla} LIMIT 1") == null;
+            return first<T>(select + " WHERE upper(trim(" + clave + "::text)) = upper(trim(@p0))", valor ?? "");
         }
 
-        /// <summary>The greatest numeric key, 0 when there is none.</summary>
-        public int maxClave()
+        public bool exist(string valor)
         {
-            return Convert.ToInt32(scalar($"SELECT COALESCE(MAX(CAST(TRIM(CLAVE) AS integer)), 0) FROM {tabla} WHERE TRIM(CLAVE) ~ '^[0-9]{{1,9}}$'"));
-        }
-
-        public bool insert(T registro)
-        {
-            string sql = $"INSERT INTO {tabla} ({string.Join(", ", columnas.Select(c => c.Name))}) " +
-                         $"VALUES ({string.Join(", ", columnas.Select((c, i) => "@p" + i))})";
-            return execute(sql, columnas.Select(c => c.GetValue(registro)).ToArray()) == 1;
-        }
-
-        /// <summary>Writes every column but those named in omitir into the row of the record's CLAVE.</summary>
-        public bool update(T registro, params string[] omitir)
-        {
-            var cambios = columnas.Where(c => !omitir.Contains(c.Name)).ToList();
-            string sql = $"UPDATE {tabla} SET {string.Join(", ", cambios.Select((c, i) => c.Name + " = @p" + i))} " +
-                         $"WHERE TRIM(CLAVE) = TRIM(@p{cambios.Count})";
-            var valores = cambios.Select(c => c.GetValue(registro)).Concat(new[] { typeof(T).GetProperty("CLAVE").GetValue(registro) });
-            return execute(sql, valores.ToArray()) == 1;
+            return getBy(valor) != null;
         }
     }
 }

@@ -1,8 +1,8 @@
--- SAE stand-in: tax schemes.
-CREATE TABLE impu (
-    clave       varchar(10) PRIMARY KEY,
-    descripcion varchar(100),
-    iva         numeric(8,2) NOT NULL DEFAULT 0,
-    ieps        numeric(8,2) NOT NULL DEFAULT 0
+-- SAE stand-in: the tax schemes (IMPUESTO1 is the IEPS, IMPUESTO4 the IVA, in percent).
+CREATE TABLE IMPU (
+    CVE_ESQIMPU int PRIMARY KEY,
+    DESCRIPESQ  varchar(40),
+    IMPUESTO1   real,
+    IMPUESTO4   real
 );
-INSERT INTO impu VALUES ('1', 'IVA 16%', 16, 0), ('2', 'Tasa 0%', 0, 0), ('3', 'IVA 16% + IEPS 8%', 16, 8);
+INSERT INTO IMPU VALUES (1, 'IVA 16%', 0, 16), (2, 'Tasa 0%', 0, 0), (3, 'IVA 16% + IEPS 8%', 8, 16);

@@ -1,1 +1,7 @@
-CREATE TABLE PRECIO_X_PROD (CVE_ART varchar(16), CVE_PRECIO integer, PRECIO double precision);
+-- SAE stand-in: the prices of each product (CVE_PRECIO 1 is the public price).
+CREATE TABLE PRECIO_X_PROD (
+    CVE_ART    varchar(16),
+    CVE_PRECIO int,
+    PRECIO     real,
+    PRIMARY KEY (CVE_ART, CVE_PRECIO)
+);

@@ -22,7 +22,7 @@ namespace Tests
             Assert.True(controller.importar(2, archivo("CLAVE,PRECIO", "ARR-01,25.50", "FRI-02,\"31\"")));
             Assert.True(controller.importar(2, archivo("CLAVE;PRECIO", "ARR-01;26", "AZU-03;18.25")));
 
-            Assert.Equal(new[] { ("ARR-01", 26.0), ("AZU-03", 18.25) }, controller.getProductosBy(2).Select(p => (p.CVE_ART, p.PRECIO)));
+            Assert.Equal(new[] { ("ARR-01", 26f), ("AZU-03", 18.25f) }, controller.getProductosBy(2).Select(p => (p.CVE_ART, p.PRECIO)));
         }
 
         [Fact]
@@ -36,7 +36,7 @@ namespace Tests
 
             Assert.True(controller.importar(3, archivo("Aceite 1L\tACE-01\t42.9")));
             Assert.False(controller.importar(3, archivo("sin precios", "ACE-01\tN/A")));
-            Assert.Equal(new[] { ("ACE-01", 42.9) }, controller.getProductosBy(3).Select(p => (p.CVE_ART, p.PRECIO)));
+            Assert.Equal(new[] { ("ACE-01", 42.9f) }, controller.getProductosBy(3).Select(p => (p.CVE_ART, p.PRECIO)));
         }
 
         [Fact]

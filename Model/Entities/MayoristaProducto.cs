@@ -7,6 +7,6 @@ namespace Model.Entities
     {
         public int MayoristaId { get; set; }
         public string CVE_ART { get; set; }
-        public double PRECIO { get; set; }
+        public float PRECIO { get; set; }
     }
 }

@@ -4,6 +4,8 @@ using System;
 
 namespace Sylania.CatalogoFacturacion
 {
+    using ProductoOrdenCompra = Model.Entities.ProductoOrdenCompra;
+
     /// <summary>
     /// Copies fields from a ProductoOrdenCompra into each kind of line item. Each overload mutates
     /// the target it is given and returns nothing; fields it does not touch keep their previous
@@ -103,14 +105,13 @@ namespace Sylania.CatalogoFacturacion
 
         public static void ConvertTo(ProductoOrdenCompra producto, AltaCotizacionSae_Partida productoCotizacion)
         {
-            // Commission always starts at 0. A quote is priced at average cost, whereas invoices
-            // use the public price.
+            // Commission always starts at 0. A quote is priced like the invoice it may become.
             productoCotizacion.Comision = 0;
             productoCotizacion.Producto = producto.Clave;
             productoCotizacion.Descripcion = producto.Descripcion;
             productoCotizacion.Ieps = producto.IEPS;
             productoCotizacion.Iva = producto.IVA;
-            productoCotizacion.PrecioUnitario = producto.COSTO_PROM;
+            productoCotizacion.PrecioUnitario = producto.Precios?.PrecioPublico ?? producto.COSTO_PROM;
             productoCotizacion.Costo = producto.COSTO_PROM;
             productoCotizacion.Unidad = producto.Unidad;
             productoCotizacion.Existencia = producto.EXIST;

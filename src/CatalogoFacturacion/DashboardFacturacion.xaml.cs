@@ -3,27 +3,18 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.ComponentModel;
-using System.Data.Linq;
 
 using Sylania.Catalogos;
-using Fenix.Utils;
 using Sylania.CatalogoCompras;
-using PresentationControls;
 using Microsoft.Win32;
 using System.Windows.Controls.Ribbon;
 
 using Model;
 using Model.Entities;
 using DiezFenix.Porys.DataAccess;
-using DiezFenix.Porys.DataAccess.Entities;
-using DiezFenix.Porys.DataAccess.Controller;
-using DiezFenix.Porys.UI.Filter.Generic.UCFilter;
-using DiezFenix.Porys.PrintManager;
-using DiezFenix.Porys.DataAccess.Query;
 
 using Controller;
 using Controller.FaseII;
-using DiezFenix.Porys.DataAccess.Controller.FaseII;
 
 namespace Sylania.CatalogoFacturacion
 {

@@ -21,8 +21,7 @@ namespace Sylania.CatalogoFacturacion
         public int INDEX_COLUMN_CANT { get; set; }
         public int INDEX_COLUMN_PRODUCT { get; set; }
         /// <summary>
-        /// Display index of the last column. Enter here on the last row adds a new line. It is
-        /// never set by UCFormCotizacion, so there it keeps the default 0.
+        /// Display index of the last column. Enter here on the last row adds a new line.
         /// </summary>
         public int INDEX_COLUMN_END { get; set; }
         public IVMBaseDocumentoFacturaSae VmDocumentoSae { get; set; }

@@ -37,10 +37,12 @@ namespace Sylania.CatalogoFacturacion
 
         private void UCFormCotizacion_Loaded(object sender, RoutedEventArgs e)
         {
-            VMCotizacionSae = new VMCotizacionSae();
-            // The folio is reserved from the controller each time the form loads, before anything
-            // is entered.
-            VMCotizacionSae.CotizacionSae.Folio = controller.getFolioConsecutivo();
+            // A saved quote set by the host is shown as it is; a new one takes the next folio.
+            if (VMCotizacionSae == null)
+            {
+                VMCotizacionSae = new VMCotizacionSae();
+                VMCotizacionSae.CotizacionSae.Folio = controller.getFolioConsecutivo();
+            }
 
             this.DataContext = VMCotizacionSae.CotizacionSae;
 
@@ -52,6 +54,8 @@ namespace Sylania.CatalogoFacturacion
                 VmDocumentoSae = VMCotizacionSae,
                 INDEX_COLUMN_CANT = this.INDEX_COLUMN_CANT,
                 INDEX_COLUMN_PRODUCT = this.INDEX_COLUMN_PRODUCT,
+                INDEX_COLUMN_END = 9,
+                ActionNuevoProducto = () => btnAddProduct_Click(this, null),
             };
 
             gridPartidas.Children.Add(ucPartidas);

@@ -9,6 +9,7 @@ using Model.Concrete;
 using Model.ConcreteSae7;
 using Model.Entities;
 using Model.Mock;
+using FacturaController = Controller.FaseII.FacturaController;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,6 +59,7 @@ namespace Sylania.CatalogoFacturacion
                 // before any binding happens.
                 VMFacturaSae.FacturaSae.Folio = controller.getFolioConsecutivo();
                 VMFacturaSae.FacturaSae.NumeroAlmacen = controller.getNumeroAlmacen();
+                mainGrid.IsEnabled = true;
             }
             else // the data was saved previously
             {

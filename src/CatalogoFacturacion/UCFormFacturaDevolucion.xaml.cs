@@ -8,7 +8,6 @@ using Model.Abstract;
 using Model.Concrete;
 using Model.ConcreteSae7;
 using Model.Entities;
-using Model.HardCoding;
 using Model.Mock;
 using System;
 using System.Collections.Generic;
@@ -212,14 +211,14 @@ namespace Sylania.CatalogoFacturacion
         }
 
         /// <summary>
-        /// Invoice-linked mode only warns and does not return, so a product line is still added
-        /// after the message.
+        /// Invoice-linked mode only warns: its lines come from the linked invoices.
         /// </summary>
         private void addNuevoProducto()
         {
             if (cbTipoDevolucion.SelectedIndex == 1)
             {
                 MessageBox.Show("Opcion deshabilitada.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
             }
 
             // A new line is added only once the last line has a valid product. Otherwise focus

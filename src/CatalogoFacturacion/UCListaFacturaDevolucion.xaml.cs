@@ -1,6 +1,4 @@
-using Fenix.Factory;
 using Sylania.Helpers;
-using Sylania.PreOrdenCompra;
 using Sylania.ViewModel;
 using Model.Entities;
 using System;

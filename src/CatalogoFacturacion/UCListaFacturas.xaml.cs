@@ -1,6 +1,4 @@
-using Controller.FaseI;
 using Controller.FaseII;
-using Fenix.Factory;
 using Sylania.Helpers;
 using Sylania.Reports;
 using Model.Entities;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Model.Entities.Reports;
 
 namespace Sylania.CatalogoFacturacion
 {

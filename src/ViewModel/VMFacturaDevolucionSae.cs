@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Controller.Sae;
-using BelvoNo.Porys.DataAccess.Repositories;
 using Model.Entities;
 
 namespace Sylania.ViewModel

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Controller.Sae;
-using BelvoNo.Porys.DataAccess.Repositories;
 using Model.Entities;
 
 namespace Sylania.ViewModel

@@ -1,5 +1,3 @@
-using Fenix.Model.Entities;
-using Fenix.Model.Helpers;
 
 namespace Sylania.ViewModel
 {

@@ -1,0 +1,30 @@
+using Model.Entities;
+using Model.Shared;
+using System;
+using System.Collections.Generic;
+
+namespace Model.Concrete
+{
+    /// <summary>
+    /// The active delivery notes of SAE (FACTR) as the XML export lists them.
+    /// </summary>
+    public class SqlRemisionRepository : SqlRepository
+    {
+        private const string REMISION = "SELECT r.CVE_DOC AS Folio, r.CVE_CLPV AS Cliente, c.NOMBRE AS NombreCliente, r.FECHA_DOC AS FechaElaboracion, " +
+            "r.CAN_TOT - r.DES_TOT AS Subtotal, r.IMP_TOT1 + r.IMP_TOT4 AS Impuestos, r.IMPORTE AS Total " +
+            "FROM FACTR r LEFT JOIN CLIE c ON c.CLAVE = r.CVE_CLPV WHERE r.STATUS = 'A' ";
+
+        public SqlRemisionRepository(ISqlConnectionDB connection = null) : base(connection, c => c.SAE) { }
+
+        public List<Remision> getAll()
+        {
+            return query<Remision>(REMISION + "ORDER BY r.FECHA_DOC DESC");
+        }
+
+        /// <summary>Those made from the day <paramref name="desde"/> to the day <paramref name="hasta"/>, both whole.</summary>
+        public List<Remision> getByFilter(DateTime desde, DateTime hasta)
+        {
+            return query<Remision>(REMISION + "AND r.FECHA_DOC >= @p0 AND r.FECHA_DOC < @p1 ORDER BY r.FECHA_DOC", desde.Date, hasta.Date.AddDays(1));
+        }
+    }
+}

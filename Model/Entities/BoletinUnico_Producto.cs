@@ -1,0 +1,11 @@
+namespace Model.Entities
+{
+    /// <summary>
+    /// A product of a promotion bulletin (BUP).
+    /// </summary>
+    public class BoletinUnico_Producto
+    {
+        public string CVE_ART { get; set; }
+        public string DESCR { get; set; }
+    }
+}

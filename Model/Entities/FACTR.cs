@@ -1,0 +1,9 @@
+namespace Model.Entities
+{
+    /// <summary>
+    /// A delivery note header (SAE FACTR).
+    /// </summary>
+    public class FACTR : FACT
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Model.Entities
+{
+    /// <summary>
+    /// The prices of a product (SAE PRECIO_X_PROD); the public price is price list 1.
+    /// </summary>
+    public class PreciosProducto
+    {
+        public double PrecioPublico { get; set; }
+    }
+}

@@ -1,0 +1,2 @@
+-- The warehouse new sales documents take.
+INSERT INTO configuracionmultialmacen (AlmacenDefault) VALUES (1);

@@ -1,0 +1,3 @@
+CREATE TABLE configuracionmultialmacen (
+    AlmacenDefault int NOT NULL
+);

@@ -1,0 +1,4 @@
+CREATE TABLE ALMACENES (
+    CVE_ALM int PRIMARY KEY,
+    DESCR   varchar(40)
+);

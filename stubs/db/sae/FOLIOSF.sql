@@ -1,0 +1,5 @@
+CREATE TABLE FOLIOSF (
+    TIP_DOC varchar(1) PRIMARY KEY,
+    SERIE   varchar(10) NOT NULL DEFAULT '',
+    ULT_DOC int NOT NULL DEFAULT 0
+);

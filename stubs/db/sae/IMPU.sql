@@ -1,0 +1,5 @@
+CREATE TABLE IMPU (
+    Clave int PRIMARY KEY,
+    Ieps  double precision,
+    Iva   double precision
+);

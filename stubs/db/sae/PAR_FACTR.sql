@@ -1,0 +1,22 @@
+CREATE TABLE PAR_FACTR (
+    CVE_DOC   varchar(20),
+    NUM_PAR   int,
+    CVE_ART   varchar(16),
+    CANT      double precision,
+    PXS       double precision,
+    PREC      double precision,
+    COST      double precision,
+    DESC1     double precision,
+    COMI      double precision,
+    IMPU1     double precision,
+    IMPU4     double precision,
+    NUM_ALM   int,
+    UNI_VENTA varchar(10),
+    TIPO_PROD varchar(1),
+    CVE_ESQ   int,
+    OBS       varchar(255),
+    DOC_ANT   varchar(20),
+    PAR_ANT   int,
+    TIP_ANT   varchar(1),
+    PRIMARY KEY (CVE_DOC, NUM_PAR)
+);

@@ -9,13 +9,14 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>
     /// J37-J40: invoices, delivery notes, returns and quotes, through the controllers as DashboardFacturacion and its
-    /// forms build and call them, against the SAE stand-in schema.
+    /// forms build and call them, against the SAE stand-in schema; J41: the XML export of delivery notes.
     /// </summary>
     public class FacturacionTests
     {
@@ -224,6 +225,39 @@ namespace Tests
             Assert.True(controller.printPdf(abierta.CotizacionSae, path));
             Assert.Equal(232, abierta.CotizacionSae.Total, 6);
             Assert.Contains("Producto J40", pdf(path));
+        }
+
+        [Fact]
+        public void J41_ElXmlDeUnaRemisionSeEscribeConSusDatos()
+        {
+            SaeDatos.catalogos("J41");
+            FacturaRemisionController remisiones = FacturaRemisionController.getInstance();
+            var vm = new VMFacturaRemisionSae();
+            encabezado(vm.RemisionSae, remisiones.getFolioConsecutivo(), 1, "J41");
+            producto(vm.RemisionSae, vm.addProducto, "J41", 2);
+            Assert.True(remisiones.save(vm.RemisionSae, usuario), remisiones.getLog());
+
+            // As the Facturacion window builds it; the date filter takes the whole last day.
+            var controller = new Controller.FacturaController(new SqlRemisionRepository(), new SqlXmlCompraRepository(), new XmlBaseRemision());
+            Remision remision = controller.getFacturas().Single(r => r.Folio == vm.RemisionSae.Folio);
+            Assert.Contains(controller.getByFilter(DateTime.Today, DateTime.Today), r => r.Folio == remision.Folio);
+            Assert.DoesNotContain(controller.getByFilter(DateTime.Today.AddDays(-3), DateTime.Today.AddDays(-1)), r => r.Folio == remision.Folio);
+
+            string carpeta = Directory.CreateTempSubdirectory().FullName;
+            string mensaje = "";
+            Assert.True(controller.buildXml(remision, carpeta, ref mensaje));
+            XElement xml = XDocument.Load(Path.Combine(carpeta, remision.Folio + ".xml")).Root;
+            Assert.Equal(Path.Combine(carpeta, remision.Folio + ".xml"), mensaje);
+            Assert.Equal((remision.Folio, "J41", "Cliente J41", 232.0), ((string)xml.Attribute("Folio"), (string)xml.Attribute("Cliente"),
+                         (string)xml.Attribute("Nombre"), (double)xml.Attribute("Total")));
+            XElement partida = xml.Element("Partida");
+            Assert.Equal(("J41", "Producto J41", 2.0, 100.0), ((string)partida.Attribute("Producto"), (string)partida.Attribute("Descripcion"),
+                         (double)partida.Attribute("Cantidad"), (double)partida.Attribute("Precio")));
+
+            Assert.False(controller.buildXml(null, carpeta, ref mensaje));
+            var lista = controller.getByFilter(DateTime.Today, DateTime.Today).ToList();
+            Assert.Equal(lista.Count, controller.buildXml(lista, carpeta));
+            Assert.Equal(lista.Count, Directory.GetFiles(carpeta, "*.xml").Length);
         }
 
         [Fact]

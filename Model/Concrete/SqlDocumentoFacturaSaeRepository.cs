@@ -55,13 +55,14 @@ namespace Model.Concrete
         /// <summary>Writes the header and the lines; every line starts with all its quantity pending (PXS).</summary>
         public void insert(DocumentoBaseFactura documento)
         {
-            execute($"INSERT INTO FACT{Tipo} (CVE_DOC, CVE_CLPV, CVE_VEND, STATUS, FECHA_DOC, CAN_TOT, DES_TOT, IMP_TOT1, IMP_TOT4, IMPORTE, NUM_ALMA, OBS) " +
-                    "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11)",
+            execute($"INSERT INTO FACT{Tipo} (CVE_DOC, CVE_CLPV, CVE_VEND, STATUS, FECHA_DOC, CAN_TOT, DES_TOT, IMP_TOT1, IMP_TOT4, IMPORTE, " +
+                    "NUM_ALMA, OBS) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11)",
                     documento.Folio, documento.ClaveCliente, documento.ClaveVendedor, ACTIVO, documento.FechaDocumento, documento.Subtotal,
                     documento.DescuentoTotal, documento.IepsTotal, documento.IvaTotal, documento.Total, documento.NumeroAlmacen, documento.Observacion.Content);
             int numero = 0;
             foreach (DocumentoBaseFactura_Partida p in documento.Partidas)
-                execute($"INSERT INTO PAR_FACT{Tipo} (CVE_DOC, NUM_PAR, CVE_ART, CANT, PXS, PREC, COST, DESC1, COMI, IMPU1, IMPU4, NUM_ALM, UNI_VENTA, TIPO_PROD, CVE_ESQ, OBS, DOC_ANT, PAR_ANT, TIP_ANT) " +
+                execute($"INSERT INTO PAR_FACT{Tipo} (CVE_DOC, NUM_PAR, CVE_ART, CANT, PXS, PREC, COST, DESC1, COMI, IMPU1, IMPU4, NUM_ALM, " +
+                        "UNI_VENTA, TIPO_PROD, CVE_ESQ, OBS, DOC_ANT, PAR_ANT, TIP_ANT) " +
                         "VALUES (@p0, @p1, @p2, @p3, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17)",
                         documento.Folio, ++numero, p.Producto, p.Cantidad, p.PrecioUnitario, p.Costo, p.Descuento, p.Comision, p.Ieps, p.Iva,
                         p.NumeroAlmacen, p.Unidad, p.TipoProd, p.Esquema, p.Observacion.Content, p.DocumentoAnterior, p.PartidaAnterior, p.TipoDocumentoAnterior);

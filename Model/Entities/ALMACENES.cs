@@ -7,5 +7,11 @@ namespace Model.Entities
     {
         public int CVE_ALM { get; set; }
         public string DESCR { get; set; }
+
+        /// <summary>How a warehouse list (DialogSelectedMultialmacen) shows it.</summary>
+        public override string ToString()
+        {
+            return CVE_ALM + " " + DESCR;
+        }
     }
 }

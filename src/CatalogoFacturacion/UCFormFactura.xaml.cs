@@ -120,6 +120,8 @@ namespace Sylania.CatalogoFacturacion
                         flag = controller.save(factura, usuario);
                         if (flag)
                         {
+                            // Saved: it can be reprinted or cancelled, not saved again.
+                            VMFacturaSae.IsModeUpdate = true;
                             // 5. Generar pdf e imprimir
                             var nameArchivoPdf = getPath();
                             var printResult = controller.printPdf(VMFacturaSae.FacturaSae, nameArchivoPdf);

@@ -271,6 +271,7 @@ namespace Sylania.CatalogoFacturacion
                     // they stay on a cleared form, ready for the next document.
                     ucChildFormRemision.VMFacturaRemisionSae = null;
                     ucChildFormRemision.Reset();
+                    ucChildRemisiones.Loading = true;
                 }
             }
             else
@@ -294,6 +295,7 @@ namespace Sylania.CatalogoFacturacion
                 {
                     ucChildFormDevolucion.VMFacturaDevolucionSae = null;
                     ucChildFormDevolucion.Reset();
+                    ucChildDevoluciones.Loading = true;
                 }
             }
             else 
@@ -561,6 +563,7 @@ namespace Sylania.CatalogoFacturacion
                             // The success message only appears when Cancel returns true. A failure
                             // gets no message from this handler.
                             MessageBox.Show("La factura ha sido cancelada con éxito.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            ucChildFacturas.Loading = true;
 
                         }
 
@@ -596,6 +599,7 @@ namespace Sylania.CatalogoFacturacion
                         if (success)
                         {
                             MessageBox.Show("La remisión ha sido cancelada con éxito.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            ucChildRemisiones.Loading = true;
 
                         }
 
@@ -630,6 +634,7 @@ namespace Sylania.CatalogoFacturacion
                         if (success)
                         {
                             MessageBox.Show("La devolución de compra ha sido cancelada con éxito.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            ucChildDevoluciones.Loading = true;
 
                         }
 

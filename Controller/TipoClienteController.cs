@@ -1,11 +1,12 @@
 using Model.Entities;
 using Model.Mock;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Controller
 {
     /// <summary>
-    /// The customer types to pick from.
+    /// The customer categories, and one by its short key (Clasf; null for none).
     /// </summary>
     public class TipoClienteController
     {
@@ -19,6 +20,11 @@ namespace Controller
         public IEnumerable<TipoCliente> getTipos()
         {
             return repository.getAll();
+        }
+
+        public TipoCliente getTipoCliente(string clasf)
+        {
+            return repository.getAll().FirstOrDefault(t => t.Clasf == clasf);
         }
     }
 }

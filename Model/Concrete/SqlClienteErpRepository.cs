@@ -27,5 +27,15 @@ namespace Model.Concrete
             return (string)scalar("SELECT CLAVE FROM clienteerp WHERE TRIM(RFC) = TRIM(@p0) AND TIPO_EMPRESA = @p1 ORDER BY CLAVE LIMIT 1",
                                   rfc, ClienteErp.TIPO_MATRIZ) ?? "";
         }
+
+        public List<ClienteErp> filter(string texto)
+        {
+            return query<ClienteErp>("SELECT * FROM clienteerp WHERE CLAVE ILIKE @p0 OR NOMBRE ILIKE @p0 ORDER BY CLAVE", "%" + texto + "%");
+        }
+
+        public string getTipoCliente(string claveClienteSae)
+        {
+            return (string)scalar("SELECT TIPO_CLIENTE FROM clienteerp WHERE CLAVE = @p0", claveClienteSae);
+        }
     }
 }

@@ -16,6 +16,7 @@ namespace Model.Entities
         public string TIPO_DOC { get; set; }
         public string REFER { get; set; }
         public string CLAVE_CLPV { get; set; }
+        public string VEND { get; set; }
         public float CANT { get; set; }
         public float COSTO { get; set; }
         public float PRECIO { get; set; }

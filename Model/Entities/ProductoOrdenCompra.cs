@@ -22,6 +22,14 @@ namespace Model.Entities
         public float IVA { get; set; }
         public float IEPS { get; set; }
 
+        public double CostoPorUnidad { get; set; }
+        public double UnidadEmpaque { get; set; }
+        public string ClaveCategoriaProveedor { get; set; }
+        public double COSTO_PROM { get; set; }
+        public double EXIST { get; set; }
+        public string TipoProducto { get; set; }
+        public PreciosProducto Precios { get; set; }
+
         public override string ToString()
         {
             return Clave;

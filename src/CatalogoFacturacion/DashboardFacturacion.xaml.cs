@@ -3,27 +3,18 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.ComponentModel;
-using System.Data.Linq;
 
 using Sylania.Catalogos;
-using Fenix.Utils;
 using Sylania.CatalogoCompras;
-using PresentationControls;
 using Microsoft.Win32;
 using System.Windows.Controls.Ribbon;
 
 using Model;
 using Model.Entities;
 using DiezFenix.Porys.DataAccess;
-using DiezFenix.Porys.DataAccess.Entities;
-using DiezFenix.Porys.DataAccess.Controller;
-using DiezFenix.Porys.UI.Filter.Generic.UCFilter;
-using DiezFenix.Porys.PrintManager;
-using DiezFenix.Porys.DataAccess.Query;
 
 using Controller;
 using Controller.FaseII;
-using DiezFenix.Porys.DataAccess.Controller.FaseII;
 
 namespace Sylania.CatalogoFacturacion
 {
@@ -280,6 +271,7 @@ namespace Sylania.CatalogoFacturacion
                     // they stay on a cleared form, ready for the next document.
                     ucChildFormRemision.VMFacturaRemisionSae = null;
                     ucChildFormRemision.Reset();
+                    ucChildRemisiones.Loading = true;
                 }
             }
             else
@@ -303,6 +295,7 @@ namespace Sylania.CatalogoFacturacion
                 {
                     ucChildFormDevolucion.VMFacturaDevolucionSae = null;
                     ucChildFormDevolucion.Reset();
+                    ucChildDevoluciones.Loading = true;
                 }
             }
             else 
@@ -570,6 +563,7 @@ namespace Sylania.CatalogoFacturacion
                             // The success message only appears when Cancel returns true. A failure
                             // gets no message from this handler.
                             MessageBox.Show("La factura ha sido cancelada con éxito.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            ucChildFacturas.Loading = true;
 
                         }
 
@@ -605,6 +599,7 @@ namespace Sylania.CatalogoFacturacion
                         if (success)
                         {
                             MessageBox.Show("La remisión ha sido cancelada con éxito.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            ucChildRemisiones.Loading = true;
 
                         }
 
@@ -639,6 +634,7 @@ namespace Sylania.CatalogoFacturacion
                         if (success)
                         {
                             MessageBox.Show("La devolución de compra ha sido cancelada con éxito.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            ucChildDevoluciones.Loading = true;
 
                         }
 

@@ -5,14 +5,12 @@ using System.Windows.Controls.Primitives;
 namespace Sylania.Helpers
 {
     /// <summary>
-    /// Reaches the cells of a DataGrid by row and column index.
+    /// Reaches the cells of a DataGrid by row and column to focus or select them.
     /// </summary>
     public static class DataGridHelper
     {
-        /// <summary>
-        /// The cell of a row at a column, scrolled into view if needed; null when the row is not realised.
-        /// </summary>
-        public static DataGridCell GetCell(DataGrid grid, DataGridRow row, int column)
+        /// <summary>The cell of the row at the column's display index; null while it is not generated.</summary>
+        public static DataGridCell GetCell(DataGrid dataGrid, DataGridRow row, int columnDisplayIndex)
         {
             if (row == null)
                 return null;
@@ -22,33 +20,36 @@ namespace Sylania.Helpers
                 row.ApplyTemplate();
                 presenter = new VisualChildren<DataGridCellsPresenter>().Find(row).FirstOrDefault();
             }
-            if (presenter == null)
-                return null;
-            var cell = presenter.ItemContainerGenerator.ContainerFromIndex(column) as DataGridCell;
-            if (cell == null)
-            {
-                grid.ScrollIntoView(row.Item, grid.Columns[column]);
-                cell = presenter.ItemContainerGenerator.ContainerFromIndex(column) as DataGridCell;
-            }
-            return cell;
+            DataGridColumn column = dataGrid.Columns.FirstOrDefault(c => c.DisplayIndex == columnDisplayIndex);
+            return column == null ? null : presenter?.ItemContainerGenerator.ContainerFromIndex(dataGrid.Columns.IndexOf(column)) as DataGridCell;
         }
 
-        /// <summary>
-        /// Selects and focuses the cell at a row and column index, bringing the row into view first.
-        /// </summary>
-        public static void SelectCellByIndex(DataGrid grid, int rowIndex, int columnIndex)
+        /// <summary>Makes the cell current and focuses it; false when the row or the cell does not exist.</summary>
+        public static bool SelectCellByIndex(DataGrid dataGrid, int rowIndex, int columnIndex)
         {
-            if (rowIndex < 0 || rowIndex >= grid.Items.Count)
+            if (rowIndex < 0 || rowIndex >= dataGrid.Items.Count)
+                return false;
+            dataGrid.ScrollIntoView(dataGrid.Items[rowIndex]);
+            dataGrid.UpdateLayout();
+            DataGridCell cell = GetCell(dataGrid, dataGrid.ItemContainerGenerator.ContainerFromIndex(rowIndex) as DataGridRow, columnIndex);
+            if (cell == null)
+                return false;
+            dataGrid.SelectedIndex = rowIndex;
+            dataGrid.CurrentCell = new DataGridCellInfo(cell);
+            return cell.Focus();
+        }
+
+        /// <summary>Focuses the text box of that name in the row, selecting its text.</summary>
+        public static void SelectTextboxInCellByNameTextBox(DataGrid dataGrid, int rowIndex, string textBoxName)
+        {
+            if (rowIndex < 0 || rowIndex >= dataGrid.Items.Count)
                 return;
-            grid.ScrollIntoView(grid.Items[rowIndex]);
-            grid.UpdateLayout();
-            DataGridCell cell = GetCell(grid, grid.ItemContainerGenerator.ContainerFromIndex(rowIndex) as DataGridRow, columnIndex);
-            if (cell != null)
-            {
-                grid.SelectedCells.Clear();
-                cell.IsSelected = true;
-                cell.Focus();
-            }
+            dataGrid.ScrollIntoView(dataGrid.Items[rowIndex]);
+            dataGrid.UpdateLayout();
+            TextBox textBox = new VisualChildren<TextBox>().Find(dataGrid.ItemContainerGenerator.ContainerFromIndex(rowIndex) as DataGridRow)
+                                                           .FirstOrDefault(t => t.Name == textBoxName);
+            textBox?.Focus();
+            textBox?.SelectAll();
         }
     }
 }

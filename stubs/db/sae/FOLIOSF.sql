@@ -1,1 +1,5 @@
-CREATE TABLE FOLIOSF (TIP_DOC varchar(1), SERIE varchar(10), ULT_DOC integer);
+CREATE TABLE FOLIOSF (
+    TIP_DOC varchar(1) PRIMARY KEY,
+    SERIE varchar(10) DEFAULT '',
+    ULT_DOC int DEFAULT 0
+);

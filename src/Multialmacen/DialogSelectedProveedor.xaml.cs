@@ -1,7 +1,3 @@
-using Fenix.Dialogs;
-using Model;
-using Model.ConcreteSae7;
-using Model.Entities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,6 +1,4 @@
-using Controller;
 using Controller.FaseII;
-using BelvoNo.Porys.UI;
 using Microsoft.Win32;
 using Model.Entities;
 using System;

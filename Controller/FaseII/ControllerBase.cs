@@ -1,0 +1,55 @@
+using Model.Shared;
+using System;
+
+namespace Controller.FaseII
+{
+    /// <summary>
+    /// Keeps the text of the last failure, which the screens read through getLog after a false result, and runs
+    /// work inside one transaction.
+    /// </summary>
+    public abstract class ControllerBase
+    {
+        private string log = "";
+
+        public string getLog()
+        {
+            return log;
+        }
+
+        /// <summary>True when the work ran; false, with its message in the log, when it threw.</summary>
+        protected bool intentar(Action trabajo)
+        {
+            try
+            {
+                trabajo();
+                return true;
+            }
+            catch (Exception e)
+            {
+                log = e.Message;
+                return false;
+            }
+        }
+
+        /// <summary>Runs the work on one connection and commits it, or rolls it all back when it throws.</summary>
+        protected bool enTransaccion(Action<ISqlConnectionDB> trabajo)
+        {
+            TransactionSqlConnectionDB connection = null;
+            bool ok = intentar(() =>
+            {
+                connection = new TransactionSqlConnectionDB();
+                trabajo(connection);
+                connection.commit();
+            });
+            if (!ok && connection != null)
+                intentar(connection.rollback);
+            connection?.close();
+            return ok;
+        }
+
+        protected void fallar(string mensaje)
+        {
+            log = mensaje;
+        }
+    }
+}

@@ -9,17 +9,25 @@ namespace Model.ConcreteSae7
     {
         public SqlReporteMultialmacenRepository(ISqlConnectionDB connection = null) : base(connection, c => c.SAE) { }
 
+        private const string SELECT =
+            "SELECT i.cve_art, i.descr, i.lin_prod, i.uni_med, i.uni_emp, i.tipo_ele, i.costo_prom, i.ult_costo, i.cve_esqimpu, " +
+            "i.exist, i.cve_prov, i.cve_provcat, e.iva, e.ieps, p.precio, " +
+            "(SELECT exist FROM mult WHERE cve_art = i.cve_art AND cve_alm = 1) AS exist01, " +
+            "(SELECT exist FROM mult WHERE cve_art = i.cve_art AND cve_alm = 2) AS exist02, " +
+            "(SELECT exist FROM mult WHERE cve_art = i.cve_art AND cve_alm = 3) AS exist03, " +
+            "(SELECT exist FROM mult WHERE cve_art = i.cve_art AND cve_alm = 4) AS exist04 " +
+            "FROM inve i LEFT JOIN impu e ON e.clave = i.cve_esqimpu::varchar " +
+            "LEFT JOIN precio_x_prod p ON p.cve_art = i.cve_art AND p.cve_precio = 1 ";
+
         public IEnumerable<RegistroReporteMultialmacen> getAll()
         {
-            return query<RegistroReporteMultialmacen>(
-                "SELECT i.cve_art, i.descr, i.lin_prod, i.uni_med, i.uni_emp, i.tipo_ele, i.costo_prom, i.ult_costo, i.cve_esqimpu, " +
-                "i.exist, i.cve_prov, i.cve_provcat, e.iva, e.ieps, p.precio, " +
-                "(SELECT exist FROM mult WHERE cve_art = i.cve_art AND cve_alm = 1) AS exist01, " +
-                "(SELECT exist FROM mult WHERE cve_art = i.cve_art AND cve_alm = 2) AS exist02, " +
-                "(SELECT exist FROM mult WHERE cve_art = i.cve_art AND cve_alm = 3) AS exist03, " +
-                "(SELECT exist FROM mult WHERE cve_art = i.cve_art AND cve_alm = 4) AS exist04 " +
-                "FROM inve i LEFT JOIN impu e ON e.clave = i.cve_esqimpu::varchar " +
-                "LEFT JOIN precio_x_prod p ON p.cve_art = i.cve_art AND p.cve_precio = 1 ORDER BY i.cve_art");
+            return query<RegistroReporteMultialmacen>(SELECT + "ORDER BY i.cve_art");
+        }
+
+        /// <summary>One product, or null when the key does not exist.</summary>
+        public RegistroReporteMultialmacen getBy(string cveArt)
+        {
+            return first<RegistroReporteMultialmacen>(SELECT + "WHERE i.cve_art = @p0", cveArt);
         }
     }
 }

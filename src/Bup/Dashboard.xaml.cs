@@ -1,10 +1,5 @@
-using Sylania.Bup;
-using Sylania.CatalogoFacturacion;
 using Sylania.Catalogos;
-using Sylania.Helpers;
-using Sylania.Sucursales;
 using Sylania.ViewModel;
-using System.Windows.Controls.Ribbon;
 using Model.Entities;
 using System;
 using System.Collections.ObjectModel;

@@ -205,14 +205,14 @@ namespace Sylania.Bup
                 bool? selectedProduct = dbp.ShowDialog();
                 if (selectedProduct == true)
                 {
-                    ProductoOrdenCompra resultado = dbp.SelectedItem;
+                    Model.Entities.ProductoOrdenCompra resultado = dbp.SelectedItem;
                     AdapterProductoOrdenCompra.ConvertTo(resultado, producto);
                     producto.IsAssigned = true;
                 }
             }
             else
             {
-                ProductoOrdenCompra resultado = dbp.buscarProducto(claveProducto);
+                Model.Entities.ProductoOrdenCompra resultado = dbp.buscarProducto(claveProducto);
                 AdapterProductoOrdenCompra.ConvertTo(resultado, producto);
                 producto.IsAssigned = true;
             }

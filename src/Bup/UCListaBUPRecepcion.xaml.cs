@@ -5,15 +5,9 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Controller;
-using Controller.BulkUpdater;
 using Controller.FaseII;
-using PresentationResources.Components.Tables;
-using Fenix.DataLoaders;
-using Fenix.Components;
-using Sylania.ViewModel;
 using Model.Entities;
 using System.Linq;
-using PresentationResources.Components.Window;
 
 
 namespace Sylania.Bup

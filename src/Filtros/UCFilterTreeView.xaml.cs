@@ -1,4 +1,3 @@
-using Controller;
 using Controller.FaseII;
 using Sylania.Catalogos;
 using Model.Entities;
@@ -133,10 +132,10 @@ namespace Sylania.Filtros
         private void expandNode(RootItemSelectable rootNode)
         {
             // The container only exists once the TreeView has generated it. Before layout, or for
-            // a root not in the tree, ContainerFromItem returns null and setting IsExpanded
-            // throws.
+            // a root not in the tree, ContainerFromItem returns null; the view's item style then
+            // expands the roots.
             TreeViewItem item = treeFilter.ItemContainerGenerator.ContainerFromItem(rootNode) as TreeViewItem;
-            item.IsExpanded = true;
+            if (item != null) item.IsExpanded = true;
         }
 
         private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)

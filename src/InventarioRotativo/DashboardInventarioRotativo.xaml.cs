@@ -1,7 +1,4 @@
 using Sylania.Zentedor;
-using Sylania.Linea;
-using Model.Entities;
-using Model.POCO;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using System.Windows.Controls.Ribbon;
 using System.ComponentModel;
 
 namespace Sylania.InventarioRotativo

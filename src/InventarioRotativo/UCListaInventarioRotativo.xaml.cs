@@ -1,5 +1,4 @@
 using Sylania.Helpers;
-using Sylania.ViewModel;
 using Model.Entities;
 using System;
 using System.Collections.Generic;

@@ -192,15 +192,15 @@ namespace Sylania.Multialmacen
             return productos;
         }
 
-        public List<InventarioRotativo> createProducts_InventarioRotativo( List<RegistroReporteMultialmacen> registros )
+        public List<Model.Entities.InventarioRotativo> createProducts_InventarioRotativo( List<RegistroReporteMultialmacen> registros )
         {
-            List<InventarioRotativo> productos = registros.Select( r => createProductoInventarioRotativo( r ) ).ToList();
+            List<Model.Entities.InventarioRotativo> productos = registros.Select( r => createProductoInventarioRotativo( r ) ).ToList();
             return productos;
         }
 
-        private InventarioRotativo createProductoInventarioRotativo( RegistroReporteMultialmacen registro )
+        private Model.Entities.InventarioRotativo createProductoInventarioRotativo( RegistroReporteMultialmacen registro )
         {
-            InventarioRotativo producto = new InventarioRotativo()
+            Model.Entities.InventarioRotativo producto = new Model.Entities.InventarioRotativo()
             {
                 CVE_ART = registro.CVE_ART,
                 DESCR = registro.DESCR,

@@ -143,8 +143,7 @@ namespace Sylania.Multialmacen
         }
         /// <summary>
         /// Rebuilds the three root nodes from a saved favourite. Each of its index properties must
-        /// lie between 0 and 2, and slots not set by the favourite stay null. The list is returned
-        /// even when nothing was applied.
+        /// lie between 0 and 2. Null is returned when nothing was applied.
         /// </summary>
         public List<RootItemSelectable> applyFilters(FiltroFavorito filtro)
         {
@@ -174,7 +173,7 @@ namespace Sylania.Multialmacen
                 datagridReporte.ItemsSource = ListaActual;
             }
 
-            return root;
+            return root[0] == null ? null : root;
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using Controller.FaseII;
-using Sylania.Catalogos;
 using Sylania.CatalogoCompras;
 using Sylania.ViewModel;
 using System.ComponentModel;

@@ -1,7 +1,5 @@
 using Controller.FaseII;
-using Model.Abstract;
 using Model.Concrete;
-using Model.Concrete.Search;
 using Model.Entities;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,15 +1,9 @@
-using Controller;
 using Controller.FaseII;
-using DiezFenix.Porys.UI;
 using Sylania.CatalogoFacturacion;
 using Sylania.Helpers;
-using Sylania.ProductoOrdenCompra;
-using Sylania.Properties;
 using Sylania.Proveedor;
 using Sylania.Reports;
 using Sylania.ViewModel;
-using Model.Abstract;
-using Model.Concrete;
 using Model.Entities;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
-using Controller;
 using Controller.FaseII;
 using Sylania.Helpers;
-using Sylania.Reports;
 using Model.Entities;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 
 using Model.Entities;
 using Controller.FaseII;
-using Model.ModelView;
 
 namespace Sylania.Traspasos
 {

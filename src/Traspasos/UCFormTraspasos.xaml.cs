@@ -1,6 +1,5 @@
 using Sylania.CatalogoFacturacion;
 using Sylania.Helpers;
-using Sylania.Model;
 using Sylania.Multialmacen;
 using Sylania.Orden;
 using Sylania.Reports;
@@ -168,13 +167,13 @@ namespace Sylania.Traspasos
             if (isValidForSave())
             {
 
-                // Unlike an outgoing transfer, an incoming one offers the existing remarks, but
-                // the edited text is not copied back before saving.
+                // Unlike an outgoing transfer, an incoming one offers the existing remarks.
                 Observacion observacion = new Observacion() { Content = this.VMTraspasoSae.TraspasoSae.Observaciones};
                 Window owner = Window.GetWindow(this);
 
                 if (DialogObservaciones.showDialogObservacion(observacion, owner))
                 {
+                    this.VMTraspasoSae.TraspasoSae.Observaciones = observacion.Content;
                     isSave = controller.saveEntrada(this.VMTraspasoSae.TraspasoSae);
 
                     if (isSave)
@@ -412,13 +411,13 @@ namespace Sylania.Traspasos
 
                 if (dialog.ShowDialog() == true)
                 {
-                    ProductoOrdenCompra po = dialog.SelectedItem;
+                    Model.Entities.ProductoOrdenCompra po = dialog.SelectedItem;
                     addProductoToDatagrid(po, producto);
                 }
             }
             else
             {
-                ProductoOrdenCompra po = dialog.buscarProducto(claveProducto);
+                Model.Entities.ProductoOrdenCompra po = dialog.buscarProducto(claveProducto);
                 addProductoToDatagrid(po, producto);
             }
 
@@ -428,7 +427,7 @@ namespace Sylania.Traspasos
         /// Copies the product into the line, marks it assigned and moves the cursor to the last
         /// column, where Return goes on to the next line.
         /// </summary>
-        private void addProductoToDatagrid(ProductoOrdenCompra item, AltaTraspasoSae_Partida producto)
+        private void addProductoToDatagrid(Model.Entities.ProductoOrdenCompra item, AltaTraspasoSae_Partida producto)
         {
 
             AdapterProductoOrdenCompra.ConvertTo(item, producto);

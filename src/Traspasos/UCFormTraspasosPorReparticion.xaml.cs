@@ -1,9 +1,6 @@
 using Controller.FaseII;
 using Sylania.Orden;
 using Model.Entities;
-using Model.Factory;
-using Model.VBMapSDK;
-using Model.VBSDK.Xabre.Intelisis.VB.Sapia.Risetrak.Tarea;
 using System;
 using System.Collections.Generic;
 using System.Linq;

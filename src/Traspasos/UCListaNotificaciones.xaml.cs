@@ -81,9 +81,11 @@ namespace Sylania.Traspasos
             int importCounter = 0;
             foreach (var item in selectedItems)
             {
-                // Every row is an AltaTraspasoSae, because the grid is bound to that list.
+                // Every row is an AltaTraspasoSae, because the grid is bound to that list; it is
+                // turned into its entry with its remote lines, as the double-click does.
                 AltaTraspasoSae currentItem = (AltaTraspasoSae)item;
-                if (controller.saveEntrada(currentItem))
+                currentItem.Partidas = this.controller.getPartidasRemotas(currentItem.Id);
+                if (controller.saveEntrada(ViewModel.VMTraspasoSae.createEntrada(currentItem).TraspasoSae))
                 {
                     importCounter++;
                 }

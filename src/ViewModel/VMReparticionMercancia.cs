@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Fenix.Model.Entities;
-using Fenix.Model.Helpers;
+using Model.Entities;
 using System.Linq;
 
 namespace Sylania.ViewModel
@@ -52,7 +51,7 @@ namespace Sylania.ViewModel
         /// <summary>
         /// Only the supplier key is stored; a null supplier throws.
         /// </summary>
-        public void addProveedor(Proveedor itemSeleccionado)
+        public void addProveedor(Model.Entities.Proveedor itemSeleccionado)
         {
             ReparticionMercancia.Proveedor = itemSeleccionado.Clave;
         }

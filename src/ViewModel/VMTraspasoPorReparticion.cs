@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Model.Entities;
 using System.Collections.ObjectModel;
-using Sylania.Catalogos;
-using System.Windows;
-using Model;
-using Sylania.ValidationRules;
-using System.Windows.Controls;
 namespace Sylania.ViewModel
 {
     /// <summary>
@@ -88,15 +83,13 @@ namespace Sylania.ViewModel
         {
             foreach (AltaTraspasoSae_PartidaReparticion pXReparticion in Partidas)
             {
-                // The match is by product and by the quantity that was already on the branch line,
-                // so it only finds the line while the quantity in the merged row still equals it;
-                // if two lines share product and quantity, the first one is used.
-                AltaTraspasoSae_Partida partidaCM = traspasoCM.Partidas.Where(pr => pr.Producto == pXReparticion.Producto && pr.Cantidad == pXReparticion.CantidadCM).FirstOrDefault();
-                AltaTraspasoSae_Partida partidaCB = traspasoCB.Partidas.Where(pr => pr.Producto == pXReparticion.Producto && pr.Cantidad == pXReparticion.CantidadCB).FirstOrDefault();
-                AltaTraspasoSae_Partida partidaFM = traspasoFM.Partidas.Where(pr => pr.Producto == pXReparticion.Producto && pr.Cantidad == pXReparticion.CantidadFM).FirstOrDefault();
+                // The branch lines were built in the same order as the merged rows, so the line
+                // is found by position (the quantity may have been edited in the merged row).
+                int indice = Partidas.IndexOf(pXReparticion);
+                AltaTraspasoSae_Partida partidaCM = traspasoCM.Partidas.ElementAt(indice);
+                AltaTraspasoSae_Partida partidaCB = traspasoCB.Partidas.ElementAt(indice);
+                AltaTraspasoSae_Partida partidaFM = traspasoFM.Partidas.ElementAt(indice);
 
-                // When no line matches, FirstOrDefault gives null, and both this call and the
-                // quantity assignment below then throw NullReferenceException.
                 copyDatosPartida(partidaCM, pXReparticion);
                 copyDatosPartida(partidaCB, pXReparticion);
                 copyDatosPartida(partidaFM, pXReparticion);

@@ -53,6 +53,7 @@ namespace Tests
             BoletinUnico guardado = controller.getBoletinesCreados().Single(b => b.Folio == vm.Bup.Folio);
             Assert.Equal(("16,26", true, false), (guardado.NumeroSucursales, guardado.Productos.Single().AplicaSucursal16, guardado.Productos.Single().AplicaSucursal23));
             Assert.Equal(vm.Bup.Folio + 1, controller.getLastFolio());
+            Assert.False(controller.save(guardado));
             string pdf = Path.Combine(Path.GetTempPath(), "bup.pdf");
             Assert.True(controller.printPdf(guardado, pdf));
             Assert.StartsWith("%PDF", File.ReadAllText(pdf));

@@ -32,6 +32,8 @@ namespace Tests
             Assert.Equal(folio, reparticion.Folio);
             Assert.Equal(8f, controller.getPartidasBy(folio).Sum(p => p.CantidadTotal));
             Assert.True(controller.printPdf(reparticion, Path.Combine(Path.GetTempPath(), "reparticion.pdf")));
+            Assert.False(controller.save(reparticion));
+            Assert.Contains("ya está guardada", controller.getLog());
 
             // UCFormTraspasosPorReparticion: link the distribution, edit a quantity in the merged grid, save.
             var enlace = EnlaceDocumentosTraspasoController.getInstance();

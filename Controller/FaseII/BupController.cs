@@ -31,9 +31,9 @@ namespace Controller.FaseII
 
         public bool save(BoletinUnico boletin)
         {
-            if (boletin.Productos.Count == 0)
+            if (boletin.Productos.Count == 0 || boletin.Id > 0)
             {
-                fallar("El boletín no tiene productos.");
+                fallar(boletin.Id > 0 ? "El boletín " + boletin.Folio + " ya está guardado." : "El boletín no tiene productos.");
                 return false;
             }
             return enTransaccion(c =>

@@ -40,9 +40,9 @@ namespace Controller.FaseII
 
         public bool save(AltaReparticionMercancia reparticion)
         {
-            if (reparticion.Partidas.Count == 0)
+            if (reparticion.Partidas.Count == 0 || reparticion.Id > 0)
             {
-                fallar("La repartición no tiene partidas.");
+                fallar(reparticion.Id > 0 ? "La repartición " + reparticion.Folio + " ya está guardada." : "La repartición no tiene partidas.");
                 return false;
             }
             return enTransaccion(c => new SqlReparticionMercanciaRepository(c).save(reparticion));

@@ -25,8 +25,8 @@ namespace Sylania.Bup
         private int INDEX_RECEPCION = 1;
         public ObservableCollection<BoletinUnico_Producto> ProductosDefault { get; set; }
         /// <summary>
-        /// When true, the next ribbon tab change opens a new bulletin form instead of switching
-        /// tabs, and the flag is then cleared.
+        /// When true, the window opens on a new bulletin form (with ProductosDefault), and the flag
+        /// is then cleared.
         /// </summary>
         public bool OpenAsFormSave { get; set; }
 
@@ -75,6 +75,11 @@ namespace Sylania.Bup
             // Attaches the ribbon handler after the list is shown, so selection changes raised
             // while loading are not handled.
             addChildToMainGrid(ucChildBups);
+            if (OpenAsFormSave)
+            {
+                loadForm();
+                OpenAsFormSave = false;
+            }
             Ribbon.SelectionChanged += Ribbon_SelectionChanged;
         }
 
@@ -115,17 +120,10 @@ namespace Sylania.Bup
         /// </summary>
         private void loadForm()
         {
-            // The null-conditional yields null when ProductosDefault is null, and null >= 0 is
-            // false, so this only checks that the collection exists; an empty collection still
-            // passes.
-            if (ProductosDefault?.Count >= 0)
-            {
-                ucChildFormBup.VMBup = new VMBup(null);
+            ucChildFormBup.VMBup = new VMBup(null);
+            if (ProductosDefault != null)
                 ucChildFormBup.VMBup.addProductos(ProductosDefault);
-                ucChildFormBup.VMBup.Bup.Folio = controller.getLastFolio();
-            }
-            // IsSave is set even when ProductosDefault is null, in which case the form keeps
-            // whatever VMBup it already holds.
+            ucChildFormBup.VMBup.Bup.Folio = controller.getLastFolio();
             ucChildFormBup.IsSave = true;
             addChildToMainGrid(ucChildFormBup);
             IsModeForm = true;

@@ -32,14 +32,14 @@ namespace Sylania.Bup
         }
 
         /// <summary>
-        /// With no view model, a new editable bulletin is created with a default set of branches; a
-        /// view model set by the dashboard leaves the grid read-only.
+        /// With no view model, or a new one, an editable bulletin gets the next folio and a default
+        /// set of branches; a saved bulletin set by the dashboard leaves the grid read-only.
         /// </summary>
         private void UCFormBUP_Loaded(object sender, RoutedEventArgs e)
         {
-            if (VMBup == null)
+            if (VMBup == null || VMBup.Bup.Id == 0)
             {
-                VMBup = new VMBup(null);
+                VMBup = VMBup ?? new VMBup(null);
                 VMBup.Bup.Folio = controller.getLastFolio();
                 mainGrid.IsEnabled = true;
                 VMBup.setSucursales(new List<string>() { "16", "23", "26" });

@@ -61,6 +61,7 @@ namespace Sylania.Bup
 
         public void saveAll()
         {
+            if (cache == null) return;
             int current = 0;
             string errors = "";
             // Each bulletin is saved on its own, so one failure does not stop the rest; save

@@ -128,7 +128,7 @@ namespace Sylania.Multialmacen {
                 // dialog has already been accepted by then.
                 if (ucChildReporte.Cache.Count > 0)
                 {
-                    printByCodigoXls(path);
+                    printByCodigoXls(path, ucChildReporte.Cache);
                 }
                 else
                 {
@@ -141,8 +141,8 @@ namespace Sylania.Multialmacen {
             dialogSave.Filter = "Excel Worksheets 2007(*.xlsx)|*.xlsx";
             if (dialogSave.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
                 string path = dialogSave.FileName;
-                if (ucChildReporte.Cache.Count > 0) {
-                    printByCodigoXls(path);
+                if (ucChildReporteEYC.Cache?.Count > 0) {
+                    printByCodigoXls(path, ucChildReporteEYC.Cache);
                 }
                 else {
                     MessageBox.Show("No existen datos para realizar esta acción.", "FENIX", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -153,14 +153,14 @@ namespace Sylania.Multialmacen {
         /// Builds the workbook inside a progress dialog; result is set by Action and read by
         /// Callback, so Callback must run after Action finishes.
         /// </summary>
-        private void printByCodigoXls(string path) {
+        private void printByCodigoXls(string path, List<Model.Entities.RegistroReporteMultialmacen> registros) {
             Sylania.Zentedor.DialogProgress dialog = new Zentedor.DialogProgress();
             dialog.Owner = Window.GetWindow(this);
             bool result = false;
             dialog.Action = () =>
             {
                 // The timestamp is taken when the export runs, not when the report was loaded.
-                result = controller.buildXls(ucChildReporte.Cache, System.DateTime.Now, path);
+                result = controller.buildXls(registros, System.DateTime.Now, path);
             };
             dialog.Callback = () =>
             {

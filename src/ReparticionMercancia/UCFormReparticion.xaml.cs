@@ -47,6 +47,7 @@ namespace Sylania.ReparticionMercancia
             if (VMReparticionMercancia?.ReparticionMercancia?.Id <= 0)
             {
                 VMReparticionMercancia.ReparticionMercancia.Folio = controller.nextFolio();
+                mainGrid.IsEnabled = true;
             }
             else //SI NO, OBTENER SUS PARTIDAS DESDE LA bd
             {
@@ -64,6 +65,7 @@ namespace Sylania.ReparticionMercancia
         private void setPartidas()
         {
             var partidas = controller.getPartidasBy(VMReparticionMercancia.ReparticionMercancia.Folio);
+            VMReparticionMercancia.ReparticionMercancia.Partidas.Clear();
             VMReparticionMercancia.addPartidas(partidas.ToList());
         }
 

@@ -50,10 +50,11 @@ namespace Sylania.Traspasos
         /// <summary>
         /// Runs on every Loaded event, so the link dialog reopens each time the control is loaded
         /// again. Cancelling it leaves the grid empty and VMTXReparticion null, and a later save()
-        /// or imprimir() would then fail.
+        /// then saves nothing.
         /// </summary>
         private void UCFormTraspasosPorReparticion_Loaded(object sender, RoutedEventArgs e)
         {
+            VMTXReparticion = null;
             dgProductos.ItemsSource = null;
 
             DialogEnlaceDocumentosTraspaso dialogos = new DialogEnlaceDocumentosTraspaso(STR_TO_SEARCH_DEFAULT);
@@ -114,6 +115,7 @@ namespace Sylania.Traspasos
         public bool save()
         {
             bool result = false;
+            if (VMTXReparticion == null) return result;
             Observacion observacion = new Observacion();
             Window parent = Window.GetWindow(this);
             if(DialogObservaciones.showDialogObservacion(observacion, parent))

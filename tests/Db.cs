@@ -17,6 +17,8 @@ namespace Tests
         /// <summary>A product key no other test or run uses.</summary>
         public static string clave(string prefijo) => prefijo + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
 
+        public static object Erp(string sql, params object[] args) => scalar(sql, args);
+
         public static object scalar(string sql, params object[] args)
         {
             object value = Scalar(c => c.ERP, sql, args);

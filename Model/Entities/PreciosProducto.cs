@@ -5,6 +5,6 @@ namespace Model.Entities
     /// </summary>
     public class PreciosProducto
     {
-        public double PrecioPublico { get; set; }
+        public float PrecioPublico { get; set; }
     }
 }

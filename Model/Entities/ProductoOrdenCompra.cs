@@ -22,11 +22,11 @@ namespace Model.Entities
         public float IVA { get; set; }
         public float IEPS { get; set; }
 
-        public double CostoPorUnidad { get; set; }
-        public double UnidadEmpaque { get; set; }
+        public float CostoPorUnidad { get; set; }
+        public float UnidadEmpaque { get; set; }
         public string ClaveCategoriaProveedor { get; set; }
-        public double COSTO_PROM { get; set; }
-        public double EXIST { get; set; }
+        public float COSTO_PROM { get; set; }
+        public float EXIST { get; set; }
         public string TipoProducto { get; set; }
         public PreciosProducto Precios { get; set; }
 

@@ -1,15 +1,9 @@
-using Controller;
 using Controller.FaseII;
-using DiezFenix.Porys.UI;
 using Sylania.CatalogoFacturacion;
 using Sylania.Helpers;
-using Sylania.ProductoOrdenCompra;
-using Sylania.Properties;
 using Sylania.Proveedor;
 using Sylania.Reports;
 using Sylania.ViewModel;
-using Model.Abstract;
-using Model.Concrete;
 using Model.Entities;
 using System;
 using System.Collections.Generic;
@@ -53,6 +47,7 @@ namespace Sylania.ReparticionMercancia
             if (VMReparticionMercancia?.ReparticionMercancia?.Id <= 0)
             {
                 VMReparticionMercancia.ReparticionMercancia.Folio = controller.nextFolio();
+                mainGrid.IsEnabled = true;
             }
             else //SI NO, OBTENER SUS PARTIDAS DESDE LA bd
             {
@@ -70,6 +65,7 @@ namespace Sylania.ReparticionMercancia
         private void setPartidas()
         {
             var partidas = controller.getPartidasBy(VMReparticionMercancia.ReparticionMercancia.Folio);
+            VMReparticionMercancia.ReparticionMercancia.Partidas.Clear();
             VMReparticionMercancia.addPartidas(partidas.ToList());
         }
 

@@ -8,15 +8,16 @@ CREATE TABLE INVE (
     UNI_MED varchar(10),
     UNI_ALT varchar(10),
     FAC_CONV real,
-    UNI_EMP real,
-    TIPO_ELE char(1),
-    CVE_ESQIMPU int,
+    uni_emp numeric(18,4) DEFAULT 1,
+    tipo_ele varchar(1) DEFAULT 'P',
+    cve_esqimpu int DEFAULT 1,
     CVE_PRODSERV varchar(9),
     TIP_COSTEO char(1),
     CUENT_CONT varchar(28),
     CVE_PROV varchar(10),
     CATEGORIA varchar(10),
     EXIST double precision DEFAULT 0,
-    ULT_COSTO double precision,
-    COSTO_PROM double precision
+    ult_costo numeric(18,4) DEFAULT 0,
+    costo_prom numeric(18,4) DEFAULT 0,
+    cve_provcat varchar(10)
 );

@@ -2,6 +2,6 @@
 CREATE TABLE PRECIO_X_PROD (
     CVE_ART varchar(16),
     CVE_PRECIO int,
-    PRECIO real,
+    precio numeric(18,4) DEFAULT 0,
     PRIMARY KEY (CVE_ART, CVE_PRECIO)
 );

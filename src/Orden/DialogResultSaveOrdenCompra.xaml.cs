@@ -29,14 +29,14 @@ namespace Sylania.Orden
         /// Either order may be unused when its flag is false; the disabled buttons keep it from
         /// being exported.
         /// </summary>
-        private OrdenCompra ordenConIva;
-        private OrdenCompra ordenSinIva;
+        private Model.Entities.OrdenCompra ordenConIva;
+        private Model.Entities.OrdenCompra ordenSinIva;
         private string result;
 
         /// <summary>
         /// Constructor principal
         /// </summary>
-        public DialogResultSaveOrdenCompra(Controller.OrdenCompraController controller, OrdenCompra ordenConIva, OrdenCompra ordenSinIva, bool isSaveOrdenConIva, bool isSaveOrdenSinIva, string result)
+        public DialogResultSaveOrdenCompra(Controller.OrdenCompraController controller, Model.Entities.OrdenCompra ordenConIva, Model.Entities.OrdenCompra ordenSinIva, bool isSaveOrdenConIva, bool isSaveOrdenSinIva, string result)
         {
             this.controller = controller;
             this.isSaveOrdenConIva = isSaveOrdenConIva;
@@ -158,7 +158,7 @@ namespace Sylania.Orden
         /// Runs the export through DialogProgress: Action builds the file, then Callback shows the
         /// result.
         /// </summary>
-        private void printOrdenCompraPdf(string path, OrdenCompra orden)
+        private void printOrdenCompraPdf(string path, Model.Entities.OrdenCompra orden)
         {
             try
             {
@@ -206,7 +206,7 @@ namespace Sylania.Orden
         /// <summary>
         /// Unlike the PDF export, success only shows a confirmation; the Excel file is not opened.
         /// </summary>
-        private void printOrdenCompraXls(OrdenCompra orden, string path)
+        private void printOrdenCompraXls(Model.Entities.OrdenCompra orden, string path)
         {
             try
             {

@@ -1,5 +1,4 @@
 using DiezFenix.Porys.DataAccess;
-using Fenix.Search;
 using Model.Entities;
 using System.Windows;
 using System.Windows.Controls;

@@ -381,13 +381,13 @@ namespace Sylania.Orden
         }
 
         /// <summary>
-        /// The product being replaced is whatever row is selected in the grid, not necessarily the
-        /// row whose button was clicked. After the swap the list is re-sorted by NumeroPartida so
+        /// The product being replaced is the row whose button was clicked. After the swap the list
+        /// is re-sorted by NumeroPartida so
         /// the new product takes its place in order.
         /// </summary>
         private void btnReplaceProducto_Click(object sender, RoutedEventArgs e)
         {
-            Model.Entities.ProductoOrdenCompra productoActual = dgProductos.SelectedItem as Model.Entities.ProductoOrdenCompra;
+            Model.Entities.ProductoOrdenCompra productoActual = (sender as Button).DataContext as Model.Entities.ProductoOrdenCompra;
             TextBox textBox = getTextbox(sender);
             string claveProducto = textBox.Text;
             Model.Entities.ProductoOrdenCompra productoToReplace = controller.getProductoBy(claveProducto);

@@ -21,12 +21,12 @@ namespace Sylania.Orden {
         /// Set by reload; the print buttons pass it as is, so clicking before reload sends a null
         /// order to the controller.
         /// </summary>
-        private OrdenCompra orden;
+        private Model.Entities.OrdenCompra orden;
 
         public UCOrdenCompra() { InitializeComponent(); }
 
         // vuelve a pintar los datos de la orden en pantalla
-        public void reload(OrdenCompra orden) {
+        public void reload(Model.Entities.OrdenCompra orden) {
             this.orden = orden;
 
             this.DataContext = orden;
@@ -66,7 +66,7 @@ namespace Sylania.Orden {
         }
 
         // Imprime la orden de compra
-        private void printOrdenCompraPdf(string path, OrdenCompra orden) {
+        private void printOrdenCompraPdf(string path, Model.Entities.OrdenCompra orden) {
             bool result = false;
             string error = "";
 
@@ -85,7 +85,7 @@ namespace Sylania.Orden {
             dialogProgress.Owner = Window.GetWindow(this);
             // Action runs the export and Callback reacts to its result; error is filled by the
             // controller but never shown, only the true/false result decides the message.
-            dialogProgress.Action = () =>  result = controller.printPdf(orden, path, ref error);
+            dialogProgress.Action = () =>  result = controller.printPdf(orden, path, out error);
             dialogProgress.Callback = () => {
                 // The viewer opens only after a successful export, so it never tries to show a
                 // file that was not written.
@@ -101,7 +101,7 @@ namespace Sylania.Orden {
             dialogProgress.ShowDialog();
         }
 
-        private void printOrdenCompraXls(OrdenCompra orden, string path) { 
+        private void printOrdenCompraXls(Model.Entities.OrdenCompra orden, string path) { 
             try {
                 bool result = false;
                 string error = "";
@@ -116,7 +116,7 @@ namespace Sylania.Orden {
                 dialogProgress.Owner = Window.GetWindow(this);
                 // Same flow as the PDF export, except success shows a message instead of opening
                 // the file.
-                dialogProgress.Action = () => result = controller.printXls(orden, path, ref error);
+                dialogProgress.Action = () => result = controller.printXls(orden, path, out error);
                 dialogProgress.Callback = () => {
                     if (result) // aqui muestro el reporte
                         MessageBox.Show("Reporte generado con éxito.", "Error",

@@ -1,0 +1,2 @@
+-- The warehouse of this installation.
+INSERT INTO configuracionmultialmacen (almacendefault) VALUES (1);

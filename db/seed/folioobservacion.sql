@@ -1,0 +1,2 @@
+-- The folio counter of the notes: the last folio given.
+INSERT INTO folioobservacion (numerofolio) VALUES (0);

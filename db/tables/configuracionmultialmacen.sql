@@ -1,0 +1,3 @@
+CREATE TABLE configuracionmultialmacen (
+    almacendefault int NOT NULL
+);

@@ -1,0 +1,3 @@
+CREATE TABLE folioobservacion (
+    numerofolio int NOT NULL
+);

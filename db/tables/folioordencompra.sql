@@ -1,0 +1,3 @@
+CREATE TABLE folioordencompra (
+    numerofolio int NOT NULL
+);

@@ -1,0 +1,4 @@
+CREATE TABLE observacion (
+    folio   int PRIMARY KEY,
+    content text
+);

@@ -2,6 +2,7 @@ using System;
 
 namespace Sylania.CatalogoCompras
 {
+    using Properties = Sylania;
     public class SettingsModuloCompra
     {
         /// <summary>

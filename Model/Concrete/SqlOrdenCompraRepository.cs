@@ -1,5 +1,6 @@
 using Model.Entities;
 using Model.Shared;
+using System.Collections.Generic;
 
 namespace Model.Concrete
 {
@@ -21,6 +22,22 @@ namespace Model.Concrete
             if (orden != null)
                 orden.Observacion = first<Observacion>("SELECT b.folio, b.content FROM ordencompra o JOIN observacion b ON b.folio = o.folioobservacion WHERE o.folio = @p0", folio) ?? new Observacion();
             return orden;
+        }
+    
+        /// <summary>The SAE purchase orders (COMPO) of a supplier that are not cancelled and still have something to receive.</summary>
+        public List<OrdenCompra> getDocumentosPorProveedor(string clave)
+        {
+            return query<OrdenCompra>("SELECT CAST(CVE_DOC AS int) AS Folio, CVE_CLPV AS ClaveProveedor, NUM_ALMA AS NumeroAlmacen, SU_REFER AS RefProveedor, " +
+                "ENTREGA AS Entrega FROM COMPO o WHERE CVE_CLPV = @p0 AND ESTATUS <> 'CANCELADA' AND EXISTS (SELECT 1 FROM PAR_COMPO p WHERE p.CVE_DOC = o.CVE_DOC AND p.PXR > 0) " +
+                "ORDER BY 1", clave);
+        }
+
+        /// <summary>The lines of a SAE purchase order, with what is still to be received of each (PXR).</summary>
+        public List<ProductoOrdenCompra> getProductosBy(string folio)
+        {
+            return query<ProductoOrdenCompra>("SELECT CAST(p.CVE_DOC AS int) AS Folio, p.NUM_PAR AS NumeroPartida, p.CVE_ART AS Clave, i.DESCR AS Descripcion, " +
+                "p.UNI_VENTA AS Unidad, p.CANT AS Cantidad, p.PXR, p.COST AS Precio, p.DESCU AS Descuento1, p.IMPU4 AS IVA, p.IMPU1 AS IEPS, p.ESQUEMA AS EsquemaImpuesto, " +
+                "p.NUM_ALM AS NumeroAlmacen FROM PAR_COMPO p LEFT JOIN INVE i ON i.CVE_ART = p.CVE_ART WHERE p.CVE_DOC = @p0 ORDER BY p.NUM_PAR", folio);
         }
     }
 }

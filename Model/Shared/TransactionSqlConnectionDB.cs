@@ -1,10 +1,12 @@
 using Model.Concrete;
+using Model.Entities;
 using Npgsql;
+using System;
 
 namespace Model.Shared
 {
     /// <summary>
-    /// One connection to the ERP database with one transaction open on it. The repositories built with it never
+    /// One connection to the ERP database (or another one of the settings) with one transaction open on it. The repositories built with it never
     /// commit or close it: its owner calls commit or rollback, then close and open to start the next transaction.
     /// </summary>
     public class TransactionSqlConnectionDB : ISqlConnectionDB
@@ -12,14 +14,20 @@ namespace Model.Shared
         public NpgsqlConnection Connection { get; private set; }
         public NpgsqlTransaction Transaction { get; private set; }
 
-        public TransactionSqlConnectionDB()
+        private readonly Func<Configuracion, ConexionBD> seccion;
+
+        public TransactionSqlConnectionDB() : this(c => c.ERP) { }
+
+        /// <summary>The same on the database of another section of the settings (c => c.SAE...).</summary>
+        public TransactionSqlConnectionDB(Func<Configuracion, ConexionBD> seccion)
         {
+            this.seccion = seccion;
             open();
         }
 
         public void open()
         {
-            Connection = new NpgsqlConnection(XmlDatabaseConfigRepository.connectionString(c => c.ERP));
+            Connection = new NpgsqlConnection(XmlDatabaseConfigRepository.connectionString(seccion));
             Connection.Open();
             Transaction = Connection.BeginTransaction();
         }

@@ -16,7 +16,7 @@ namespace Sylania.ViewModel
             DevolucionSae = new AltaCompraDevolucionSae();
         }
 
-        public VMCompraDevolucionSae(COMPD compD, Proveedor proveedor) : this()
+        public VMCompraDevolucionSae(COMPD compD, Model.Entities.Proveedor proveedor) : this()
         {
             DevolucionSae.copyFrom(compD, proveedor);
             IsModeUpdate = true;
@@ -57,7 +57,7 @@ namespace Sylania.ViewModel
             }
         }
 
-        public void addProveedor(Proveedor proveedor)
+        public void addProveedor(Model.Entities.Proveedor proveedor)
         {
             DevolucionSae.setProveedor(proveedor);
         }

@@ -16,7 +16,7 @@ namespace Sylania.ViewModel
             CompraSae = new AltaCompraSae();
         }
 
-        public VMCompraSae(COMPC compC, Proveedor proveedor) : this()
+        public VMCompraSae(COMPC compC, Model.Entities.Proveedor proveedor) : this()
         {
             CompraSae.copyFrom(compC, proveedor);
             this.IsModeUpdate = true;
@@ -65,7 +65,7 @@ namespace Sylania.ViewModel
             }
         }
 
-        public void addProveedor(Proveedor proveedor)
+        public void addProveedor(Model.Entities.Proveedor proveedor)
         {
             CompraSae.setProveedor(proveedor);
         }

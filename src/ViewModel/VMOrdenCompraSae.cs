@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fenix.Model.Entities;
-using Fenix.Model.Helpers;
+using Model.Entities;
 using System.Collections.ObjectModel;
 
 namespace Sylania.ViewModel
@@ -43,7 +42,7 @@ namespace Sylania.ViewModel
         /// This path always calls the default constructor, so cascading discount is off for orders
         /// loaded for editing.
         /// </summary>
-        public VMOrdenCompraSae(COMPO compO, Proveedor proveedor)
+        public VMOrdenCompraSae(COMPO compO, Model.Entities.Proveedor proveedor)
             : this()
         {
             OrdenSae.copyFrom(compO, proveedor);
@@ -78,7 +77,7 @@ namespace Sylania.ViewModel
             OrdenSae.setProveedor(null);
         }
 
-        public void addProveedor(Proveedor proveedor)
+        public void addProveedor(Model.Entities.Proveedor proveedor)
         {
             OrdenSae.setProveedor(proveedor);
         }
@@ -135,10 +134,10 @@ namespace Sylania.ViewModel
         }
 
         //metodo que nos sirve para validar si el proveedor es proveedor suspendido si lo es indica que no es válido.
-        public bool IsProveedorValido(Proveedor proveedor)
+        public bool IsProveedorValido(Model.Entities.Proveedor proveedor)
         {
             bool value = true;
-            if (proveedor.STATUS == Proveedor.SUSPENDIDO)
+            if (proveedor.STATUS == Model.Entities.Proveedor.SUSPENDIDO)
                 value = false;
             
             return value;

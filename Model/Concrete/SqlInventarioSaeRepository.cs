@@ -1,0 +1,30 @@
+using Model.Shared;
+
+namespace Model.Concrete
+{
+    /// <summary>The stock of the SAE products: in total (INVE), by warehouse (MULT), and its movements (MINVE).</summary>
+    public class SqlInventarioSaeRepository : SqlRepository
+    {
+        public SqlInventarioSaeRepository(ISqlConnectionDB connection = null) : base(connection, c => c.SAE) { }
+
+        public bool existClave(string clave)
+        {
+            return scalar("SELECT 1 FROM INVE WHERE CVE_ART = @p0", clave) != null;
+        }
+
+        public bool existEnAlmacen(string clave, int almacen)
+        {
+            return scalar("SELECT 1 FROM MULT WHERE CVE_ART = @p0 AND CVE_ALM = @p1", clave, almacen) != null;
+        }
+
+        /// <summary>Moves stock of a product in a warehouse (signo 1 in, -1 out) and records the movement.</summary>
+        public void mover(string clave, int almacen, float cantidad, int signo, float costo, int concepto, string referencia)
+        {
+            execute("UPDATE INVE SET EXIST = EXIST + @p0 WHERE CVE_ART = @p1", signo * cantidad, clave);
+            execute("INSERT INTO MULT (CVE_ART, CVE_ALM, EXIST) VALUES (@p0, @p1, @p2) ON CONFLICT (CVE_ART, CVE_ALM) DO UPDATE SET EXIST = MULT.EXIST + @p2",
+                clave, almacen, signo * cantidad);
+            execute("INSERT INTO MINVE (CVE_ART, ALMACEN, CVE_CPTO, REFER, CANT, SIGNO, COSTO) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
+                clave, almacen, concepto, referencia, cantidad, signo, costo);
+        }
+    }
+}

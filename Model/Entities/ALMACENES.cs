@@ -1,0 +1,9 @@
+namespace Model.Entities
+{
+    /// <summary>A SAE warehouse (ALMACENES).</summary>
+    public class ALMACENES
+    {
+        public int CVE_ALM { get; set; }
+        public string DESCR { get; set; }
+    }
+}

@@ -152,7 +152,7 @@ namespace Controller
                         observacionRepository.save(producto.Observacion, folioObservacion);
                     productoRepository.save(producto);
                 }
-                historialRepository.save(new RegistroHistorial { Folio = orden.Folio, Tipo = RegistroHistorialTipo.ORDEN_COMPRA, Usuario = usuario?.Name });
+                historialRepository.save(new RegistroHistorial { Folio = orden.Folio, Tipo = RegistroHistorialTipo.ORDEN_DE_COMPRA, Usuario = usuario?.Name });
                 return true;
             }
             catch (Exception)

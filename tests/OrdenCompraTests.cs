@@ -72,7 +72,7 @@ namespace Tests
             Assert.Equal("Entregar en la mañana", leida.Observacion.Content);
             Assert.Equal(new[] { "T30IVA" }, new SqlProductoOrdenCompraRepository().getBy(conIva.Folio).Select(p => p.Clave));
             Assert.Equal(new[] { "T30SIN" }, new SqlProductoOrdenCompraRepository().getBy(sinIva.Folio).Select(p => p.Clave));
-            var historial = new SqlRegistroHistorialRepository().getBy(RegistroHistorialTipo.ORDEN_COMPRA).Select(r => r.Folio).ToList();
+            var historial = new SqlRegistroHistorialRepository().getBy(RegistroHistorialTipo.ORDEN_DE_COMPRA).Select(r => r.Folio).ToList();
             Assert.Contains(sinIva.Folio, historial);
             Assert.Contains(conIva.Folio, historial);
 

@@ -12,7 +12,7 @@ namespace Model.Concrete
     {
         public const string SELECT_INVE = "SELECT CVE_ART AS Clave, DESCR AS Descripcion, UNI_MED AS Unidad, UNI_EMP AS UnidadEmpaque, LIN_PROD AS Linea, " +
             "TIPO_ELE AS TipoProducto, CVE_PROV AS ClaveProveedor, CVE_PROVCAT AS ClaveCategoriaProveedor, COSTO_PROM, EXIST, " +
-            "CVE_ESQIMPU AS EsquemaImpuesto, ULT_COSTO AS Precio FROM INVE";
+            "CVE_ESQIMPU AS EsquemaImpuesto, IMPU.CLAVE AS ClaveEsquema, IMPU.IVA, IMPU.IEPS, ULT_COSTO AS Precio FROM INVE LEFT JOIN IMPU ON IMPU.CLAVE = CAST(CVE_ESQIMPU AS varchar)";
 
         public SqlProductoOrdenCompraRepository(ISqlConnectionDB connection = null) : base(connection, c => c.ERP) { }
 
@@ -25,6 +25,18 @@ namespace Model.Concrete
         public List<ProductoOrdenCompra> getByProveedores(string[] proveedores)
         {
             return query<ProductoOrdenCompra>(SELECT_INVE + " WHERE CVE_PROV = ANY(@p0) ORDER BY CVE_ART", (object)proveedores);
+        }
+
+        /// <summary>The products whose key or description contains the text.</summary>
+        public List<ProductoOrdenCompra> filter(string texto)
+        {
+            return query<ProductoOrdenCompra>(SELECT_INVE + " WHERE CVE_ART ILIKE @p0 OR DESCR ILIKE @p0 ORDER BY CVE_ART", "%" + texto + "%");
+        }
+
+        /// <summary>The public price (SAE price list 1) of a product, or null.</summary>
+        public PreciosProducto getPrecios(string clave)
+        {
+            return first<PreciosProducto>("SELECT PRECIO AS PrecioPublico FROM PRECIO_X_PROD WHERE CVE_ART = @p0 AND CVE_PRECIO = 1", clave);
         }
 
         public float getPrecio(string clave)

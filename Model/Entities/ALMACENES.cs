@@ -5,5 +5,7 @@ namespace Model.Entities
     {
         public int CVE_ALM { get; set; }
         public string DESCR { get; set; }
+
+        public override string ToString() => CVE_ALM + " " + DESCR;
     }
 }

@@ -5,6 +5,6 @@ namespace Model.Entities
     /// </summary>
     public static class RegistroHistorialTipo
     {
-        public const string ORDEN_COMPRA = "ORDEN_COMPRA";
+        public const string ORDEN_DE_COMPRA = "ORDEN_DE_COMPRA";
     }
 }

@@ -1,8 +1,6 @@
 using Controller;
 using Sylania.Catalogos;
-using Sylania.CatalogoCompras.DialogWindows;
 using Sylania.ViewModel;
-using Microsoft.Windows.Controls;
 using Model;
 using Model.Entities;
 using System;
@@ -11,11 +9,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using BelvoNo.Ixbevex.UI;
 using Microsoft.Win32;
 using Controller.FaseII;
-using Model.DAO;
-using Sylania.CatalogoCompras.Controls;
 
 namespace Sylania.CatalogoCompras
 {
@@ -470,7 +465,7 @@ namespace Sylania.CatalogoCompras
                 if (dataGridDev.SelectedItem != null)
                 {                  
                     COMPD devolucionSae = dataGridDev.SelectedItem as COMPD;
-                    Proveedor proveedor = dashboardController.getProveedor(devolucionSae.CVE_CLPV);
+                    Model.Entities.Proveedor proveedor = dashboardController.getProveedor(devolucionSae.CVE_CLPV);
                     
                     UCChildFormDevoluciones.VMDevolucionSae = new VMCompraDevolucionSae(devolucionSae, proveedor); 
                     this.addChildToMainGrid(UCChildFormDevoluciones);
@@ -493,7 +488,7 @@ namespace Sylania.CatalogoCompras
             if (dataGridOrdenes.SelectedItem != null)
             {                 
                 COMPO ordenCompraSae = dataGridOrdenes.SelectedItem as COMPO;
-                Proveedor proveedor = dashboardController.getProveedor(ordenCompraSae.CVE_CLPV);
+                Model.Entities.Proveedor proveedor = dashboardController.getProveedor(ordenCompraSae.CVE_CLPV);
 
                     UCChildFormOrden.VMOrdenCompraSae = new VMOrdenCompraSae(ordenCompraSae, proveedor);
                     this.addChildToMainGrid(UCChildFormOrden);
@@ -519,7 +514,7 @@ namespace Sylania.CatalogoCompras
                     // The same COMPC pattern as the returns grid: row, then provider by CVE_CLPV,
                     // then a new VMCompraSae for the form.
                     COMPC cabeceraSae = dataGridCompras.SelectedItem as COMPC;
-                    Proveedor proveedor = dashboardController.getProveedor(cabeceraSae.CVE_CLPV);
+                    Model.Entities.Proveedor proveedor = dashboardController.getProveedor(cabeceraSae.CVE_CLPV);
                                     
                     UCChildFormCompras.VMCompraSae = new VMCompraSae(cabeceraSae, proveedor);
                     this.addChildToMainGrid(UCChildFormCompras);
@@ -544,11 +539,12 @@ namespace Sylania.CatalogoCompras
         }
 
         /// <summary>
-        /// Ctrl+S saves whichever document type matches the selected tab, using the same checks as
+        /// In form mode, Ctrl+S saves whichever document type matches the selected tab, using the same checks as
         /// the Guardar buttons; any other index does nothing.
         /// </summary>
         private void CommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (!IsModeForm) return;
             if (RibbonCompras.SelectedIndex == 0)
                 this.guardarCompra_Click(sender, e);
 

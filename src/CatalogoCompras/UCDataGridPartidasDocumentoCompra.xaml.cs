@@ -10,11 +10,11 @@ using Sylania.CatalogoFacturacion;
 using Sylania.ViewModel;
 using Model;
 using Sylania.Helpers;
-using Fenix.Exceptions;
 using System.Windows.Media.Animation;
 
 namespace Sylania.CatalogoCompras
 {
+    using ProductoOrdenCompra = Model.Entities.ProductoOrdenCompra;
     /// <summary>
     /// Interaction logic for UCDataGridPartidasDocumentoCompra.xaml
     /// </summary>
@@ -348,6 +348,7 @@ namespace Sylania.CatalogoCompras
           {
             //busco el producto por su clave, si encuentra algo lo inserta directo
             var item = dlg.buscarProducto(claveProducto);
+            dlg.Close();
             // A failed lookup leaves the line unchanged and unassigned.
             if (item == null)
             {

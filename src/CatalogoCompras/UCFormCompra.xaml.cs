@@ -97,7 +97,8 @@ namespace Sylania.CatalogoCompras {
                 ActionNuevoProducto = addProduct,
             };
 
-            // Reset only adds to gridPartidas and never clears it, so each call adds another grid.
+            // The grid of the previous document is replaced.
+            gridPartidas.Children.Clear();
             gridPartidas.Children.Add(ucPartidas);
         }
 
@@ -176,6 +177,7 @@ namespace Sylania.CatalogoCompras {
                 bool? resultDialog = dialog.ShowDialog();
                 if(resultDialog == true) {
                     VMCompraSae.addProveedor(dialog.ItemSeleccionado);
+                    isSelectedProveedor = true;
                 }
             }
 
@@ -302,11 +304,13 @@ namespace Sylania.CatalogoCompras {
                     } else {
                         var proveedor = controller.getProveedor(text);
                         VMCompraSae.addProveedor(proveedor);
+                        isSelectedProveedor = true;
                     }
                 } else {
                     e.Handled = false;
                     // In linked mode Enter or Tab opens the linked-document dialog instead of
-                    // validating the key here.
+                    // validating the key here, with the key just typed.
+                    VMCompraSae.CompraSae.ClaveProveedor = text;
                     btnSearchProveedor_Click(this, e);
                 }
             }

@@ -69,6 +69,7 @@ namespace Sylania.CatalogoCompras {
                 INDEX_COLUMN_END = INDEX_COLUMN_END,
                 ActionNuevoProducto = addNuevoProducto,
             };
+            gridPartidas.Children.Clear();
             gridPartidas.Children.Add(ucPartidas);
         }
 

@@ -1,5 +1,4 @@
 using Controller.FaseII;
-using BelvoNo.Porys.UI;
 using Model.Entities;
 using Sylania;
 using Sylania.Orden;
@@ -101,6 +100,7 @@ namespace Sylania.CatalogoCompras
             // chosen in the constructor.
             ucPartidas.INDEX_COLUMN_END = useDescuentoEnCascada ? INDEX_COLUMN_END_DESCUENTO_EN_CASCADA : INDEX_COLUMN_END;
             ucPartidas.ActionNuevoProducto = addNuevoProducto;
+            gridPartidas.Children.Clear();
             gridPartidas.Children.Add(ucPartidas);
         }
         /// <summary>

@@ -1,5 +1,4 @@
 using Controller.FaseII;
-using BelvoNo.Porys.UI;
 using Sylania.Helpers;
 using Model.Entities;
 using System;

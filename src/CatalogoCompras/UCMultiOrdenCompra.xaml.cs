@@ -46,14 +46,14 @@ namespace Sylania.CatalogoCompras
                 {
                     Label = "Guardar",
                     LargeImageSource = new BitmapImage(new Uri(@"../Art/rbSave.png", UriKind.Relative)),
-                    SmallImageSource = new BitmapImage(new Uri(@"..Art/rbSave.png", UriKind.Relative))
+                    SmallImageSource = new BitmapImage(new Uri(@"../Art/rbSave.png", UriKind.Relative))
                 };
 
                 var ribbonButtonComment = new RibbonButton()
                 {
                     Label = "Observaciones",
                     LargeImageSource = new BitmapImage(new Uri(@"../Art/rbComment.png", UriKind.Relative)),
-                    SmallImageSource = new BitmapImage(new Uri(@"..Art/rbComment.png", UriKind.Relative))
+                    SmallImageSource = new BitmapImage(new Uri(@"../Art/rbComment.png", UriKind.Relative))
                 };
                 ribbonButtonSave.Click += RibbonButtonSave_Click;
                 ribbonButtonComment.Click += RibbonButtonComment_Click;

@@ -4,6 +4,7 @@ using System;
 
 namespace Sylania.CatalogoFacturacion
 {
+    using ProductoOrdenCompra = Model.Entities.ProductoOrdenCompra;
     /// <summary>
     /// Copies fields from a ProductoOrdenCompra into each kind of line item. Each overload mutates
     /// the target it is given and returns nothing; fields it does not touch keep their previous

@@ -1,5 +1,5 @@
 using Controller.FaseII;
-using DiezSylania.Porys.DataAccess;
+using DiezFenix.Porys.DataAccess;
 using Model.Abstract;
 using Model.Concrete;
 using Model.Entities;
@@ -13,6 +13,7 @@ using System.ComponentModel;
 
 namespace Sylania.CatalogoFacturacion
 {
+    using ProductoOrdenCompra = Model.Entities.ProductoOrdenCompra;
     /// <summary>
     /// Interaction logic for DialogBuscadorProducto.xaml
     /// </summary>

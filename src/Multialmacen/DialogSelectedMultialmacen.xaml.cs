@@ -1,5 +1,4 @@
 using Controller.FaseII;
-using Fenix.Dialogs;
 using Model.ConcreteSae7;
 using Model.Entities;
 using System;

@@ -1,10 +1,10 @@
-using Fenix.Model.Entities;
-using Fenix.Model.Helpers;
+using Model.Entities;
 using System;
 using System.ComponentModel;
 
 namespace Sylania.ViewModel
 {
+    using ProductoOrdenCompra = Model.Entities.ProductoOrdenCompra;
     /// <summary>
     /// Editable row for one line of a purchase order, copied from the ProductoOrdenCompra.
     /// </summary>

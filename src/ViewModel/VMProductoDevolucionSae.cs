@@ -1,5 +1,4 @@
-using Fenix.Model.Entities;
-using Fenix.Model.Helpers;
+using Model.Entities;
 using System.ComponentModel;
 
 namespace Sylania.ViewModel

@@ -1,0 +1,7 @@
+namespace Model.Entities
+{
+    /// <summary>A line of a SAE invoice.</summary>
+    public class AltaFacturaSae_Partida : PartidaVentaSae
+    {
+    }
+}

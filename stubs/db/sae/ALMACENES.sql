@@ -1,0 +1,6 @@
+-- SAE stand-in: the warehouses.
+CREATE TABLE ALMACENES (
+    CVE_ALM int PRIMARY KEY,
+    DESCR   varchar(40)
+);
+INSERT INTO ALMACENES (CVE_ALM, DESCR) VALUES (1, 'Almacén general');

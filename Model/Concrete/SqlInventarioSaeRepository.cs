@@ -1,4 +1,5 @@
 using Model.Shared;
+using System;
 
 namespace Model.Concrete
 {
@@ -15,6 +16,18 @@ namespace Model.Concrete
         public bool existEnAlmacen(string clave, int almacen)
         {
             return scalar("SELECT 1 FROM MULT WHERE CVE_ART = @p0 AND CVE_ALM = @p1", clave, almacen) != null;
+        }
+
+        public float getExistencia(string clave, int almacen)
+        {
+            return (float?)scalar("SELECT EXIST FROM MULT WHERE CVE_ART = @p0 AND CVE_ALM = @p1", clave, almacen) ?? 0;
+        }
+
+        /// <summary>The pieces that went out of a warehouse (SIGNO -1) in a period.</summary>
+        public float getSalidas(string clave, int almacen, DateTime desde, DateTime hasta)
+        {
+            return Convert.ToSingle(scalar("SELECT COALESCE(SUM(CANT), 0) FROM MINVE WHERE CVE_ART = @p0 AND ALMACEN = @p1 AND SIGNO = -1 AND FECHA_DOCU BETWEEN @p2 AND @p3",
+                clave, almacen, desde, hasta));
         }
 
         /// <summary>Moves stock of a product in a warehouse (signo 1 in, -1 out) and records the movement.</summary>

@@ -22,6 +22,11 @@ namespace Model.Entities
         protected void set<T>(T valor, [CallerMemberName] string nombre = null)
         {
             valores[nombre] = valor;
+            notify(nombre);
+        }
+
+        protected void notify(string nombre)
+        {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nombre));
         }
     }

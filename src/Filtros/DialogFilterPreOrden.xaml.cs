@@ -18,25 +18,25 @@ namespace Sylania.Filtros
         /// <summary>
         /// The cache is scanned once per property on load to build the value suggestions.
         /// </summary>
-        public DialogFilterPreOrden(ObservableCollection<FiltroPropiedadValor> filtros, List<PreOrdenSylania> cache)
+        public DialogFilterPreOrden(ObservableCollection<FiltroPropiedadValor> filtros, List<PreOrdenFenix> cache)
         {
             InitializeComponent();
             this.Filtros = filtros;
             this.cache = cache;
             this.Loaded += new RoutedEventHandler(DialogFilter_Loaded);
-            myObject = new PreOrdenSylania();
+            myObject = new PreOrdenFenix();
         }
-        private FilterSymbolController<PreOrdenSylania> controller;
+        private FilterSymbolController<PreOrdenFenix> controller;
         private UCFilterSymbol ucFiltroColumna;
-        private PreOrdenSylania myObject;
-        private List<PreOrdenSylania> cache;
+        private PreOrdenFenix myObject;
+        private List<PreOrdenFenix> cache;
         public ObservableCollection<FiltroPropiedadValor> Filtros;
 
         private void DialogFilter_Loaded(object sender, RoutedEventArgs e)
         {
             if (controller == null)
             {
-                controller = FilterSymbolController<PreOrdenSylania>.getInstance();
+                controller = FilterSymbolController<PreOrdenFenix>.getInstance();
             }
             ucFiltroColumna = new UCFilterSymbol();
             tabFiltroColumna.Children.Add(ucFiltroColumna);

@@ -1,4 +1,3 @@
-using Fenix.Factory;
 using Model.Entities;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,4 @@
 using Sylania.CatalogoCompras;
-using Fenix.Factory;
 using Model.Entities;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,5 @@
-using Controller.FaseI;
 using Controller.FaseII;
 using Sylania.CatalogoCompras;
-using Fenix.Factory;
 using Sylania.Helpers;
 using Sylania.Reports;
 using Sylania.ViewModel;

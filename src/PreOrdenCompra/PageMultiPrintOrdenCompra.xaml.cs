@@ -73,6 +73,7 @@ namespace Sylania.PreOrdenCompra
 
             // Always runs, even after an error, so the viewer shows whatever PDFs were produced.
             uc.Files = Files;
+            uc.TabsNames = Files.ConvertAll(System.IO.Path.GetFileNameWithoutExtension);
             mainGrid.Children.Add(uc);
         }
 

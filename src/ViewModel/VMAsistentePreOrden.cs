@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Controller.FaseII;
 using Sylania.Multialmacen;
-using Controller.FaseIII;
-using BelvoNo.Porys.DataAccess;
 using Sylania.CatalogoCompras;
 using Model.Entities;
 
@@ -37,7 +35,7 @@ namespace Sylania.ViewModel
             foreach (var claveProveedor in proveedores)
             {
                 UCFormOrdenCompra formOrdenCompra = new UCFormOrdenCompra(ctrl, true);
-                Proveedor proveedor = ctrl.getProveedor(claveProveedor);
+                Model.Entities.Proveedor proveedor = ctrl.getProveedor(claveProveedor);
                 // The join changes the shared ListaInicialMultialmacen records in place, so their
                 // Cantidad and PrecioSeleccionado keep the pre-order values after this call. A row
                 // with no matching CVE_ART is dropped from the order.
@@ -85,7 +83,7 @@ namespace Sylania.ViewModel
         {
             // The rows are copied to a list first because removing items from
             // RegistrosSeleccionados while enumerating it would throw.
-            List<PreOrdenSylania> registrosCero = PreOrden.RegistrosSeleccionados.Where(r => r.TotalCantidad == 0).ToList();
+            List<PreOrdenFenix> registrosCero = PreOrden.RegistrosSeleccionados.Where(r => r.TotalCantidad == 0).ToList();
             foreach(var registro in registrosCero)
             {
                 PreOrden.RegistrosSeleccionados.Remove(registro);

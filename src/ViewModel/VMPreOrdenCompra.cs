@@ -1,5 +1,5 @@
-using Fenix.Model.Entities;
-using Fenix.Model.Helpers;
+using Model.Entities;
+using Sylania.Helpers;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -111,8 +111,8 @@ namespace Sylania.ViewModel
         {
             formula = new FormulaPreOrden()
             {
-                From = MyHelpers.previousMonthStar(DateTime.Today),
-                To = MyHelpers.previousMonthEnd(DateTime.Today)
+                From = MyExtensions.FechaInicialMesAnterior(DateTime.Today.Year, DateTime.Today.Month),
+                To = MyExtensions.FechaFinalMesAnterior(DateTime.Today.Year, DateTime.Today.Month)
             };
         }
 

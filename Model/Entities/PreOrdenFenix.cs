@@ -35,7 +35,8 @@ namespace Model.Entities
         public float CantidadCM { get => get<float>(); set { set(value); notify(nameof(CompraSugeridaTotalPZ)); } }
         public float CantidadCB { get => get<float>(); set { set(value); notify(nameof(CompraSugeridaTotalPZ)); } }
         public float CantidadFM { get => get<float>(); set { set(value); notify(nameof(CompraSugeridaTotalPZ)); } }
-        public string ProveedorSeleccionado { get => get<string>(); set { set(value); notify(nameof(PrecioSeleccionado)); } }
+        /// <summary>The supplier chosen; Proveedor1 until the user picks one.</summary>
+        public string ProveedorSeleccionado { get => get<string>() ?? Proveedor1; set { set(value); notify(nameof(PrecioSeleccionado)); } }
 
         /// <summary>The pieces to buy for the three branches.</summary>
         public float CompraSugeridaTotalPZ => CantidadCM + CantidadCB + CantidadFM;

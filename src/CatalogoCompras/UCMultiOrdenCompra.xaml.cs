@@ -67,15 +67,17 @@ namespace Sylania.CatalogoCompras
                 ribbonTabSupplier.Items.Add(ribbonGroupSave);
                 ribbonTabSupplier.Items.Add(ribbonObservaciones);
 
-                RibbonCompras.SelectionChanged += RibbonCompras_SelectionChanged;
                 RibbonCompras.Items.Add(ribbonTabSupplier);
             }
+            RibbonCompras.SelectionChanged += RibbonCompras_SelectionChanged;
         }
 
         private void RibbonButtonSave_Click(object sender, RoutedEventArgs e)
         {
             int selectedIndex = RibbonCompras.SelectedIndex;
             var currentForm = FormOrdenes.ElementAt(selectedIndex);
+            // Forms whose tab was never opened build their order now.
+            FormOrdenes.Where(f => f.VMOrdenCompraSae == null).ToList().ForEach(f => f.Reset());
             // The totals dialog lists the orders of every form, not only the selected tab's,
             // because all are saved together.
             List<AltaOrdenCompraSae> ordenes = FormOrdenes.Select(f => f.VMOrdenCompraSae.OrdenSae).ToList();

@@ -241,15 +241,15 @@ namespace Sylania.ViewModel
 
         public List<UnidadMedida> Unidades { get; set; }
 
-        public List<CodigoProdServ> CodigosSat { get; set; }
+        public List<Model.Entities.CodigoProdServ> CodigosSat { get; set; }
 
         public List<Costeo> Costeos { get; set; }
 
-        public List<Esquema> Esquemas { get; set; }
+        public List<Model.Entities.Esquema> Esquemas { get; set; }
 
-        public List<CategoriaProveedor> Categorias { get; set; }
+        public List<Model.Entities.CategoriaProveedor> Categorias { get; set; }
 
-        public List<Proveedor> Proveedores { get; set; }
+        public List<Model.Entities.Proveedor> Proveedores { get; set; }
 
         #endregion
     }

@@ -130,6 +130,7 @@ namespace Sylania.ViewModel
             orden.NumeroAlmacen = OrdenSae.NumeroAlmacen;
             orden.Descuento = OrdenSae.DescuentoSugerido;
             orden.Cantidad = 1;
+            orden.UseDescuentoEnCascada = useDescuentoEnCascada;
             OrdenSae.Partidas.Add(orden);
         }
 

@@ -1,68 +1,81 @@
-using Model.Abstract;
 using Model.Concrete;
 using Model.Entities;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Controller
 {
     /// <summary>
-    /// The product finder's filter: the chosen suppliers, the ticked supplier categories and product lines, and the
-    /// suppliers' products that fall within them.
+    /// The product finder of the purchase order: a filter of suppliers, the categories and lines of their products
+    /// (each can be unticked), and the products that pass the filter.
     /// </summary>
     public class ProductoOrdenCompraController
     {
-        private readonly IProductoOrdenCompraRepository productoRepository;
-        private readonly IProveedorRepository proveedorRepository;
+        private readonly SqlProductoOrdenCompraRepository productoRepository;
+        private readonly SqlProveedorRepository proveedorRepository;
         private readonly SqlProveedorFamiliaRepository familiaRepository;
-        private readonly List<ProductoOrdenCompra> productos = new List<ProductoOrdenCompra>();
+        private readonly List<Proveedor> proveedores = new List<Proveedor>();
+        private List<ProveedorFamilia> categorias = new List<ProveedorFamilia>();
+        private List<ProveedorFamilia> lineas = new List<ProveedorFamilia>();
+        private List<ProductoOrdenCompra> productos = new List<ProductoOrdenCompra>();
 
-        public ProductoOrdenCompraController(IProductoOrdenCompraRepository productoRepository, IProveedorRepository proveedorRepository,
-                                             SqlProveedorFamiliaRepository familiaRepository)
+        public ProductoOrdenCompraController(SqlProductoOrdenCompraRepository productoRepository, SqlProveedorRepository proveedorRepository,
+            SqlProveedorFamiliaRepository familiaRepository)
         {
             this.productoRepository = productoRepository;
             this.proveedorRepository = proveedorRepository;
             this.familiaRepository = familiaRepository;
         }
 
-        public List<Proveedor> Proveedores { get; } = new List<Proveedor>();
-        public List<FiltroSeleccion> Categorias { get; private set; } = new List<FiltroSeleccion>();
-        public List<FiltroSeleccion> LineasProducto { get; private set; } = new List<FiltroSeleccion>();
+        public IEnumerable Proveedores => proveedores;
+        public IEnumerable Categorias => categorias;
+        public IEnumerable LineasProducto => lineas;
 
-        public List<ProductoOrdenCompra> ProductosFiltrados
+        /// <summary>The products of the suppliers whose category and line are ticked.</summary>
+        public IEnumerable ProductosFiltrados => productos.Where(p => marcado(categorias, p.ClaveCategoriaProveedor) && marcado(lineas, p.Linea)).ToList();
+
+        private static bool marcado(List<ProveedorFamilia> familias, string clave)
         {
-            get { return productos.Where(p => seleccionado(Categorias, p.Categoria) && seleccionado(LineasProducto, p.Linea)).ToList(); }
+            return familias.FirstOrDefault(f => f.Clave == clave)?.Seleccionado ?? true;
         }
 
         public void addProveedor(Proveedor proveedor)
         {
-            Proveedores.Add(proveedor);
-            productos.AddRange(productoRepository.getByProveedor(proveedor.Clave));
-            recargarFiltros();
+            if (proveedor == null || exist(proveedor))
+                return;
+            proveedores.Add(proveedor);
+            recargar();
         }
 
         public void removeProveedor(Proveedor proveedor)
         {
-            Proveedores.RemoveAll(p => p.Clave == proveedor.Clave);
-            productos.RemoveAll(p => p.ClaveProveedor == proveedor.Clave);
-            recargarFiltros();
+            proveedores.RemoveAll(p => p.Clave == proveedor.Clave);
+            recargar();
         }
 
         public void limpiar()
         {
-            Proveedores.Clear();
-            productos.Clear();
-            recargarFiltros();
+            proveedores.Clear();
+            recargar();
+        }
+
+        private void recargar()
+        {
+            string[] claves = proveedores.Select(p => p.Clave).ToArray();
+            categorias = familiaRepository.getCategorias(claves);
+            lineas = familiaRepository.getLineas(claves);
+            productos = productoRepository.getByProveedores(claves);
         }
 
         public bool exist(Proveedor proveedor)
         {
-            return Proveedores.Any(p => p.Clave == proveedor.Clave);
+            return proveedores.Any(p => p.Clave == proveedor.Clave);
         }
 
         public bool exist(ProductoOrdenCompra producto)
         {
-            return productos.Any(p => p.Clave == producto.Clave);
+            return ProductosFiltrados.Cast<ProductoOrdenCompra>().Any(p => p.Clave == producto.Clave);
         }
 
         public Proveedor getProveedor(string clave)
@@ -78,24 +91,6 @@ namespace Controller
         public string getClaveProveedorByClaveArt(string clave)
         {
             return productoRepository.getBy(clave)?.ClaveProveedor;
-        }
-
-        /// <summary>The categories of the chosen suppliers and the lines of their products, keeping what was unticked.</summary>
-        private void recargarFiltros()
-        {
-            Categorias = filtros(Categorias, Proveedores.SelectMany(p => familiaRepository.getFamilias(p.Clave)).Select(c => c.Clave));
-            LineasProducto = filtros(LineasProducto, productos.Select(p => p.Linea));
-        }
-
-        private static List<FiltroSeleccion> filtros(List<FiltroSeleccion> anteriores, IEnumerable<string> claves)
-        {
-            return claves.Distinct().Select(c => new FiltroSeleccion { Clave = c, Seleccionado = seleccionado(anteriores, c) }).ToList();
-        }
-
-        /// <summary>A value is ticked unless the user unticked it.</summary>
-        private static bool seleccionado(List<FiltroSeleccion> filtros, string clave)
-        {
-            return filtros.FirstOrDefault(f => f.Clave == clave)?.Seleccionado ?? true;
         }
     }
 }

@@ -59,13 +59,13 @@ namespace Tests
 
             var finder = new ProductoOrdenCompraController(new SqlProductoOrdenCompraRepository(), new SqlProveedorRepository(), new SqlProveedorFamiliaRepository());
             finder.addProveedor(finder.getProveedor(prov));
-            Assert.Equal(new[] { "CAT1", "CAT2" }, finder.Categorias.Select(c => c.Clave));
-            Assert.Equal(2, finder.ProductosFiltrados.Count);
-            finder.Categorias.Single(c => c.Clave == "CAT2").Seleccionado = false;
-            Assert.Equal(a, finder.ProductosFiltrados.Single().Clave);
+            Assert.Equal(new[] { "CAT1", "CAT2" }, finder.Categorias.Cast<ProveedorFamilia>().Select(c => c.Clave));
+            Assert.Equal(2, finder.ProductosFiltrados.Cast<ProductoOrdenCompra>().Count());
+            finder.Categorias.Cast<ProveedorFamilia>().Single(c => c.Clave == "CAT2").Seleccionado = false;
+            Assert.Equal(a, finder.ProductosFiltrados.Cast<ProductoOrdenCompra>().Single().Clave);
             Assert.True(finder.exist(new Proveedor { Clave = prov }));
             finder.removeProveedor(new Proveedor { Clave = prov });
-            Assert.Empty(finder.ProductosFiltrados);
+            Assert.Empty(finder.ProductosFiltrados.Cast<ProductoOrdenCompra>());
         }
     }
 }

@@ -7,6 +7,6 @@ namespace Model.Concrete
     public class SqlProveedorRepository : SqlCatalogoRepository<Proveedor>, IProveedorRepository
     {
         public SqlProveedorRepository(ISqlConnectionDB connection = null)
-            : base(connection, c => c.SAE, "SELECT CLAVE, NOMBRE FROM PROV", "CLAVE", "NOMBRE") { }
+            : base(connection, c => c.SAE, "SELECT CLAVE, NOMBRE, CALLE, LOCALIDAD, STATUS FROM PROV", "CLAVE", "NOMBRE") { }
     }
 }

@@ -29,5 +29,15 @@ namespace Model.Concrete
         {
             return (int)scalar("SELECT COALESCE(MAX(folio), 0) + 1 FROM registrohistorial WHERE tipo = @p0", tipo.ToString());
         }
+
+        public void save(RegistroHistorial registro)
+        {
+            execute("INSERT INTO registrohistorial (folio, tipo, usuario) VALUES (@p0, @p1, @p2)", registro.Folio, registro.Tipo, registro.Usuario);
+        }
+
+        public List<RegistroHistorial> getBy(string tipo)
+        {
+            return query<RegistroHistorial>("SELECT folio, tipo, usuario, fecha FROM registrohistorial WHERE tipo = @p0 ORDER BY id", tipo);
+        }
     }
 }

@@ -1,19 +1,18 @@
 namespace Model.Entities
 {
-    /// <summary>
-    /// A line of a SAE purchase return.
-    /// </summary>
-    public class AltaCompraDevolucionSae_Partida
+    /// <summary>A line of a SAE purchase return; FolioCompra is the purchase it returns, empty on a direct return.</summary>
+    public class AltaCompraDevolucionSae_Partida : PartidaCompraSae
     {
-        public string Producto { get; set; }
-        public string Descripcion { get; set; }
-        public double Ieps { get; set; }
-        public double Iva { get; set; }
-        public int Esquema { get; set; }
-        public double PrecioUnitario { get; set; }
-        public double CostoPorUnidad { get; set; }
-        public string UnidadMedida { get; set; }
-        public double Existencia { get; set; }
-        public string TipoProducto { get; set; }
+        public string FolioCompra => DocumentoEnlazado;
+
+        public static AltaCompraDevolucionSae_Partida FromPartidaCompra(AltaCompraSae_Partida partida, string folioCompra)
+        {
+            return new AltaCompraDevolucionSae_Partida().copyFrom<AltaCompraDevolucionSae_Partida>(partida, folioCompra);
+        }
+
+        public static AltaCompraDevolucionSae_Partida FromPartidaCOMPD(PAR_COMPD partida)
+        {
+            return new AltaCompraDevolucionSae_Partida().copyFrom<AltaCompraDevolucionSae_Partida>(partida);
+        }
     }
 }

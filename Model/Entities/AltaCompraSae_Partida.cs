@@ -1,19 +1,11 @@
 namespace Model.Entities
 {
-    /// <summary>
-    /// A line of a SAE purchase.
-    /// </summary>
-    public class AltaCompraSae_Partida
+    /// <summary>A line of a SAE purchase; DocumentoEnlazado is the purchase order it receives, if any.</summary>
+    public class AltaCompraSae_Partida : PartidaCompraSae
     {
-        public string Producto { get; set; }
-        public string Descripcion { get; set; }
-        public double Ieps { get; set; }
-        public double Iva { get; set; }
-        public int Esquema { get; set; }
-        public double PrecioUnitario { get; set; }
-        public double CostoPorUnidad { get; set; }
-        public string UnidadMedida { get; set; }
-        public double Existencia { get; set; }
-        public string TipoProducto { get; set; }
+        public static AltaCompraSae_Partida FromPartidaCOMPC(PAR_COMPC partida)
+        {
+            return new AltaCompraSae_Partida().copyFrom<AltaCompraSae_Partida>(partida);
+        }
     }
 }

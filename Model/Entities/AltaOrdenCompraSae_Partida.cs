@@ -1,19 +1,25 @@
 namespace Model.Entities
 {
     /// <summary>
-    /// A line of a SAE purchase order.
+    /// A line of a SAE purchase order. With UseDescuentoEnCascada its discount is Descuento1 to Descuento4 applied one
+    /// after the other, instead of Descuento.
     /// </summary>
-    public class AltaOrdenCompraSae_Partida
+    public class AltaOrdenCompraSae_Partida : PartidaCompraSae
     {
-        public string Producto { get; set; }
-        public string Descripcion { get; set; }
-        public double Ieps { get; set; }
-        public double Iva { get; set; }
-        public int Esquema { get; set; }
-        public double PrecioUnitario { get; set; }
-        public double CostoPorUnidad { get; set; }
-        public string UnidadMedida { get; set; }
-        public double Existencia { get; set; }
-        public string TipoProducto { get; set; }
+        public bool UseDescuentoEnCascada { get => get<bool>(); set => set(value); }
+        public float CostoPromedio { get => get<float>(); set => set(value); }
+        public float Descuento1 { get => get<float>(); set => set(value); }
+        public float Descuento2 { get => get<float>(); set => set(value); }
+        public float Descuento3 { get => get<float>(); set => set(value); }
+        public float Descuento4 { get => get<float>(); set => set(value); }
+
+        public float DescuentoEnPorcentaje => 100 * (1 - (1 - Descuento1 / 100) * (1 - Descuento2 / 100) * (1 - Descuento3 / 100) * (1 - Descuento4 / 100));
+        public float DescuentoEnMoneda => Subtotal * DescuentoEnPorcentaje / 100;
+        public override float PorcentajeDescuento => UseDescuentoEnCascada ? DescuentoEnPorcentaje : Descuento;
+
+        public static AltaOrdenCompraSae_Partida FromPartidaCOMPO(PAR_COMPO partida)
+        {
+            return new AltaOrdenCompraSae_Partida().copyFrom<AltaOrdenCompraSae_Partida>(partida);
+        }
     }
 }

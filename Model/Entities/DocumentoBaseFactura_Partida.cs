@@ -36,6 +36,8 @@ namespace Model.Entities
         public Observacion Observacion { get; private set; }
 
         public double Importe => Cantidad * PrecioUnitario;
+        /// <summary>The least unit price the line may be sold at: its cost.</summary>
+        public double PrecioConMargen => Costo;
         public double MontoDescuento => Importe * Descuento / 100;
         public double MontoIeps => (Importe - MontoDescuento) * Ieps / 100;
         public double MontoIva => (Importe - MontoDescuento + MontoIeps) * Iva / 100;

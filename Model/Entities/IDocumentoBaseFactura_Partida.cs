@@ -13,5 +13,7 @@ namespace Model.Entities
         double Cantidad { get; set; }
         double Comision { get; set; }
         double Descuento { get; set; }
+        double PrecioUnitario { get; set; }
+        double PrecioConMargen { get; }
     }
 }

@@ -1,10 +1,11 @@
 namespace Model.Entities
 {
     /// <summary>
-    /// A free-text note of a document or of one of its lines.
+    /// The note of a document or of one of its lines, kept under its own folio.
     /// </summary>
     public class Observacion
     {
-        public string Content { get; set; }
+        public int Folio { get; set; }
+        public string Content { get; set; } = "";
     }
 }

@@ -16,7 +16,7 @@ namespace Model.Shared
     /// </summary>
     public abstract class SqlRepository
     {
-        private readonly ISqlConnectionDB shared;
+        protected readonly ISqlConnectionDB shared;
         private readonly Func<Configuracion, ConexionBD> seccion;
 
         protected SqlRepository(ISqlConnectionDB shared, Func<Configuracion, ConexionBD> seccion)

@@ -1,5 +1,9 @@
 CREATE TABLE ordencompra (
-    folio          int PRIMARY KEY,
+    folio int PRIMARY KEY,
     claveproveedor varchar(10),
-    fecha          timestamp
+    fecha timestamp DEFAULT now(),
+    numeroalmacen int,
+    descuento real,
+    folioobservacion int,
+    usuario varchar(50)
 );

@@ -1,7 +1,8 @@
 CREATE TABLE registrohistorial (
-    folio   int NOT NULL,
-    tipo    varchar(20) NOT NULL,
-    clave   varchar(30),
+    folio int NOT NULL,
+    tipo varchar(20) NOT NULL,
+    clave varchar(30),
     usuario varchar(50),
-    fecha   timestamp NOT NULL
+    fecha timestamp DEFAULT now(),
+    id serial PRIMARY KEY
 );

@@ -19,5 +19,6 @@ CREATE TABLE INVE (
     EXIST double precision DEFAULT 0,
     ult_costo numeric(18,4) DEFAULT 0,
     costo_prom numeric(18,4) DEFAULT 0,
-    cve_provcat varchar(10)
+    cve_provcat varchar(10),
+    STATUS varchar(1) NOT NULL DEFAULT 'A'
 );

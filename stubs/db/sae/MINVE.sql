@@ -3,7 +3,7 @@ CREATE TABLE MINVE (
     CVE_ART varchar(16),
     ALMACEN integer,
     CVE_CPTO integer,
-    FECHA_DOCU timestamp,
+    FECHA_DOCU timestamp DEFAULT now(),
     TIPO_DOC varchar(1),
     REFER varchar(20),
     CLAVE_CLPV varchar(10),

@@ -411,11 +411,8 @@ namespace Sylania.Dashboard
         /// </summary>
         public bool IsLogin {
             get {
-                // isLogin starts as null, so reading IsLogin before any assignment throws
-                // InvalidOperationException from Nullable.Value. Every guarded handler reads it
-                // first, so the first click before a login lands in that handler's catch and shows
-                // the error box instead of the login dialog.
-                return isLogin.Value;
+                // Before any assignment there is no session.
+                return isLogin ?? false;
             }
             set
             {
@@ -510,8 +507,7 @@ namespace Sylania.Dashboard
         private void MenuItemSessionStart_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             // The menu item is disabled while a session is active, but this check still guards
-            // against a direct call. Before the first login IsLogin throws here, and nothing in
-            // this handler catches it.
+            // against a direct call.
             if (!IsLogin)
                 showLogin();
         }

@@ -8,7 +8,6 @@ namespace Sylania.Dashboard
     using Sylania.Login;
     using Sylania.Mayoristas;
     using Sylania.Multialmacen;
-    using Sylania.MVVM.Alertas;
     using Sylania.Traspasos;
     using Sylania.ViewModel;
 

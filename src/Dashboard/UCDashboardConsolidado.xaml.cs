@@ -3,7 +3,6 @@ namespace Sylania.Dashboard
     using System;
     using System.Windows;
     using System.Windows.Controls;
-    using Sylania.MVVM.Alertas;
     using Sylania.ViewModel;
 
     /// <summary>

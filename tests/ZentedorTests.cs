@@ -32,7 +32,7 @@ namespace Tests
         private static void inve(string clave, string linea, string proveedor, string categoria, float exist, float costo)
         {
             Db.exec("DELETE FROM INVE WHERE CVE_ART = @p0", clave);
-            Db.exec("INSERT INTO INVE (CVE_ART, DESCR, LIN_PROD, UNI_MED, CVE_PROV, CATEGORIA, CVE_ESQIMPU, EXIST, ULT_COSTO, COSTO_PROM) " +
+            Db.exec("INSERT INTO INVE (CVE_ART, DESCR, LIN_PROD, UNI_MED, CVE_PROV, CVE_PROVCAT, CVE_ESQIMPU, EXIST, ULT_COSTO, COSTO_PROM) " +
                     "VALUES (@p0, @p1, @p2, 'PZA', @p3, @p4, 1, @p5, @p6, @p6)", clave, "Producto " + clave, linea, proveedor, categoria, exist, costo);
         }
 

@@ -14,7 +14,7 @@ namespace Model.Concrete
             "i.UNI_MED AS Unidad, i.EXIST, i.TIPO_ELE AS TipoProducto, i.LIN_PROD AS Linea, i.CVE_ESQIMPU AS EsquemaImpuesto, " +
             "e.IMPUESTO1 AS IEPS, e.IMPUESTO4 AS IVA FROM INVE i LEFT JOIN IMPU e ON e.CVE_ESQIMPU = i.CVE_ESQIMPU ";
 
-        private const string COLUMNAS = "SELECT CVE_ART, DESCR, LIN_PROD, UNI_MED, CVE_PROV, CATEGORIA, CVE_ESQIMPU, EXIST, ULT_COSTO, COSTO_PROM FROM INVE ";
+        private const string COLUMNAS = "SELECT CVE_ART, DESCR, LIN_PROD, UNI_MED, CVE_PROV, CVE_PROVCAT AS CATEGORIA, CVE_ESQIMPU, EXIST, ULT_COSTO, COSTO_PROM FROM INVE ";
 
         public SqlInveRepository(ISqlConnectionDB connection = null) : base(connection, c => c.SAE) { }
 

@@ -15,7 +15,7 @@ namespace Model.Concrete
         internal const string SUMAS = "SUM(M.CANT) AS CANT, SUM(M.CANT * M.PRECIO) AS VENTA, SUM(M.CANT * M.COSTO) AS COSTO, " +
                                       "SUM(M.CANT * (M.PRECIO - M.COSTO)) AS UTILIDAD ";
         internal const string SALIDAS = "FROM MINVE M JOIN INVE I ON I.CVE_ART = M.CVE_ART WHERE M.SIGNO = -1 AND M.FECHA_DOCU >= @p0 AND M.FECHA_DOCU < @p1 ";
-        internal const string FILTRO = "AND (@p2 = '' OR I.LIN_PROD = @p2) AND (@p3 = '' OR I.CVE_PROV = @p3) AND (@p4 = '' OR I.CATEGORIA = @p4) ";
+        internal const string FILTRO = "AND (@p2 = '' OR I.LIN_PROD = @p2) AND (@p3 = '' OR I.CVE_PROV = @p3) AND (@p4 = '' OR I.CVE_PROVCAT = @p4) ";
 
         public SqlMinveRepository(ISqlConnectionDB connection = null) : base(connection, c => c.SAE) { }
 

@@ -15,7 +15,6 @@ CREATE TABLE INVE (
     TIP_COSTEO char(1),
     CUENT_CONT varchar(28),
     CVE_PROV varchar(10),
-    CATEGORIA varchar(10),
     EXIST double precision DEFAULT 0,
     ult_costo numeric(18,4) DEFAULT 0,
     costo_prom numeric(18,4) DEFAULT 0,

@@ -165,7 +165,7 @@ namespace Controller
                 infCliRepository.insert(new InfCli { CVE_INFO = cveInfo, CVE_CLIE = cliente.CLAVE, NOMBRE = cliente.NOMBRE, RFC = cliente.RFC });
                 remisionRepository.insert(new FACTR
                 {
-                    CVE_DOC = cveDoc, CVE_CLPV = cliente.CLAVE, STATUS = "E", FECHA_DOC = day.Date, CAN_TOT = partidas.Sum(p => p.TOT_PARTIDA),
+                    CVE_DOC = cveDoc, CVE_CLPV = cliente.CLAVE, STATUS = "A", FECHA_DOC = day.Date, CAN_TOT = partidas.Sum(p => p.TOT_PARTIDA),
                     IMP_TOT4 = partidas.Sum(p => p.TOTIMP4), IMPORTE = partidas.Sum(p => p.TOT_PARTIDA + p.TOTIMP4), DAT_MOSTR = cveInfo,
                     NUM_ALMA = multialmacen.AlmacenDefault
                 });

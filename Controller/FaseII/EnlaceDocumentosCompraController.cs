@@ -20,7 +20,7 @@ namespace Controller.FaseII
 
         public Proveedor getProveedor(string clave) => proveedorRepository.getBy(clave);
 
-        public IEnumerable<OrdenCompra> getDocumentosPorProveedor(string clave) => ordenRepository.getDocumentosPorProveedor(clave);
+        public List<OrdenCompra> getDocumentosPorProveedor(string clave) => ordenRepository.getDocumentosPorProveedor(clave);
 
         public List<ProductoOrdenCompra> getProductosBy(string folio) => ordenRepository.getProductosBy(folio);
     }

@@ -33,6 +33,12 @@ namespace Controller.FaseII
             return repository.getPartidasBy(folio);
         }
 
+        /// <summary>The supplier of the key, or null when there is none.</summary>
+        public Proveedor getProveedor(string clave)
+        {
+            return new SqlProveedorRepository().getBy(clave);
+        }
+
         public bool existClaveProducto(string clave)
         {
             return new SqlMovimientoInventarioRepository().existClaveProducto(clave);

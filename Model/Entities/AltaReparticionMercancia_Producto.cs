@@ -55,6 +55,25 @@ namespace Model.Entities
         public float CantidadCBPXR { get; set; }
         public float CantidadFMPXR { get; set; }
 
+        /// <summary>The line for a pre-order row: its product (so assigned) and the quantities to buy for each branch.</summary>
+        public static AltaReparticionMercancia_Producto getFrom(PreOrdenFenix preOrden)
+        {
+            return new AltaReparticionMercancia_Producto
+            {
+                IsAssigned = true,
+                Producto = preOrden.Producto,
+                Descripcion = preOrden.Descripcion,
+                LineaProducto = preOrden.LineaProducto,
+                UltimoCostoPorUnidad = preOrden.UltimoCostoPorUnidad,
+                UnidadEmpaque = preOrden.UnidadEmpaque,
+                Proveedor1 = preOrden.Proveedor1,
+                Proveedor2 = preOrden.Proveedor2,
+                CantidadCM = preOrden.CantidadCM,
+                CantidadCB = preOrden.CantidadCB,
+                CantidadFM = preOrden.CantidadFM
+            };
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         private void notify(string name)

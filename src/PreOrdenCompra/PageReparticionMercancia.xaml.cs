@@ -79,7 +79,7 @@ namespace Sylania.PreOrdenCompra
         /// </summary>
         public void setProveedor(string claveProveedor, VMReparticionMercancia vmReparticionMercancia)
         {
-            Proveedor proveedor = controller.getProveedor(claveProveedor);
+            Model.Entities.Proveedor proveedor = controller.getProveedor(claveProveedor);
             if (proveedor == null)
             {
                 MessageBox.Show(string.Format("El proveedor {0} no existe.", claveProveedor), "Fenix", MessageBoxButton.OK, MessageBoxImage.Exclamation);

@@ -1,12 +1,8 @@
-using ClosedXML.Excel;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
 using Model.Abstract;
 using Model.Concrete;
 using Model.Entities;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace Controller
@@ -122,40 +118,20 @@ namespace Controller
         /// <summary>A PDF with a title and a table of the rows; false when it could not be written.</summary>
         private static bool escribirPdf(string path, string titulo, Func<List<string[]>> filas)
         {
-            try
-            {
-                var documento = new Document(PageSize.Letter.Rotate());
-                using (var archivo = new FileStream(path, FileMode.Create))
-                {
-                    PdfWriter.GetInstance(documento, archivo);
-                    documento.Open();
-                    documento.Add(new Paragraph(titulo));
-                    var tabla = new PdfPTable(ENCABEZADOS.Length) { WidthPercentage = 100, SpacingBefore = 10 };
-                    foreach (string celda in ENCABEZADOS.Concat(filas().SelectMany(f => f)))
-                        tabla.AddCell(celda ?? "");
-                    documento.Add(tabla);
-                    documento.Close();
-                }
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return escribir(() => FaseII.Reporte.pdf(path, titulo, new string[0], ENCABEZADOS, filas()));
         }
 
         /// <summary>A workbook with the title in the first row, then the headings and the rows.</summary>
         private static bool escribirXls(string path, string titulo, Func<List<string[]>> filas)
         {
+            return escribir(() => FaseII.Reporte.xlsx(path, titulo, ENCABEZADOS, filas()));
+        }
+
+        private static bool escribir(Action escritura)
+        {
             try
             {
-                using (var libro = new XLWorkbook())
-                {
-                    IXLWorksheet hoja = libro.Worksheets.Add("Reporte");
-                    hoja.Cell(1, 1).Value = titulo;
-                    hoja.Cell(2, 1).InsertData(new[] { ENCABEZADOS }.Concat(filas()));
-                    libro.SaveAs(path);
-                }
+                escritura();
                 return true;
             }
             catch (Exception)

@@ -166,7 +166,7 @@ namespace Controller
             error = "";
             try
             {
-                PdfDocumento.write(path, "Orden de compra " + orden.Folio, encabezado(orden), COLUMNAS, orden.Productos.Select(fila),
+                FaseII.Reporte.pdf(path, "Orden de compra " + orden.Folio, encabezado(orden), COLUMNAS, orden.Productos.Select(fila),
                     new[] { "Subtotal: " + orden.Subtotal.ToString("N2"), "Descuento: " + orden.TotalDescuento.ToString("N2"), "IEPS: " + orden.TotalIeps.ToString("N2"),
                         "IVA: " + orden.TotalIva.ToString("N2"), "Total: " + orden.CalculoTotal.ToString("N2") });
                 return true;

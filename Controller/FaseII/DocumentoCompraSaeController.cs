@@ -130,7 +130,7 @@ namespace Controller.FaseII
         {
             try
             {
-                PdfDocumento.write(path, titulo + " " + d.Folio,
+                Reporte.pdf(path, titulo + " " + d.Folio,
                     new[] { "Proveedor: " + d.ClaveProveedor + " " + d.Proveedor?.Nombre, "Referencia: " + d.ReferenciaProveedor, "Almacén: " + d.NumeroAlmacen,
                         "Observaciones: " + d.Observacion.Content },
                     COLUMNAS,

@@ -1,5 +1,3 @@
-using iTextSharp.text;
-using iTextSharp.text.pdf;
 using Model.Concrete;
 using Model.Entities;
 using Model.Shared;
@@ -160,30 +158,14 @@ namespace Controller.FaseII
             if (documento.Partidas.Count == 0)
                 return false;
 
-            Font negrita = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 9);
-            Font texto = FontFactory.GetFont(FontFactory.HELVETICA, 9);
-            using (var archivo = new FileStream(path, FileMode.Create))
-            {
-                var pdf = new Document(PageSize.Letter, 36, 36, 36, 36);
-                PdfWriter.GetInstance(pdf, archivo);
-                pdf.Open();
-                pdf.Add(new Paragraph($"{titulo} {documento.Folio}", FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 14)));
-                pdf.Add(new Paragraph($"Fecha: {documento.FechaDocumento:dd/MM/yyyy HH:mm}", texto));
-                pdf.Add(new Paragraph($"Cliente: {documento.ClaveCliente} {documento.ClienteSae?.NOMBRE}   RFC: {documento.ClienteSae?.RFC}", texto));
-                pdf.Add(new Paragraph($"Vendedor: {documento.ClaveVendedor} {documento.Vend?.NOMBRE}", texto));
-                var tabla = new PdfPTable(new float[] { 1, 2, 5, 1.5f, 1.5f }) { WidthPercentage = 100, SpacingBefore = 10 };
-                foreach (string columna in new[] { "Cantidad", "Clave", "Descripción", "Precio", "Importe" })
-                    tabla.AddCell(new Phrase(columna, negrita));
-                foreach (DocumentoBaseFactura_Partida p in documento.Partidas)
-                    foreach (string valor in new[] { p.Cantidad.ToString("N2"), p.Producto, p.Descripcion, p.PrecioUnitario.ToString("N2"), p.Importe.ToString("N2") })
-                        tabla.AddCell(new Phrase(valor ?? "", texto));
-                pdf.Add(tabla);
-                foreach (var total in new[] { ("Subtotal", documento.Subtotal), ("Descuento", documento.DescuentoTotal), ("IEPS", documento.IepsTotal),
-                                              ("IVA", documento.IvaTotal), ("Total", documento.Total) })
-                    pdf.Add(new Paragraph($"{total.Item1}: {total.Item2:N2}", texto) { Alignment = Element.ALIGN_RIGHT });
-                pdf.Add(new Paragraph("Observaciones: " + documento.Observacion.Content, texto));
-                pdf.Close();
-            }
+            Reporte.pdf(path, $"{titulo} {documento.Folio}",
+                new[] { $"Fecha: {documento.FechaDocumento:dd/MM/yyyy HH:mm}",
+                        $"Cliente: {documento.ClaveCliente} {documento.ClienteSae?.NOMBRE}   RFC: {documento.ClienteSae?.RFC}",
+                        $"Vendedor: {documento.ClaveVendedor} {documento.Vend?.NOMBRE}", "Observaciones: " + documento.Observacion.Content },
+                new[] { "Cantidad", "Clave", "Descripción", "Precio", "Importe" },
+                documento.Partidas.Cast<DocumentoBaseFactura_Partida>().Select(p => new[] { p.Cantidad.ToString("N2"), p.Producto, p.Descripcion, p.PrecioUnitario.ToString("N2"), p.Importe.ToString("N2") }),
+                new[] { ("Subtotal", documento.Subtotal), ("Descuento", documento.DescuentoTotal), ("IEPS", documento.IepsTotal),
+                        ("IVA", documento.IvaTotal), ("Total", documento.Total) }.Select(t => $"{t.Item1}: {t.Item2:N2}"));
             return true;
         }
     }

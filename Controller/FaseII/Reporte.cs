@@ -36,7 +36,8 @@ namespace Controller.FaseII
             }
         }
 
-        public static void pdf(string path, string titulo, IEnumerable<string> datos, string[] encabezados, IEnumerable<object[]> filas)
+        public static void pdf(string path, string titulo, IEnumerable<string> datos, string[] encabezados, IEnumerable<object[]> filas,
+                               IEnumerable<string> totales = null)
         {
             using (var stream = new FileStream(path, FileMode.Create))
             {
@@ -54,6 +55,8 @@ namespace Controller.FaseII
                     foreach (object valor in fila)
                         tabla.AddCell(new Phrase(valor?.ToString() ?? "", fuente));
                 documento.Add(tabla);
+                foreach (string total in totales ?? new string[0])
+                    documento.Add(new Paragraph(total, fuente) { Alignment = Element.ALIGN_RIGHT });
                 documento.Close();
             }
         }

@@ -1,6 +1,3 @@
-using ClosedXML.Excel;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
 using Model.Concrete;
 using System;
 using System.Collections.Generic;
@@ -36,58 +33,16 @@ namespace Controller
 
         public bool xlsx(string titulo, IEnumerable<T> filas, string path)
         {
-            return escribir(() =>
-            {
-                using (var libro = new XLWorkbook())
-                {
-                    var hoja = libro.Worksheets.Add("Reporte");
-                    hoja.Cell(1, 1).Value = titulo;
-                    hoja.Row(1).Style.Font.Bold = true;
-                    hoja.Row(2).Style.Font.Bold = true;
-                    for (int i = 0; i < columnas.Length; i++)
-                        hoja.Cell(2, i + 1).Value = columnas[i].Encabezado;
-                    int fila = 3;
-                    foreach (T item in filas)
-                    {
-                        for (int i = 0; i < columnas.Length; i++)
-                            hoja.Cell(fila, i + 1).Value = XLCellValue.FromObject(columnas[i].Valor(item));
-                        fila++;
-                    }
-                    libro.SaveAs(path);
-                }
-            });
+            return escribir(() => FaseII.Reporte.xlsx(path, titulo, encabezados, filas.Select(f => columnas.Select(c => c.Valor(f)).ToArray())));
         }
 
-        /// <summary>A landscape letter page headed by the company's logo, when the configuration has one, and the title.</summary>
         public bool pdf(string titulo, IEnumerable<T> filas, string path, SqlConfiguracionRepository configuracion)
         {
-            return escribir(() =>
-            {
-                string logo = configuracion.get().DatosEmpresa.RutaLogoEmpresa;
-                using (var stream = new FileStream(path, FileMode.Create))
-                {
-                    var documento = new Document(PageSize.Letter.Rotate(), 20, 20, 20, 20);
-                    PdfWriter.GetInstance(documento, stream);
-                    documento.Open();
-                    if (File.Exists(logo))
-                    {
-                        Image imagen = Image.GetInstance(logo);
-                        imagen.ScaleToFit(120, 60);
-                        documento.Add(imagen);
-                    }
-                    documento.Add(new Paragraph(titulo, FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 12)));
-                    var tabla = new PdfPTable(columnas.Length) { WidthPercentage = 100, HeaderRows = 1, SpacingBefore = 10 };
-                    Font negrita = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 8), normal = FontFactory.GetFont(FontFactory.HELVETICA, 8);
-                    foreach (var columna in columnas)
-                        tabla.AddCell(new Phrase(columna.Encabezado, negrita));
-                    foreach (T item in filas)
-                        foreach (var columna in columnas)
-                            tabla.AddCell(new Phrase(texto(columna.Valor(item)), normal));
-                    documento.Add(tabla);
-                    documento.Close();
-                }
-            });
+            return escribir(() => FaseII.Reporte.pdf(path, titulo, new string[0], encabezados,
+                filas.Select(f => columnas.Select(c => (object)texto(c.Valor(f))).ToArray()), null, configuracion.get().DatosEmpresa.RutaLogoEmpresa));
         }
+
+        private string[] encabezados => columnas.Select(c => c.Encabezado).ToArray();
 
         private static bool escribir(Action escritura)
         {

@@ -37,13 +37,19 @@ namespace Controller.FaseII
         }
 
         public static void pdf(string path, string titulo, IEnumerable<string> datos, string[] encabezados, IEnumerable<object[]> filas,
-                               IEnumerable<string> totales = null)
+                               IEnumerable<string> totales = null, string logo = null)
         {
             using (var stream = new FileStream(path, FileMode.Create))
             {
                 var documento = new Document(PageSize.Letter, 30, 30, 30, 30);
                 PdfWriter.GetInstance(documento, stream);
                 documento.Open();
+                if (File.Exists(logo))
+                {
+                    Image imagen = Image.GetInstance(logo);
+                    imagen.ScaleToFit(120, 60);
+                    documento.Add(imagen);
+                }
                 documento.Add(new Paragraph(titulo, FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 14)));
                 var fuente = FontFactory.GetFont(FontFactory.HELVETICA, 9);
                 foreach (string dato in datos)

@@ -34,17 +34,7 @@ namespace Controller.FaseII
         /// <summary>Runs the work on one connection and commits it, or rolls it all back when it throws.</summary>
         protected bool enTransaccion(Action<ISqlConnectionDB> trabajo)
         {
-            TransactionSqlConnectionDB connection = null;
-            bool ok = intentar(() =>
-            {
-                connection = new TransactionSqlConnectionDB();
-                trabajo(connection);
-                connection.commit();
-            });
-            if (!ok && connection != null)
-                intentar(connection.rollback);
-            connection?.close();
-            return ok;
+            return intentar(() => TransactionSqlConnectionDB.ejecutar(connection => { trabajo(connection); return true; }));
         }
 
         protected void fallar(string mensaje)

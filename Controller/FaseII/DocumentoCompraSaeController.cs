@@ -101,22 +101,14 @@ namespace Controller.FaseII
         protected bool enTransaccion(Action<TransactionSqlConnectionDB> work)
         {
             log = "";
-            var tx = new TransactionSqlConnectionDB(c => c.SAE);
             try
             {
-                work(tx);
-                tx.commit();
-                return true;
+                return TransactionSqlConnectionDB.ejecutar(tx => { work(tx); return true; }, c => c.SAE);
             }
             catch (Exception ex)
             {
-                tx.rollback();
                 log = ex.Message;
                 return false;
-            }
-            finally
-            {
-                tx.close();
             }
         }
 

@@ -122,23 +122,14 @@ namespace Controller.FaseII
         private bool enTransaccion(Action<ISqlConnectionDB> trabajo)
         {
             log = "";
-            TransactionSqlConnectionDB conexion = null;
             try
             {
-                conexion = new TransactionSqlConnectionDB();
-                trabajo(conexion);
-                conexion.commit();
-                return true;
+                return TransactionSqlConnectionDB.ejecutar(conexion => { trabajo(conexion); return true; });
             }
             catch (Exception ex)
             {
-                conexion?.rollback();
                 log = ex.Message;
                 return false;
-            }
-            finally
-            {
-                conexion?.close();
             }
         }
 

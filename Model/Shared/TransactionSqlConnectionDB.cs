@@ -50,11 +50,11 @@ namespace Model.Shared
 
         /// <summary>
         /// Runs the work in a transaction of its own, committed when the work returns true, rolled back when it
-        /// returns false or throws; then closes the connection.
+        /// returns false or throws; then closes the connection. On the ERP database unless a section is named.
         /// </summary>
-        public static bool ejecutar(Func<TransactionSqlConnectionDB, bool> trabajo)
+        public static bool ejecutar(Func<TransactionSqlConnectionDB, bool> trabajo, Func<Configuracion, ConexionBD> seccion = null)
         {
-            var transaccion = new TransactionSqlConnectionDB();
+            var transaccion = new TransactionSqlConnectionDB(seccion ?? (c => c.ERP));
             try
             {
                 bool ok = trabajo(transaccion);

@@ -1,24 +1,9 @@
-using Model.Concrete;
-using Npgsql;
-
 namespace Tests
 {
     /// <summary>Runs the SQL with which the purchasing tests put their own rows in the databases.</summary>
     public static class ComprasDb
     {
-        public static object scalar(string sql, params object[] args)
-        {
-            using (var cn = new NpgsqlConnection(XmlDatabaseConfigRepository.connectionString(c => c.ERP)))
-            {
-                cn.Open();
-                using (var cmd = new NpgsqlCommand(sql, cn))
-                {
-                    for (int i = 0; i < args.Length; i++)
-                        cmd.Parameters.AddWithValue("p" + i, args[i]);
-                    return cmd.ExecuteScalar();
-                }
-            }
-        }
+        public static object scalar(string sql, params object[] args) => Db.Scalar(c => c.ERP, sql, args);
 
         /// <summary>A supplier, and products of it with the tax schemes 16 (IVA 16 %) and 0 (no IVA).</summary>
         public static void proveedorConProductos(string proveedor, params string[] productos)

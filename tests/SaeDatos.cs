@@ -1,24 +1,9 @@
-using Model.Concrete;
-using Npgsql;
-
 namespace Tests
 {
     /// <summary>Puts the SAE rows a test needs (each test with its own keys) and reads values back.</summary>
     internal static class SaeDatos
     {
-        internal static object scalar(string sql, params object[] valores)
-        {
-            using (var cn = new NpgsqlConnection(XmlDatabaseConfigRepository.connectionString(c => c.SAE)))
-            {
-                cn.Open();
-                using (var cmd = new NpgsqlCommand(sql, cn))
-                {
-                    for (int i = 0; i < valores.Length; i++)
-                        cmd.Parameters.AddWithValue("p" + i, valores[i]);
-                    return cmd.ExecuteScalar();
-                }
-            }
-        }
+        internal static object scalar(string sql, params object[] valores) => Db.Scalar(c => c.SAE, sql, valores);
 
         /// <summary>Drops the client's documents and puts afresh a client, a seller and a product with stock 10 in warehouse 1, public price 100, cost 60, IVA 16%.</summary>
         internal static void catalogos(string clave, float limiteCredito = 0)

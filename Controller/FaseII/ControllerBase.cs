@@ -1,3 +1,4 @@
+using Model.Entities;
 using Model.Shared;
 using System;
 
@@ -32,9 +33,12 @@ namespace Controller.FaseII
         }
 
         /// <summary>Runs the work on one connection and commits it, or rolls it all back when it throws.</summary>
-        protected bool enTransaccion(Action<ISqlConnectionDB> trabajo)
+        /// <summary>Runs the work in one transaction (on the ERP database unless a section is named): all of it is stored, or
+        /// nothing and the error is in the log.</summary>
+        protected bool enTransaccion(Action<TransactionSqlConnectionDB> trabajo, Func<Configuracion, ConexionBD> seccion = null)
         {
-            return intentar(() => TransactionSqlConnectionDB.ejecutar(connection => { trabajo(connection); return true; }));
+            log = "";
+            return intentar(() => TransactionSqlConnectionDB.ejecutar(connection => { trabajo(connection); return true; }, seccion));
         }
 
         protected void fallar(string mensaje)

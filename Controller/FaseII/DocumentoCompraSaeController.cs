@@ -11,7 +11,7 @@ namespace Controller.FaseII
     /// What the three SAE purchase documents share: folios, lists, lines, notes, saving (the document, its lines, the
     /// stock moved and the folio, in one transaction), cancelling (which reverses the stock) and the PDF.
     /// </summary>
-    public abstract class DocumentoCompraSaeController<TDocumento, TEncabezado, TPartida>
+    public abstract class DocumentoCompraSaeController<TDocumento, TEncabezado, TPartida> : ControllerBase
         where TDocumento : DocumentoCompraSae where TEncabezado : COMPX, new() where TPartida : PAR_COMPX, new()
     {
         private static readonly string[] COLUMNAS = { "Partida", "Clave", "Descripción", "Almacén", "Cantidad", "Costo", "Desc. %", "IVA %", "IEPS %", "Importe" };
@@ -19,7 +19,6 @@ namespace Controller.FaseII
         private readonly string tipo;
         private readonly string titulo;
         private readonly int signo;
-        protected string log = "";
 
         /// <param name="tipo">Folio type: c, o or d.</param>
         /// <param name="signo">Stock moved by a line: 1 in, -1 out, 0 none.</param>
@@ -38,8 +37,6 @@ namespace Controller.FaseII
         public string getFolioConsecutivo() => repositorio(null).getFolioSiguiente();
 
         public int getNumeroAlmacen() => new SqlConfiguracionRepository().get().ConfiguracionMultialmacen.AlmacenDefault;
-
-        public string getLog() => log;
 
         public bool existProveedor(string clave) => new SqlProveedorRepository().exist(clave);
 
@@ -100,16 +97,7 @@ namespace Controller.FaseII
         /// <summary>Runs the work in one SAE transaction: all of it is stored, or nothing and the error is in the log.</summary>
         protected bool enTransaccion(Action<TransactionSqlConnectionDB> work)
         {
-            log = "";
-            try
-            {
-                return TransactionSqlConnectionDB.ejecutar(tx => { work(tx); return true; }, c => c.SAE);
-            }
-            catch (Exception ex)
-            {
-                log = ex.Message;
-                return false;
-            }
+            return enTransaccion(work, c => c.SAE);
         }
 
         public bool printPdf(TDocumento documento, string path)
@@ -120,23 +108,14 @@ namespace Controller.FaseII
         /// <summary>Writes the PDF of the document with the given lines; false, with the error in the log, when it can't.</summary>
         protected bool print(TDocumento d, string path, IEnumerable<PartidaCompraSae> partidas)
         {
-            try
-            {
-                Reporte.pdf(path, titulo + " " + d.Folio,
+            return intentar(() => Reporte.pdf(path, titulo + " " + d.Folio,
                     new[] { "Proveedor: " + d.ClaveProveedor + " " + d.Proveedor?.Nombre, "Referencia: " + d.ReferenciaProveedor, "Almacén: " + d.NumeroAlmacen,
                         "Observaciones: " + d.Observacion.Content },
                     COLUMNAS,
                     partidas.Select(p => new[] { p.NumeroPartida.ToString(), p.Producto, p.Descripcion, p.NumeroAlmacen.ToString(), p.Cantidad.ToString("N2"),
                         p.CostoPorUnidad.ToString("N2"), p.PorcentajeDescuento.ToString("N2"), p.Iva.ToString("N2"), p.Ieps.ToString("N2"), p.Total.ToString("N2") }),
                     new[] { "Subtotal: " + d.Subtotal.ToString("N2"), "Descuento: " + d.Descuento.ToString("N2"), "IEPS: " + d.TotalIeps.ToString("N2"),
-                        "IVA: " + d.TotalIva.ToString("N2"), "Total: " + d.Total.ToString("N2") });
-                return true;
-            }
-            catch (Exception ex)
-            {
-                log = ex.Message;
-                return false;
-            }
+                        "IVA: " + d.TotalIva.ToString("N2"), "Total: " + d.Total.ToString("N2") }));
         }
     }
 }

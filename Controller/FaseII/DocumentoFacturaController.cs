@@ -14,7 +14,7 @@ namespace Controller.FaseII
     /// client's balance (signoSaldo) and takes the linked lines from what their documents had pending; cancelling
     /// undoes all of it. A failed save or cancel changes nothing and leaves its reason in getLog().
     /// </summary>
-    public abstract class DocumentoFacturaController<TDoc, TFact, TPar>
+    public abstract class DocumentoFacturaController<TDoc, TFact, TPar> : ControllerBase
         where TDoc : DocumentoBaseFactura, new() where TFact : FACT, new() where TPar : PAR_FACT, new()
     {
         private readonly string tipo;
@@ -22,7 +22,6 @@ namespace Controller.FaseII
         private readonly int signoInventario;
         private readonly int signoSaldo;
         private readonly int concepto;
-        private string log = "";
 
         protected DocumentoFacturaController(string tipo, string titulo, int signoInventario, int signoSaldo, int concepto)
         {
@@ -56,11 +55,6 @@ namespace Controller.FaseII
         public int getNumeroAlmacen()
         {
             return new SqlConfiguracionRepository().get().ConfiguracionMultialmacen.AlmacenDefault;
-        }
-
-        public string getLog()
-        {
-            return log;
         }
 
         public bool save(TDoc documento, Usuario usuario)
@@ -117,20 +111,6 @@ namespace Controller.FaseII
             }
             if (signoSaldo != 0)
                 new SqlClienteSaeRepository(conexion).actualizarSaldo(cliente, sentido * signoSaldo * total);
-        }
-
-        private bool enTransaccion(Action<ISqlConnectionDB> trabajo)
-        {
-            log = "";
-            try
-            {
-                return TransactionSqlConnectionDB.ejecutar(conexion => { trabajo(conexion); return true; });
-            }
-            catch (Exception ex)
-            {
-                log = ex.Message;
-                return false;
-            }
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace Model.Entities
     /// </summary>
     public abstract class Notificable : INotifyPropertyChanged
     {
-        private readonly Dictionary<string, object> valores = new Dictionary<string, object>();
+        internal readonly Dictionary<string, object> valores = new Dictionary<string, object>();
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -25,7 +25,7 @@ namespace Model.Entities
             notify(nombre);
         }
 
-        protected void notify(string nombre)
+        protected virtual void notify(string nombre)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nombre));
         }

@@ -3,6 +3,8 @@ using Controller.FaseII;
 using Model.Concrete;
 using Model.Entities;
 using Model.Shared;
+using Sylania.ViewModel;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -14,21 +16,43 @@ namespace Tests
         private static LoginController login() =>
             new LoginController(new SqlUsuarioRepository(null), new SqlEncryptMethod(), new SqlSessionRepository());
 
+        /// <summary>UCFormUser as Nuevo and Guardar drive it: the module tree, the first position, the boxes.</summary>
+        private static VMUser formulario(UsersController controller, string puesto)
+        {
+            VMUser vm = VMUser.create();
+            vm.RootList = new List<RootItemSelectable>
+            {
+                new RootItemSelectable(true, Sylania.Users.Dashboard.DASHBOARD_CEDIS) { Items = controller.getModulosCedis() },
+                new RootItemSelectable(true, Sylania.Users.Dashboard.DASHBOARD_SUCURSAL) { Items = controller.getModulosSucursal() },
+                new RootItemSelectable(true, Sylania.Users.Dashboard.DASHBOARD_CONSOLIDADO) { Items = controller.getModulosConsolidado() },
+            };
+            vm.changePuesto(controller.getPuestos().First(p => p.Nombre == puesto));
+            vm.User.Puesto = puesto;
+            return vm;
+        }
+
+        /// <summary>UCListUsers.search over the list the controller gives.</summary>
+        private static List<Usuario> buscar(UsersController controller, string texto) =>
+            controller.getAll().Where(c => c.Name.Contains(texto) || c.Nombre.Contains(texto) ||
+                                           c.ApellidoPaterno.Contains(texto) || c.ApellidoMaterno.Contains(texto)).ToList();
+
         [Fact]
-        public void SavedUserReadsBackWithPositionModulesAndPermissions()
+        public void UserSavedThroughTheFormIsFoundAndPermitted()
         {
             UsersController controller = UsersController.getInstance();
-            var cedis = controller.getModulosCedis();
-            Assert.Contains(cedis, m => m.Description == "Alta de productos" && m.Tag == 1);
-            var usuario = new Usuario { Name = "gerente01", Password = "clave01", Nombre = "Ana", ApellidoPaterno = "Ruiz",
-                                        Puesto = controller.getPuestos().First(p => p.Nombre.Contains("Cedis")).Nombre,
-                                        Modulos = string.Join(",", cedis.Take(2).Select(m => m.Tag)), Estatus = Usuario.ACTIVO };
+            Assert.False(VMUser.create().isValid(""));
 
-            Assert.True(controller.save(usuario));
-            Usuario leido = controller.getAll().Single(u => u.Name == "gerente01");
-            Assert.Equal(("Ana", "Gerente Cedis", "1,2"), (leido.Nombre, leido.Puesto, leido.Modulos));
-            Assert.True(leido.HasPermission(2));
-            Assert.False(leido.HasPermission(3));
+            VMUser vm = formulario(controller, "Gerente Cedis");
+            (vm.User.Name, vm.User.Nombre, vm.User.Password) = ("gerente01", "Ana", "clave01");
+            Assert.True(vm.isValid("clave01"));
+            vm.User.Modulos = string.Join(",", vm.ModulosSeleccionados);
+            Assert.True(controller.save(vm.User));
+
+            Usuario leido = Assert.Single(buscar(controller, "Ana"));
+            Assert.Empty(buscar(controller, "nadie así"));
+            Assert.Equal(("gerente01", "Gerente Cedis", ""), (leido.Name, leido.Puesto, leido.ApellidoPaterno));
+            Assert.True(leido.HasPermission(1));
+            Assert.False(leido.HasPermission(20));
             Assert.False(leido.HasPermission(-1));
             Assert.True(login().Exist(new Usuario { Name = "gerente01", Password = "clave01" }));
 
@@ -46,9 +70,15 @@ namespace Tests
         public void SuspendedUserCannotSignIn()
         {
             var controller = UsersController.getInstance();
-            var usuario = new Usuario { Name = "suspendido", Password = "clave01", Estatus = Usuario.SUSPENDIDO };
-            Assert.True(controller.save(usuario));
+            VMUser vm = formulario(controller, "Gerente Sucursal");
+            (vm.User.Name, vm.User.Password) = ("suspendido", "clave01");
+            Assert.True(controller.save(vm.User));
+            Assert.True(login().Exist(new Usuario { Name = "suspendido", Password = "clave01" }));
+
+            vm.User.Estatus = Usuario.SUSPENDIDO;
+            Assert.True(controller.save(vm.User));
             Assert.False(login().Exist(new Usuario { Name = "suspendido", Password = "clave01" }));
+            Assert.Equal(Usuario.SUSPENDIDO, controller.getAll().Single(u => u.Name == "suspendido").Estatus);
         }
 
         [Fact]
@@ -112,7 +142,7 @@ namespace Tests
         [Fact]
         public void BranchesComeFromTheSettings()
         {
-            Assert.Equal(new[] { "1", "2" }, SucursalController.getInstance().getSucursales());
+            Assert.Equal(new[] { "16", "23", "26" }, SucursalController.getInstance().getSucursales());
         }
 
         [Fact]
@@ -141,5 +171,16 @@ namespace Tests
             Assert.Equal(0L, Db.scalar("SELECT count(*) FROM usuario WHERE name = 'descartado'"));
             Assert.Equal(1L, Db.scalar("SELECT count(*) FROM usuario WHERE name = 'confirmado'"));
         }
+    }
+}
+
+namespace Sylania.Users
+{
+    /// <summary>The dashboard names that VMUser reads from the users' window, which is WPF and not linked here.</summary>
+    public static class Dashboard
+    {
+        public const string DASHBOARD_CEDIS = "Cedis";
+        public const string DASHBOARD_SUCURSAL = "Sucursal";
+        public const string DASHBOARD_CONSOLIDADO = "Consolidado";
     }
 }

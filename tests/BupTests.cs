@@ -41,7 +41,8 @@ namespace Tests
             // UCFormBUP: a new bulletin with the default branches, then the products, then Guardar.
             var vm = new VMBup(null);
             vm.Bup.Folio = controller.getLastFolio();
-            vm.setSucursales(new List<string> { "16", "26" });
+            // DialogSelectedSucursal lists the branches of the settings; the user picks two of them.
+            vm.setSucursales(SucursalController.getInstance().getSucursales().Where(s => s != "23").ToList());
             Assert.True(vm.ValidLastProduct());
             vm.addProducto();
             BoletinUnico_Producto p = vm.Bup.Productos.Single();

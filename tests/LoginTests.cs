@@ -21,7 +21,7 @@ namespace Tests
             Usuario sesion = login.getById(login.getId(usuario.Name));
             Assert.Equal("sistemas", sesion.Name);
             Assert.Equal("Administrador", sesion.Puesto);
-            Assert.Null(sesion.Password);
+            Assert.Empty(sesion.Password);
         }
 
         [Fact]

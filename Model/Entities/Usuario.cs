@@ -11,13 +11,13 @@ namespace Model.Entities
         public const string SUSPENDIDO = "SUSPENDIDO";
 
         public int Id { get; set; }
-        public string Name { get; set; }
-        public string Password { get; set; }
-        public string Nombre { get; set; }
-        public string ApellidoPaterno { get; set; }
-        public string ApellidoMaterno { get; set; }
-        public string Puesto { get; set; }
-        public string Modulos { get; set; }
+        public string Name { get; set; } = "";
+        public string Password { get; set; } = "";
+        public string Nombre { get; set; } = "";
+        public string ApellidoPaterno { get; set; } = "";
+        public string ApellidoMaterno { get; set; } = "";
+        public string Puesto { get; set; } = "";
+        public string Modulos { get; set; } = "";
         public string Estatus { get; set; } = ACTIVO;
 
         public bool HasPermission(int modulo)

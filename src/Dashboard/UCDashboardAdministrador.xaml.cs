@@ -58,6 +58,11 @@ namespace Sylania.Dashboard
             catch (Exception ex) { MessageBox.Show($"Ex: {ex}", "Sylania", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
+        private void MenuItemTestQuery_Click(Object sender, RoutedEventArgs e)
+        {
+            HelperDashboard.show(this, new TestLinkedServer.TestQuery(), btnConfiguracion);
+        }
+
         /// <summary>
         /// This local variant shows the window with no permission check. It is used for the
         /// profile, which every logged-in user may open.

@@ -131,6 +131,24 @@ namespace Sylania.Users
         }
 
         /// <summary>
+        /// Saves the user in the form as suspended, as Guardar saves it, then shows the list read again.
+        /// </summary>
+        private void suspenderUser_Click(object sender, RoutedEventArgs e)
+        {
+            Model.Entities.Usuario usuario = ucChildFormUser.VMUser.User;
+            string estatus = usuario.Estatus;
+            usuario.Estatus = Model.Entities.Usuario.SUSPENDIDO;
+            if (ucChildFormUser.Save())
+            {
+                regresarUsuarios_Click(sender, e);
+            }
+            else
+            {
+                usuario.Estatus = estatus;
+            }
+        }
+
+        /// <summary>
         /// Only one child is shown at a time; passing null leaves the area empty.
         /// </summary>
         private void addChildToMainGrid(UserControl ucChild)

@@ -14,8 +14,8 @@ namespace Sylania.ViewModel
         }
 
         /// <summary>
-        /// Name and password need at least 5 characters, and the confirmation must match exactly. A
-        /// null Name or Password throws instead of returning false.
+        /// Name and password need at least 5 characters, and the confirmation must match exactly. An
+        /// empty form gives false: Usuario's text members start empty.
         /// </summary>
         public bool isValid(string confirmacionPassword)
         {

@@ -1,5 +1,4 @@
 using Controller;
-using FirebirdSql.Data.FirebirdClient;
 using Model.Concrete;
 using Model.Entities;
 using Npgsql;
@@ -33,7 +32,7 @@ namespace Tests
             var cliente = new ClienteErp { NOMBRE = "Ana", apellido_p = "Ruiz", apellido_m = "Gil", NOMBRESAE = "Ana Ruiz Gil",
                                            RFC = "RUGA800101AAA", CALLE = "Juarez", NUMEXT = "12", ESTADO = "Jalisco",
                                            MUNICIPIO = "Guadalajara", LOCALIDAD = "Guadalajara", COLONIA = "Centro", CODIGO = "44100",
-                                           CLASIFIC = "1", telefono_cel = "331", telefono_casa = "332", CUENTA_CONTABLE = "1105-001",
+                                           CLASIFIC = "1", telefono_cel = "331", telefono_casa = "332", CUENTA_CONTABLE = cuentaCoi("clientes"),
                                            tipo_actividad = "COMERCIAL", credito_autorizado = ClienteErp.CREDITO_SI, LIMCRED = 5000, DIASCRED = 30 };
             cliente.CLAVE = controller.getClave(cliente, true).ToString();
             cliente.MATRIZ = cliente.CLAVE;
@@ -106,13 +105,13 @@ namespace Tests
             proveedor.TIP_OPERA = new OperacionesTerceroController(new SqlOPER_TERCERORepository()).getOperaciones(proveedor.TIP_TERCERO).First().TIPO;
 
             Assert.True(controller.saveAndUploadXml(proveedor));
-            proveedor.CUENTA_CONTABLE = "2105-001";
+            proveedor.CUENTA_CONTABLE = cuentaCoi("proveedores");
             Assert.True(controller.update(proveedor));
 
             ProveedorErp erp = controller.getProveedoresErp().Single(p => p.CLAVE == proveedor.CLAVE);
-            Assert.Equal(("Telas SA", 2, "012180001234567891", "2105-001"), (erp.razon_social, erp.FORMA_PAGO, erp.CLABE, erp.CUENTA_CONTABLE));
+            Assert.Equal(("Telas SA", 2, "012180001234567891", "2105-001-000"), (erp.razon_social, erp.FORMA_PAGO, erp.CLABE, erp.CUENTA_CONTABLE));
             ProveedorSae sae = controller.getProveedoresSae().Single(p => p.CLAVE == proveedor.CLAVE);
-            Assert.Equal(("Telas SA", 4, 3, "2105-001"), (sae.NOMBRE, sae.TIP_TERCERO, sae.TIP_OPERA, sae.CUENTA_CONTABLE));
+            Assert.Equal(("Telas SA", 4, 3, "2105-001-000"), (sae.NOMBRE, sae.TIP_TERCERO, sae.TIP_OPERA, sae.CUENTA_CONTABLE));
             Assert.False(controller.isValidClaveManual(proveedor.CLAVE));
         }
 
@@ -137,28 +136,18 @@ namespace Tests
             Assert.Empty(sepomex.getMunicipios("Atlantida"));
         }
 
-        [Fact]
-        public void CoiSearchFindsDetailAccountsInFirebird()
-        {
-            ConexionBD coi = new XmlDatabaseConfigRepository().get().COI;
-            string cs = new FbConnectionStringBuilder { DataSource = coi.Servidor, Port = coi.Puerto, Database = coi.BaseDeDatos,
-                                                        UserID = coi.Usuario, Password = coi.Password }.ConnectionString;
-            using (var cn = new FbConnection(cs))
-            {
-                cn.Open();
-                foreach (var (cuenta, tipo) in new[] { ("1105-000-" + sufijo, "A"), ("1105-001-" + sufijo, "D") })
-                {
-                    var cmd = new FbCommand("INSERT INTO CUENTAS (NUM_CTA, NOMBRE, TIPO) VALUES (@p0, 'Clientes prueba', @p1)", cn);
-                    cmd.Parameters.AddWithValue("@p0", cuenta);
-                    cmd.Parameters.AddWithValue("@p1", tipo);
-                    cmd.ExecuteNonQuery();
-                }
-            }
+        /// <summary>DialogCuentaCOI: the accounts found for the typed text; only a "D" account can be picked.</summary>
+        private static string cuentaCoi(string texto) =>
+            new CuentaCOIController(new FireBirdCuentaCOIRepository()).getCuentas(texto).First(c => c.Tipo.Equals("D")).Num_cta;
 
-            var cuentas = new CuentaCOIController(new FireBirdCuentaCOIRepository()).getCuentas(sufijo).ToList();
-            Assert.Equal(new[] { "A", "D" }, cuentas.Select(c => c.Tipo));
-            Assert.Equal("1105-001-" + sufijo, cuentas.Single(c => c.Tipo == "D").Num_cta);
-            Assert.Equal(2, new CuentaCOIController(new FireBirdCuentaCOIRepository()).getCuentas("clientes PRUEBA").Count(c => c.Num_cta.EndsWith(sufijo)));
+        [Fact]
+        public void CoiSearchFindsTheShippedAccountsInFirebird()
+        {
+            var controller = new CuentaCOIController(new FireBirdCuentaCOIRepository());
+            Assert.Equal(new[] { "A", "D", "D" }, controller.getCuentas("1105").Select(c => c.Tipo));
+            Assert.Equal(new[] { "2105-000-000", "2105-001-000", "2105-002-000" }, controller.getCuentas("PROVEEDORES").Select(c => c.Num_cta));
+            Assert.Equal("1105-002-000", cuentaCoi("mayoristas"));
+            Assert.Empty(controller.getCuentas("no existe"));
         }
 
         [Fact]

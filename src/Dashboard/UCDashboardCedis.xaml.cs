@@ -174,6 +174,16 @@ namespace Sylania.Dashboard
             HelperDashboard.show(this, dialog, sender as Button);
         }
 
+        private void MenuItemClientes_Click(object sender, RoutedEventArgs e)
+        {
+            HelperDashboard.show(this, new Clientes(), btnProvAndClientes);
+        }
+
+        private void MenuItemProveedores_Click(object sender, RoutedEventArgs e)
+        {
+            HelperDashboard.show(this, new Proveedores(), btnProvAndClientes);
+        }
+
         private void btnBoletines_Click(object sender, RoutedEventArgs e)
         {
             Sylania.Bup.DashboardBUP dialog = new Sylania.Bup.DashboardBUP();

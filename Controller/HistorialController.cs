@@ -20,6 +20,7 @@ namespace Controller
         private readonly SqlOrdenCompraRepository ordenCompraRepository;
         private readonly IPrecioRepository precioRepository;
         private readonly SqlClaveProveedorProductoRepository claveProveedorRepository;
+        private readonly IProveedorRepository proveedorRepository;
         private readonly IProductoCambioPrecioRepository productoCambioPrecioRepository;
 
         public HistorialController(IRegistroHistorialRepository historialRepository, SqlProductoRepository productoRepository,
@@ -32,6 +33,7 @@ namespace Controller
             this.ordenCompraRepository = ordenCompraRepository;
             this.precioRepository = precioRepository;
             this.claveProveedorRepository = claveProveedorRepository;
+            this.proveedorRepository = proveedorRepository;
             this.productoCambioPrecioRepository = productoCambioPrecioRepository;
         }
 
@@ -41,9 +43,13 @@ namespace Controller
             return historialRepository.getBy(tipo);
         }
 
+        /// <summary>The order of that folio with its supplier.</summary>
         public OrdenCompra getDetail(RegistroHistorial registro)
         {
-            return ordenCompraRepository.getBy(registro.Folio);
+            OrdenCompra orden = ordenCompraRepository.getBy(registro.Folio);
+            if (orden != null)
+                orden.Proveedor = proveedorRepository.getBy(orden.ClaveProveedor);
+            return orden;
         }
 
         public List<ProductoCambioPrecio> getDetailCambioPrecio(RegistroHistorial registro)

@@ -1,5 +1,6 @@
 using Controller;
 using Model.Concrete;
+using Model.Entities;
 using System.Linq;
 using Xunit;
 
@@ -9,13 +10,13 @@ namespace Tests
     public class BitacoraTests
     {
         [Fact]
-        public void LogListsItsEntriesNewestFirst()
+        public void LogListsWhatARegistrationRecordedNewestFirst()
         {
             string clave = Db.clave("L");
-            Db.scalar("INSERT INTO bitacora (claveprincipal, descripcion, usuario, fecha) VALUES (@p0, 'Alta', 'sistemas', now() - interval '1 day')", clave);
-            Db.scalar("INSERT INTO bitacora (claveprincipal, descripcion, usuario, fecha) VALUES (@p0, 'Cambio', 'sistemas', now())", clave);
-            var registros = new BitacoraController(new SqlBitacoraRepository()).getRegistros().Where(r => r.ClavePrincipal == clave).ToList();
-            Assert.Equal(new[] { "Cambio", "Alta" }, registros.Select(r => r.Descripcion));
+            Db.registrar(Db.producto(clave));
+            var registros = new BitacoraController(new SqlBitacoraRepository()).getRegistros().ToList();
+            RegistroBitacora registro = registros.First();
+            Assert.Equal((clave, RegistroHistorialTipo.NUEVO_PRODUCTO.ToString(), "sistemas"), (registro.ClavePrincipal, registro.Descripcion, registro.Usuario));
         }
     }
 }

@@ -44,6 +44,7 @@ namespace Tests
             Assert.False(cambio.IsModified);
             cambio.Precio1 = 25.5f;
             cambio.ClaveEsquemaImpu = 7;
+            (cambio.ClvProv, cambio.ClvCatProv) = ("PRV2", "CAT2");
             Assert.True(cambio.IsModified);
             Assert.True(cambioPrecio.CambiarPrecio(Db.Usuario, cambio));
             conn.commit();
@@ -52,6 +53,7 @@ namespace Tests
             ProductoCambioPrecio guardado = cargar(cambioPrecio, clave);
             Assert.Equal(7, guardado.ClaveEsquemaImpu);
             Assert.Equal(16f, guardado.Iva);
+            Assert.Equal("PRV2/CAT2", Db.Scalar(c => c.SAE, "SELECT CVE_PROV || '/' || CVE_PROVCAT FROM INVE WHERE CVE_ART = @p0", clave));
             Assert.Equal(folio, cambio.Folio);
             Assert.Equal(folio + 1, new SqlFolioCambioPrecioRepository().getNextFolio());
             Assert.Equal(clave, new SqlProductoCambioPrecioRepository().getBy(folio).Single().Clave);

@@ -3,6 +3,7 @@ using Controller;
 using iTextSharp.text.pdf;
 using Model.Concrete;
 using Model.Entities;
+using Model.Shared;
 using System;
 using System.IO;
 using System.Linq;
@@ -48,6 +49,25 @@ namespace Tests
                 Assert.Equal(folio.ToString(), fila.Cell(1).GetString());
                 Assert.Equal("33.00", fila.Cell(6).GetString());
             }
+        }
+
+        [Fact]
+        public void OrderHistoryReprintsTheOrderWithItsSupplier()
+        {
+            ComprasDb.proveedorConProductos("P20", "T20IVA");
+            var tx = new TransactionSqlConnectionDB();
+            var ordenes = OrdenCompraTests.controller(tx);
+            var orden = new OrdenCompra { ClaveProveedor = "P20", NumeroAlmacen = 1 };
+            OrdenCompraTests.addProduct(ordenes, orden, "T20IVA");
+            Assert.True(OrdenCompraTests.saveOrden(tx, ordenes, orden, out OrdenCompra conIva, out _));
+
+            // UCHistorialOrdenCompra: the history built as it builds it, a double-click, then Reimprimir.
+            var historial = new HistorialController(new SqlRegistroHistorialRepository(), null, new SqlOrdenCompraRepository(), null, null,
+                                                    new SqlProveedorRepository(), null, new SqlConfiguracionRepository());
+            OrdenCompra detalle = historial.getDetail(historial.getHistorial(RegistroHistorialTipo.ORDEN_DE_COMPRA).First(r => r.Folio == conIva.Folio));
+            string pdf = Path.Combine(Path.GetTempPath(), "orden20.pdf");
+            Assert.True(OrdenCompraTests.controller(null).printPdf(detalle, pdf, out string error), error);
+            Assert.Contains("P20 Proveedor P20", Encoding.ASCII.GetString(new PdfReader(pdf).GetPageContent(1)));
         }
 
         [Fact]

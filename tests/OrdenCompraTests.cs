@@ -15,12 +15,12 @@ namespace Tests
     {
         private static readonly Usuario usuario = new Usuario { Name = "sistemas" };
 
-        private static OrdenCompraController controller(TransactionSqlConnectionDB tx) =>
+        internal static OrdenCompraController controller(TransactionSqlConnectionDB tx) =>
             new OrdenCompraController(new SqlFolioOrdenCompraRepository(tx), new SqlOrdenCompraRepository(tx), new SqlProductoOrdenCompraRepository(tx),
                 new SqlObservacionRepository(tx), new SqlEsquemaRepository(), new SqlCampoLibreRepository(tx), new SqlRegistroHistorialRepository(tx));
 
         /// <summary>What the window does to add a product by its key.</summary>
-        private static void addProduct(OrdenCompraController ctrl, OrdenCompra orden, string clave)
+        internal static void addProduct(OrdenCompraController ctrl, OrdenCompra orden, string clave)
         {
             ProductoOrdenCompra producto = ctrl.getProductoBy(clave);
             Esquema esquema = ctrl.getEsquema(producto.EsquemaImpuesto);
@@ -34,7 +34,7 @@ namespace Tests
         }
 
         /// <summary>What saveOrden does: both halves on the shared transaction, or neither.</summary>
-        private static bool saveOrden(TransactionSqlConnectionDB tx, OrdenCompraController ctrl, OrdenCompra orden, out OrdenCompra conIva, out OrdenCompra sinIva)
+        internal static bool saveOrden(TransactionSqlConnectionDB tx, OrdenCompraController ctrl, OrdenCompra orden, out OrdenCompra conIva, out OrdenCompra sinIva)
         {
             FolioOrdenCompra folio = ctrl.folioActual();
             FolioObservacion folioObservacion = ctrl.folioObservaciones();

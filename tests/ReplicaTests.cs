@@ -1,6 +1,7 @@
 using Controller;
 using Model.Concrete;
 using Model.Entities;
+using Model.Shared;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +34,12 @@ namespace Tests
             Assert.Equal("Desde Arsis", new SqlProductoRepository().getBy(code).DatosGenerales.Descripcion);
             Assert.Equal(12f, new SqlPrecioRepository().getPrecio(code, SqlPrecioRepository.PUBLICO));
             Assert.All(cambios, c => Assert.True(replica.procesado(c)));
+            // A purchase order takes the new product with the IVA of its tax scheme.
+            var tx = new TransactionSqlConnectionDB();
+            var orden = new OrdenCompra();
+            OrdenCompraTests.addProduct(OrdenCompraTests.controller(tx), orden, code);
+            tx.close();
+            Assert.Equal(("1", 16f), (orden.Productos.Single().ClaveEsquema, orden.Productos.Single().IVA));
 
             // Processing again applies nothing: the price set afterwards here stays.
             new SqlPrecioRepository().guardar(code, SqlPrecioRepository.PUBLICO, 15f);

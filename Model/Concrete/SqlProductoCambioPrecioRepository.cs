@@ -36,7 +36,8 @@ namespace Model.Concrete
         public void altaProducto(string clave, string descripcion, float precio)
         {
             var datos = new DatosGenerales { Clave = clave, Descripcion = descripcion };
-            inventario.insert(new Producto { DatosGenerales = datos, PreciosYControl = new PreciosYControl() });
+            // Under the tax scheme INVE gives a product by default.
+            inventario.insert(new Producto { DatosGenerales = datos, PreciosYControl = new PreciosYControl { Esquema = 1 } });
             precios.guardar(clave, SqlPrecioRepository.PUBLICO, precio);
         }
 

@@ -110,6 +110,21 @@ namespace Sylania.Dashboard
             }
         }
 
+        private void MenuItemBitacoraAltaProductos_Click(object sender, RoutedEventArgs e)
+        {
+            HelperDashboard.show(this, new Bitacora.BitacoraAltaProductos(), btnAltaProducto);
+        }
+
+        private void MenuItemBitacoraOrdenCompra_Click(object sender, RoutedEventArgs e)
+        {
+            HelperDashboard.show(this, new Bitacora.BitacoraOrdenCompra(), btnOrdenCompra);
+        }
+
+        private void MenuItemBitacoraCambioPrecio_Click(object sender, RoutedEventArgs e)
+        {
+            HelperDashboard.show(this, new Bitacora.BitacoraCambioPrecio(), btnCambioPrecio);
+        }
+
         private void btnLineaProducto_Click(object sender, RoutedEventArgs e)
         {
             try

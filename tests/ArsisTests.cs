@@ -72,6 +72,10 @@ namespace Tests
             Assert.Equal(3.0, (double)Db.scalar("SELECT EXISTENCIA FROM MINVE WHERE REFER = @p0 AND CVE_ART = 'T25-B' AND SIGNO = -1", cveDoc));
             Assert.Equal(2L, Db.scalar("SELECT COUNT(*) FROM registrohistorialminve WHERE Referencia = @p0", cveDoc));
             Assert.True(arsis.remisionGenerada(dia));
+            // The Facturacion window lists it with its subtotal and taxes.
+            Remision listada = new FacturaController(new SqlRemisionRepository(), new SqlXmlCompraRepository(), new XmlBaseRemision())
+                .getByFilter(dia, dia).Single(r => r.Folio == cveDoc);
+            Assert.Equal((70.0, 11.2, 81.2), (Math.Round(listada.Subtotal, 3), Math.Round(listada.Impuestos, 3), Math.Round(listada.Total, 3)));
         }
 
         [Fact]

@@ -84,6 +84,7 @@ namespace Tests
             addLinea(vm, (PartidaCompraSae)vm.OrdenSae.Partidas[0], "T33IVA", 10);
             vm.addPartida();
             addLinea(vm, (PartidaCompraSae)vm.OrdenSae.Partidas[1], "T33SIN", 3);
+            vm.OrdenSae.Observacion.Content = "Entregar el lunes";
 
             ResultSaveOrdenCompra result = ordenes.splitAndSave(vm.OrdenSae, usuario);
 
@@ -101,6 +102,7 @@ namespace Tests
             compra.addProveedor(enlace.getProveedor("P33"));
             compra.addCompras(new[] { orden }.ToList());
             Assert.Equal(10f, ((PartidaCompraSae)compra.CompraSae.Partidas.Single()).Cantidad);
+            Assert.Equal("Entregar el lunes", compra.CompraSae.Observacion.Content);
             Assert.True(ComprasController.getInstance().save(compra.CompraSae), ComprasController.getInstance().getLog());
 
             Assert.Equal(0f, ordenes.getPartidasBy(result.OrdenConIva.Folio).Single().PXR);

@@ -221,6 +221,8 @@ namespace Tests
             var dashboard = DashboardFacturacionController.getInstance();
             var abierta = new VMCotizacionSae(guardada, dashboard.getCliente(guardada.CVE_CLPV), dashboard.getVendedor(guardada.CVE_VEND));
             Assert.True(abierta.IsModeUpdate);
+            abierta.addPartidas(controller.getPartidasBy(abierta.CotizacionSae.Folio).ToList());   // UCFormCotizacion_Loaded
+            Assert.Equal(("J40", 2.0), (abierta.CotizacionSae.Partidas.Single().Producto, abierta.CotizacionSae.Partidas.Single().Cantidad));
             string path = Path.Combine(Path.GetTempPath(), "cotizacion-j40.pdf");
             Assert.True(controller.printPdf(abierta.CotizacionSae, path));
             Assert.Equal(232, abierta.CotizacionSae.Total, 6);

@@ -26,12 +26,16 @@ namespace Model.Concrete
             return orden;
         }
     
-        /// <summary>The SAE purchase orders (COMPO) of a supplier that are not cancelled and still have something to receive.</summary>
+        /// <summary>The SAE purchase orders (COMPO) of a supplier that are not cancelled and still have something to receive, with their notes.</summary>
         public List<OrdenCompra> getDocumentosPorProveedor(string clave)
         {
-            return query<OrdenCompra>("SELECT CAST(CVE_DOC AS int) AS Folio, CVE_CLPV AS ClaveProveedor, NUM_ALMA AS NumeroAlmacen, SU_REFER AS RefProveedor, " +
+            List<OrdenCompra> ordenes = query<OrdenCompra>("SELECT CAST(CVE_DOC AS int) AS Folio, CVE_CLPV AS ClaveProveedor, NUM_ALMA AS NumeroAlmacen, SU_REFER AS RefProveedor, " +
                 "ENTREGA AS Entrega FROM COMPO o WHERE CVE_CLPV = @p0 AND ESTATUS <> 'CANCELADA' AND EXISTS (SELECT 1 FROM PAR_COMPO p WHERE p.CVE_DOC = o.CVE_DOC AND p.PXR > 0) " +
                 "ORDER BY 1", clave);
+            foreach (OrdenCompra orden in ordenes)
+                orden.Observacion = first<Observacion>("SELECT b.CVE_OBS AS Folio, b.STR_OBS AS Content FROM COMPO o JOIN OBS_DOCC b ON b.CVE_OBS = o.CVE_OBS " +
+                                                       "WHERE CAST(o.CVE_DOC AS int) = @p0", orden.Folio) ?? new Observacion();
+            return ordenes;
         }
 
         /// <summary>The lines of a SAE purchase order, with what is still to be received of each (PXR).</summary>

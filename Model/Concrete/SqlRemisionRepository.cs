@@ -29,10 +29,10 @@ namespace Model.Concrete
 
         public void insert(FACTR remision)
         {
-            execute("INSERT INTO FACTR (CVE_DOC, CVE_CLPV, STATUS, FECHA_DOC, CAN_TOT, IMP_TOT4, IMPORTE, DAT_MOSTR, NUM_ALMA) " +
-                    "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)",
+            execute("INSERT INTO FACTR (CVE_DOC, CVE_CLPV, STATUS, FECHA_DOC, CAN_TOT, IMP_TOT4, IMPORTE, DAT_MOSTR, NUM_ALMA, DES_TOT, IMP_TOT1) " +
+                    "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)",
                     remision.CVE_DOC, remision.CVE_CLPV, remision.STATUS, remision.FECHA_DOC, remision.CAN_TOT, remision.IMP_TOT4,
-                    remision.IMPORTE, remision.DAT_MOSTR, remision.NUM_ALMA);
+                    remision.IMPORTE, remision.DAT_MOSTR, remision.NUM_ALMA, remision.DES_TOT, remision.IMP_TOT1);
         }
     }
 }

@@ -5,5 +5,9 @@ namespace Model.Entities
     /// </summary>
     public class AltaCotizacionSae_Partida : DocumentoBaseFactura_Partida
     {
+        public static AltaCotizacionSae_Partida FromPartidaFactC(PAR_FACTC partida)
+        {
+            return desde<AltaCotizacionSae_Partida>(partida);
+        }
     }
 }

@@ -43,6 +43,11 @@ namespace Sylania.CatalogoFacturacion
                 VMCotizacionSae = new VMCotizacionSae();
                 VMCotizacionSae.CotizacionSae.Folio = controller.getFolioConsecutivo();
             }
+            else
+            {
+                // A saved quote reloads its lines by folio, as the invoice form does.
+                VMCotizacionSae.addPartidas(controller.getPartidasBy(VMCotizacionSae.CotizacionSae.Folio).ToList());
+            }
 
             this.DataContext = VMCotizacionSae.CotizacionSae;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Model.Entities;
 
@@ -24,6 +25,14 @@ namespace Sylania.ViewModel
         public bool IsModeUpdate { get; set; }
 
         public AltaCotizacionSae CotizacionSae { get; set; }
+
+        public void addPartidas(List<PAR_FACTC> partidas)
+        {
+            foreach (PAR_FACTC p in partidas)
+            {
+                CotizacionSae.Partidas.Add(AltaCotizacionSae_Partida.FromPartidaFactC(p));
+            }
+        }
 
         public void addCliente(ClienteSae cliente)
         {

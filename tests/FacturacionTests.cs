@@ -23,7 +23,7 @@ namespace Tests
         private static readonly Usuario usuario = new Usuario { Name = "sistemas" };
 
         /// <summary>As a form starts a new document: next folio, configured warehouse, client and seller by key.</summary>
-        private static void encabezado(DocumentoBaseFactura documento, string folio, int almacen, string clave)
+        internal static void encabezado(DocumentoBaseFactura documento, string folio, int almacen, string clave)
         {
             documento.Folio = folio;
             documento.NumeroAlmacen = almacen;

@@ -51,11 +51,18 @@ namespace Tests
             vm.Partidas.ForEach(porReparticion.setDatosPartida);
             Assert.Equal(("Producto REP-1", 3f), (vm.Partidas[0].Descripcion, vm.Partidas[0].CostoPorUnidad));
             vm.Partidas[0].CantidadCM = 5;
+            vm.Partidas[1].CantidadFM = 0;   // FM gets nothing
             vm.copyDatosPartidas();
 
             Assert.True(porReparticion.saveTraspasos(vm.traspasoCM, vm.traspasoCB, vm.traspasoFM), porReparticion.getLog());
-            Assert.Equal(3, new[] { vm.traspasoCM, vm.traspasoCB, vm.traspasoFM }.Select(t => t.FolioDocumento).Distinct().Count());
-            Assert.Equal(new[] { "REP-2" }, vm.traspasoFM.Partidas.Select(p => p.Producto));
+            Assert.Empty(vm.traspasoFM.Partidas);
+            // imprimir: each saved transfer to <folio>.pdf; FM, not saved, is not printed.
+            var guardados = new[] { vm.traspasoCM, vm.traspasoCB, vm.traspasoFM }.Where(t => t.Partidas.Count > 0).ToList();
+            var pdfs = guardados.Select(t => Path.Combine(Path.GetTempPath(), t.FolioDocumento + ".pdf")).Distinct().ToList();
+            Assert.Equal(2, pdfs.Count);
+            Assert.All(guardados, t => Assert.True(porReparticion.printPdf(t, Path.Combine(Path.GetTempPath(), t.FolioDocumento + ".pdf"))));
+            Assert.Equal(new[] { 2, 2 }, pdfs.Select(p => System.Text.RegularExpressions.Regex.Matches(
+                System.Text.Encoding.ASCII.GetString(new iTextSharp.text.pdf.PdfReader(p).GetPageContent(1)), @"\(REP-\d\)").Count));
             Assert.Equal(13.0, Convert.ToDouble(Db.Erp("SELECT exist FROM mult WHERE cve_art = 'REP-1' AND cve_alm = 12")));
             Assert.Equal(5f, TraspasosController.getInstance().getPartidas(vm.traspasoCM.Id).Single(p => p.Producto == "REP-1").Cantidad);
 

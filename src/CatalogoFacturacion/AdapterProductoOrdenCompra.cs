@@ -1,3 +1,4 @@
+using Controller.FaseII;
 using Model;
 using Model.Entities;
 using System;
@@ -135,6 +136,19 @@ namespace Sylania.CatalogoFacturacion
             productoFactura.TipoProd = producto.TipoProducto;
             productoFactura.Esquema = producto.EsquemaImpuesto;
             productoFactura.Linea = producto.Linea;
+        }
+
+        /// <summary>
+        /// A line handed on with only its key and quantity takes the product's data as the line grid gives it to a
+        /// typed key (DialogBuscadorProducto.buscarProducto, then ConvertTo), and counts as assigned.
+        /// </summary>
+        public static void Asignar(DocumentoBaseFactura_Partida partida)
+        {
+            SelectorProductoController controller = SelectorProductoController.getInstance();
+            ProductoOrdenCompra producto = controller.getProducto(partida.Producto);
+            producto.Precios = controller.setPrecios(partida.Producto);
+            ConvertTo(producto, (dynamic)partida);
+            partida.IsAssigned = true;
         }
 
         public static void ConvertTo(ProductoOrdenCompra producto, AltaFacturaRemisionSae_Partida productoRemision)

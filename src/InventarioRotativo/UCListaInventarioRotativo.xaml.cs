@@ -118,6 +118,7 @@ namespace Sylania.InventarioRotativo
                 var partida = new AltaFacturaRemisionSae_Partida();
                 partida.Producto = item.CVE_ART;
                 partida.Cantidad = item.DIF_PIEZAS * -1;
+                CatalogoFacturacion.AdapterProductoOrdenCompra.Asignar(partida);
                 partidasRemision.Add(partida);
             }
 
@@ -137,6 +138,7 @@ namespace Sylania.InventarioRotativo
                 var partida = new AltaFacturaDevolucionSae_Partida();
                 partida.Producto = item.CVE_ART;
                 partida.Cantidad = item.DIF_PIEZAS;
+                CatalogoFacturacion.AdapterProductoOrdenCompra.Asignar(partida);
                 partidasDevolucion.Add(partida);
             }
 

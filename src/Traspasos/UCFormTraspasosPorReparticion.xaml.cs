@@ -144,23 +144,19 @@ namespace Sylania.Traspasos
         }
 
         /// <summary>
-        /// Prints all three PDFs and shows them together. The &amp;&amp; short-circuits, so after
-        /// the first failure the remaining PDFs are not generated and no viewer is shown.
+        /// Prints the saved transfers and shows them together. After the first failure the
+        /// remaining PDFs are not generated and no viewer is shown.
         /// </summary>
         public void imprimir(bool isSaveSuccess = false)
         {
             if (IsModePreview || isSaveSuccess)
             {
                 bool isPrintSuccess = true;
-                // All three transfers share one folio (see setDatosHeader), so these three paths
-                // are identical and each printPdf writes over the same file.
-                String pathCM = getPath(VMTXReparticion.traspasoCM.FolioDocumento);
-                String pathCB = getPath(VMTXReparticion.traspasoCB.FolioDocumento);
-                String pathFM = getPath(VMTXReparticion.traspasoFM.FolioDocumento);
-
-                isPrintSuccess = isPrintSuccess && controller.printPdf(VMTXReparticion.traspasoCM, pathCM);
-                isPrintSuccess = isPrintSuccess && controller.printPdf(VMTXReparticion.traspasoCB, pathCB);
-                isPrintSuccess = isPrintSuccess && controller.printPdf(VMTXReparticion.traspasoFM, pathFM);
+                // Each saved transfer took its own folio; one left with no lines was not saved, and
+                // its tab stays blank.
+                String pathCM = imprimir(VMTXReparticion.traspasoCM, ref isPrintSuccess);
+                String pathCB = imprimir(VMTXReparticion.traspasoCB, ref isPrintSuccess);
+                String pathFM = imprimir(VMTXReparticion.traspasoFM, ref isPrintSuccess);
 
                 if (isPrintSuccess)
                 {
@@ -173,6 +169,14 @@ namespace Sylania.Traspasos
             {
                 MessageBox.Show("No puede realizar esta acción", "Fenix", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
+        }
+
+        private string imprimir(AltaTraspasoSae traspaso, ref bool isPrintSuccess)
+        {
+            if (traspaso.Partidas.Count == 0) return "about:blank";
+            String path = getPath(traspaso.FolioDocumento);
+            isPrintSuccess = isPrintSuccess && controller.printPdf(traspaso, path);
+            return path;
         }
 
         /// <summary>

@@ -36,10 +36,8 @@ namespace Tests
         {
             addProducto();
             var partida = (DocumentoBaseFactura_Partida)documento.Partidas.Last();
-            ProductoOrdenCompra item = SelectorProductoController.getInstance().getProducto(clave);
-            item.Precios = SelectorProductoController.getInstance().setPrecios(clave);
-            AdapterProductoOrdenCompra.ConvertTo(item, (dynamic)partida);
-            partida.IsAssigned = true;
+            partida.Producto = clave;
+            AdapterProductoOrdenCompra.Asignar(partida);
             partida.Cantidad = cantidad;
         }
 

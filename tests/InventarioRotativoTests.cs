@@ -68,7 +68,8 @@ namespace Tests
 
             PAR_FACTR linea = remisiones.getPartidasBy(remision.RemisionSae.Folio).Single();
             Assert.Equal(("J45A", 3.0, 100.0), (linea.CVE_ART, linea.CANT, linea.PREC));
-            Assert.Equal(("J45B", 2.0), (devoluciones.getPartidasBy(devolucion.DevolucionSae.Folio).Single().CVE_ART, devoluciones.getPartidasBy(devolucion.DevolucionSae.Folio).Single().CANT));
+            PAR_FACTD devuelta = devoluciones.getPartidasBy(devolucion.DevolucionSae.Folio).Single();
+            Assert.Equal(("J45B", 2.0), (devuelta.CVE_ART, devuelta.CANT));
             Assert.Equal((7.0, 12.0), (SaeDatos.existencia("J45A"), SaeDatos.existencia("J45B")));
         }
     }

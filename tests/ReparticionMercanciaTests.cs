@@ -57,10 +57,11 @@ namespace Tests
             Assert.True(porReparticion.saveTraspasos(vm.traspasoCM, vm.traspasoCB, vm.traspasoFM), porReparticion.getLog());
             Assert.Empty(vm.traspasoFM.Partidas);
             // imprimir: each saved transfer to <folio>.pdf; FM, not saved, is not printed.
-            var guardados = new[] { vm.traspasoCM, vm.traspasoCB, vm.traspasoFM }.Where(t => t.Partidas.Count > 0).ToList();
-            var pdfs = guardados.Select(t => Path.Combine(Path.GetTempPath(), t.FolioDocumento + ".pdf")).Distinct().ToList();
+            var guardados = new[] { vm.traspasoCM, vm.traspasoCB, vm.traspasoFM }.Where(t => t.Partidas.Count > 0)
+                .Select(t => (traspaso: t, pdf: Path.Combine(Path.GetTempPath(), t.FolioDocumento + ".pdf"))).ToList();
+            var pdfs = guardados.Select(g => g.pdf).Distinct().ToList();
             Assert.Equal(2, pdfs.Count);
-            Assert.All(guardados, t => Assert.True(porReparticion.printPdf(t, Path.Combine(Path.GetTempPath(), t.FolioDocumento + ".pdf"))));
+            Assert.All(guardados, g => Assert.True(porReparticion.printPdf(g.traspaso, g.pdf)));
             Assert.Equal(new[] { 2, 2 }, pdfs.Select(p => System.Text.RegularExpressions.Regex.Matches(
                 System.Text.Encoding.ASCII.GetString(new iTextSharp.text.pdf.PdfReader(p).GetPageContent(1)), @"\(REP-\d\)").Count));
             Assert.Equal(13.0, Convert.ToDouble(Db.Erp("SELECT exist FROM mult WHERE cve_art = 'REP-1' AND cve_alm = 12")));

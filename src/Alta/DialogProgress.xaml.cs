@@ -69,8 +69,8 @@ namespace Sylania.Alta
         }
 
         /// <summary>
-        /// Runs even if the import threw; Error is not checked, so the dialog still closes with
-        /// DialogResult true.
+        /// Runs even if the import threw; in that case the error is shown and the dialog closes
+        /// with DialogResult false.
         /// </summary>
         void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -78,7 +78,9 @@ namespace Sylania.Alta
             {
                 Mouse.OverrideCursor = null;
                 Application.Current.MainWindow.TaskbarItemInfo = new TaskbarItemInfo { ProgressState = TaskbarItemProgressState.Normal };
-                DialogResult = true;
+                if (e.Error != null)
+                    MessageBox.Show(this, e.Error.Message, "Error al importar el inventario", MessageBoxButton.OK, MessageBoxImage.Error);
+                DialogResult = e.Error == null;
             });
         }
 

@@ -68,6 +68,9 @@ namespace Sylania.Alta
                 }
 
                 IEnumerable<UnidadMedida> unidades = controller.getUnidades();
+                var unidadEntradaGuardada = producto.DatosGenerales.UnidadEntrada;
+                var unidadSalidaGuardada = producto.DatosGenerales.UnidadSalida;
+                string clasificacionGuardada = producto.DatosGenerales.ClasificacionContable;
 
                 // A null DataContext marks the first load. Default units (index 8) are set only
                 // then, so a later load does not overwrite the units the user already chose.
@@ -90,6 +93,21 @@ namespace Sylania.Alta
                 // classification. mostrarUnidades therefore has to run after this call so the
                 // saved units win.
                 seleccionarTipoOServicio(producto.DatosGenerales.Tipo);
+                if (unidades.Any(u => u.Clave == unidadEntradaGuardada))
+                {
+                    producto.DatosGenerales.UnidadEntrada = unidadEntradaGuardada;
+                }
+                if (unidades.Any(u => u.Clave == unidadSalidaGuardada))
+                {
+                    producto.DatosGenerales.UnidadSalida = unidadSalidaGuardada;
+                }
+                if (!string.IsNullOrEmpty(clasificacionGuardada))
+                {
+                    producto.DatosGenerales.ClasificacionContable = clasificacionGuardada;
+                    cbClasificacionContable.SelectedItem = cbClasificacionContable.Items.OfType<ComboBoxItem>()
+                        .FirstOrDefault(i => i.Tag != null && i.Tag.ToString() == clasificacionGuardada)
+                        ?? cbClasificacionContable.SelectedItem;
+                }
                 mostrarUnidades(unidades);
             }
             catch (Exception ex)

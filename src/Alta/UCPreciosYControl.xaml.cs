@@ -142,8 +142,8 @@ namespace Sylania.Alta
         }
         /// <summary>
         /// The text is parsed before the new key is applied. Once the box holds non-numeric text,
-        /// including when it is empty, every key shows the warning and the length and Enter checks
-        /// never run.
+        /// including when it is empty, Return or Tab shows the warning and the scheme is not
+        /// applied.
         /// </summary>
         private void txtEsquema_KeyDown(object sender, KeyEventArgs e)
         {
@@ -151,7 +151,7 @@ namespace Sylania.Alta
             string txt = t.Text;
 
             bool isNumeric = int.TryParse(txt, out int n);
-            if (isNumeric == false)
+            if (isNumeric == false && (e.Key == Key.Return || e.Key == Key.Tab))
             {
                 MessageBox.Show("El esquema debe ser un dato numerico", "Fenix", MessageBoxButton.OK, MessageBoxImage.Exclamation);
             }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows;
 using System.Windows.Controls;
 
 
@@ -46,8 +47,13 @@ namespace Sylania.Bup
                     System.Threading.Thread.Sleep(1000);
                 }).ContinueWith((prevTask) =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     // cache stays null until the first load finishes, and search reads it, so
-                    // searching earlier would throw.
+                    // searching earlier does nothing.
                     cache = boletines;
                     datagridBoletines.ItemsSource = cache;
                     Loading = false;
@@ -82,6 +88,10 @@ namespace Sylania.Bup
         /// </summary>
         public void search(string text)
         {
+            if (cache == null)
+            {
+                return;
+            }
             if (text != "")
             {
                 var result = cache.Where(c => c.Id.ToString().Contains(text));

@@ -52,6 +52,11 @@ namespace Sylania.CatalogoCompras
                     Thread.Sleep(1000);
                 }).ContinueWith((prevTask) =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
+                    }
                     cache = compras;
                     datagridCompras.ItemsSource = cache;
                     Loading = false;
@@ -112,6 +117,7 @@ namespace Sylania.CatalogoCompras
         /// </summary>
         public void search(string txtSearch)
         {
+            if (cache == null) return;
             if (txtSearch != "")
             {
                 var resultSearch = cache.Where(c => c.CVE_DOC.Contains(txtSearch));

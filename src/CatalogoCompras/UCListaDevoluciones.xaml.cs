@@ -41,7 +41,7 @@ namespace Sylania.CatalogoCompras
 
         private void UCListaDevoluciones_Loaded(object sender, RoutedEventArgs e)
         {
-            // Loading starts true and is cleared after the first fetch, so reattaching the control
+            // Loading starts true and is cleared after the first successful fetch, so reattaching the control
             // does not reload.
             if (Loading)
             {
@@ -56,6 +56,11 @@ namespace Sylania.CatalogoCompras
                     Thread.Sleep(1000);
                 }).ContinueWith((prevTask) =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     cache = devoluciones;
                     datagridDevoluciones.ItemsSource = cache;
                     Loading = false;
@@ -116,6 +121,7 @@ namespace Sylania.CatalogoCompras
         /// </summary>
         public void search(string txtSearch)
         {
+          if (cache == null) return;
           if (txtSearch != "")
           {
               var resultSearch = cache.Where(c => c.CVE_DOC.Contains(txtSearch));

@@ -54,6 +54,11 @@ namespace Sylania.CatalogoCompras
                     // returns quickly.
                     Thread.Sleep(1000);
                 }).ContinueWith((prevTask) => {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     cache = ordenes;
                     datagridOrdenes.ItemsSource = cache;
                     Loading = false;
@@ -130,12 +135,12 @@ namespace Sylania.CatalogoCompras
             var text = txtSearch;
             if (text != "")
             {
-                var result = cache.Where(c => c.CVE_DOC.Contains(text));
-                datagridOrdenes.ItemsSource = result.ToList();
+                var result = cache?.Where(c => c.CVE_DOC.Contains(text));
+                datagridOrdenes.ItemsSource = result?.ToList();
             }
             else
             {
-                datagridOrdenes.ItemsSource = cache.ToList();
+                datagridOrdenes.ItemsSource = cache?.ToList();
             }
         }
     }

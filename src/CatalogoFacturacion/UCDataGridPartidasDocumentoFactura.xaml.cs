@@ -169,10 +169,9 @@ namespace Sylania.CatalogoFacturacion
             {
                 DataGrid dtg = sender as DataGrid;
                 IDocumentoBaseFactura_Partida partida = dtg.CurrentItem as IDocumentoBaseFactura_Partida;
-                // CurrentCell.Column is null when no cell is current, and the catch below then
-                // shows its message. Every key press goes through this handler, so any such
-                // exception becomes a message box.
-                int columnIndex = dtg.CurrentCell.Column.DisplayIndex;
+                // CurrentCell.Column is null when no cell is current, and columnIndex is then -1.
+                // Every key press goes through this handler, so any exception becomes a message box.
+                int columnIndex = dtg.CurrentCell.Column?.DisplayIndex ?? -1;
                 int rowIndex = VmDocumentoSae.DocumentoSae.Partidas.IndexOf(dtg.CurrentCell.Item as IDocumentoBaseFactura_Partida);
 
                 if (e.Key == Key.F4)
@@ -185,7 +184,7 @@ namespace Sylania.CatalogoFacturacion
                 var deleteCondition = e.Key == Key.Delete || e.Key == Key.F8;
                 // Delete and F8 delete the whole row only outside the product, quantity and end
                 // columns, so these keys still edit text inside those cells.
-                bool notIsProducto = (columnIndex != INDEX_COLUMN_PRODUCT) && (columnIndex != INDEX_COLUMN_CANT) && (columnIndex != INDEX_COLUMN_END);
+                bool notIsProducto = (columnIndex >= 0) && (columnIndex != INDEX_COLUMN_PRODUCT) && (columnIndex != INDEX_COLUMN_CANT) && (columnIndex != INDEX_COLUMN_END);
                 if (deleteCondition && notIsProducto)
                 {
                     if (partida.IsBindingToDocument)

@@ -37,6 +37,8 @@ namespace Sylania.CatalogoFacturacion
 
         private void UCFormCotizacion_Loaded(object sender, RoutedEventArgs e)
         {
+            // Shown again with the same quote, nothing is rebuilt.
+            if (ucPartidas != null && ucPartidas.VmDocumentoSae == VMCotizacionSae) return;
             // A saved quote set by the host is shown as it is; a new one takes the next folio.
             if (VMCotizacionSae == null)
             {
@@ -63,6 +65,7 @@ namespace Sylania.CatalogoFacturacion
                 ActionNuevoProducto = () => btnAddProduct_Click(this, null),
             };
 
+            gridPartidas.Children.Clear();
             gridPartidas.Children.Add(ucPartidas);
         }
 
@@ -199,12 +202,6 @@ namespace Sylania.CatalogoFacturacion
                     return;
                 }
                 VMCotizacionSae.addCliente(cliente);
-            }
-            else
-            {
-                // Any key other than Return opens the customer search dialog. The sender passed is
-                // this control, not the button.
-                btnSearchCliente_Click(this, e);
             }
         }
 

@@ -50,6 +50,8 @@ namespace Sylania.CatalogoFacturacion
         /// </summary>
         private void UCFormCotizacion_Loaded(object sender, RoutedEventArgs e)
         {
+            // Shown again with the same invoice (the host re-adding the form), nothing is rebuilt.
+            if (ucPartidas != null && ucPartidas.VmDocumentoSae == VMFacturaSae) return;
             // Init the view model
             if (VMFacturaSae == null)
             {
@@ -84,6 +86,7 @@ namespace Sylania.CatalogoFacturacion
                 ActionNuevoProducto = addNuevoProducto,
              };
 
+            gridPartidas.Children.Clear();
             gridPartidas.Children.Add(ucPartidas);
         }
 

@@ -55,12 +55,14 @@ namespace Sylania.CatalogoFacturacion
 
         private void UCFormFacturaRemision_Loaded(object sender, RoutedEventArgs e)
         {
-            Reset();
+            // Shown again with the same note (a tab switch), nothing is rebuilt.
+            if (ucPartidas == null || ucPartidas.VmDocumentoSae != VMFacturaRemisionSae)
+                Reset();
         }
 
         /// <summary>
-        /// Runs on every Loaded event. A new grid control is added to gridPartidas each time, so a
-        /// second load adds another one beside the first.
+        /// Runs on Loaded unless the form shows the same note again. Each call replaces the grid
+        /// control in gridPartidas with a new one.
         /// </summary>
         public void Reset()
         {
@@ -102,6 +104,7 @@ namespace Sylania.CatalogoFacturacion
             // button.
             ucPartidas.ActionNuevoProducto = addNuevoProducto;
 
+            gridPartidas.Children.Clear();
             gridPartidas.Children.Add(ucPartidas);
         }
 

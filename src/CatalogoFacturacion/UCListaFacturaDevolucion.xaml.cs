@@ -55,12 +55,16 @@ namespace Sylania.CatalogoFacturacion
 
                 Task.Factory.StartNew(() =>
                 {
-                    // If getAll throws, clientes stays empty and the grid shows no rows without
-                    // any error message.
+                    // If getAll throws, clientes stays empty and the continuation shows the
+                    // error message.
                     clientes = controller.getAll().ToList();
                     System.Threading.Thread.Sleep(1000);
                 }).ContinueWith((prevTask) =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                    }
                     cache = clientes;
                     datagridDevoluciones.ItemsSource = cache;
                     Loading = false;
@@ -127,6 +131,7 @@ namespace Sylania.CatalogoFacturacion
 
         public void search(string txtSearch)
         {
+            if (cache == null) return;
             // An empty search restores the full list; any other text, even whitespace, filters by
             // case-sensitive substring.
             if (txtSearch != "")

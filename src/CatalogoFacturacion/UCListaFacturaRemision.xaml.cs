@@ -43,7 +43,7 @@ namespace Sylania.CatalogoFacturacion
                 List<FACTR> remisiones = new List<FACTR>();
                 // The fetch runs on a worker thread. The grid is assigned in the continuation on
                 // the UI thread. That continuation runs even if the fetch failed, leaving an empty
-                // list.
+                // list and showing the error.
                 Task.Factory.StartNew(() =>
                 {
                     remisiones = controller.getAll().ToList();
@@ -54,6 +54,10 @@ namespace Sylania.CatalogoFacturacion
                     this.cache = remisiones;
                     this.datagridRemisiones.ItemsSource = this.cache;
                     Loading = false;
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
                 }, uiThreadContext);
      
             }
@@ -117,6 +121,7 @@ namespace Sylania.CatalogoFacturacion
         /// </summary>
         public void search(string txtSearch)
         {
+            if (cache == null) return;
             string searchValue = txtSearch;
 
             if (searchValue != "")

@@ -55,11 +55,16 @@ namespace Sylania.CatalogoFacturacion
                 Task.Factory.StartNew(() =>
                 {
                     // Runs on a pool thread; an exception here leaves clientes as the empty list,
-                    // and the continuation still runs and shows it.
+                    // and the continuation still runs, reports the error and shows the list.
                     clientes = controller.getAll().ToList();
                     System.Threading.Thread.Sleep(1000);
                 }).ContinueWith((prevTask) =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message, "Error",
+                            MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
                     cache = clientes;
                     datagridFacturas.ItemsSource = cache;
                     // Raises PropertyChanged on the UI thread, and the XAML may bind a busy
@@ -135,11 +140,11 @@ namespace Sylania.CatalogoFacturacion
 
         public void search(string txtSearch)
         {
+            if (cache == null) return;
             // Only the empty string shows everything; a search for spaces still filters.
             if (txtSearch != "")
             {
-                // Contains is case-sensitive, and this throws if cache is still null or a CVE_DOC
-                // is null.
+                // Contains is case-sensitive, and this throws if a CVE_DOC is null.
                 var items = from c in cache
                             where c.CVE_DOC.Contains(txtSearch)
                             select c;

@@ -51,8 +51,10 @@ namespace Sylania.Catalogos
                                 new DialogProgressImportarClientes(controller);
                             dialog.Owner = this;
                             // The dialog is modal. The cache was filled on Loaded, before the
-                            // import ran, so it does not hold the imported customers.
+                            // import ran, so it is read again once the import has finished.
                             dialog.ShowDialog();
+                            cache = controller.getClientesErp().ToList();
+                            refreshDataGrid();
                 }
             }
         }

@@ -77,7 +77,7 @@ namespace Sylania.Catalogos
         }
 
         /// <summary>
-        /// Fires even if DoWork threw; closing sets DialogResult to true in either case.
+        /// Fires even if DoWork threw; in that case the error is shown and DialogResult is false.
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -86,7 +86,11 @@ namespace Sylania.Catalogos
                 Mouse.OverrideCursor = null;
                 // Resets the main window's taskbar progress to the normal state after the import.
                 Application.Current.MainWindow.TaskbarItemInfo = new System.Windows.Shell.TaskbarItemInfo() { ProgressState = System.Windows.Shell.TaskbarItemProgressState.Normal };
-                DialogResult = true;
+                if (e.Error != null)
+                {
+                    MessageBox.Show(e.Error.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+                DialogResult = e.Error == null;
             });
         }
 

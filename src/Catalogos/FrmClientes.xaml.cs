@@ -132,9 +132,9 @@ namespace Sylania.Catalogos {
         /// result and after an exception. The caller reads SuccessTransaction to learn the result.
         /// </summary>
         private void saveOrUpdate() {
-            // Starts true, so if save or update throws, flag keeps true and SuccessTransaction
-            // reports true even though the save failed.
-            bool flag = true;
+            // Starts false, so if save or update throws, flag keeps false and SuccessTransaction
+            // reports false.
+            bool flag = false;
             try {
                 if(IsSave) {
                     flag = controller.save(this.Cliente, true);

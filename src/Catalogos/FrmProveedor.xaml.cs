@@ -17,7 +17,7 @@ namespace Sylania.Catalogos {
         public bool IsSave { get; set; }
         /// <summary>
         /// Set only by saveOrUpdate. It stays false if the window closes without saving or after a
-        /// failed save, but reports true when save or update throws, because flag starts true.
+        /// failed save, including when save or update throws.
         /// </summary>
         public bool SuccessTransaction { get; private set; }
         private UCProveedorDatosGenerales datosGenerales;
@@ -80,7 +80,7 @@ namespace Sylania.Catalogos {
         /// caller only through SuccessTransaction.
         /// </summary>
         private void saveOrUpdate() {
-            bool flag = true;
+            bool flag = false;
             try {
                 if(IsSave) {
                     flag = controller.save(this.Proveedor, true);

@@ -50,9 +50,11 @@ namespace Sylania.Catalogos
                 {
                     DialogProgressImportarProveedores dialog = new DialogProgressImportarProveedores(controller);
                     dialog.Owner = this;
-                    // Modal, so the window waits for the import to finish, but the cache filled in
-                    // Loaded is not reloaded afterwards.
+                    // Modal, so the window waits for the import to finish, then the cache filled in
+                    // Loaded is reloaded.
                     dialog.ShowDialog();
+                    cache = controller.getProveedoresErp().ToList();
+                    refreshDataGrid();
                 }
             }
            

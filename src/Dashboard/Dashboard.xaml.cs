@@ -331,34 +331,40 @@ namespace Sylania.Dashboard
 		#region Sub controles
 
 		/// <summary>
-		/// The catalog entries open without checking IsLogin.
+		/// The catalog entries show the login dialog instead of the module while not signed in.
 		/// </summary>
 		private void MenuItemCatalogoProvClie_Click(object sender, RoutedEventArgs e) {
+			if(!IsLogin) { showLogin(); return; }
 			Sylania.Catalogos.DashboardCatalogos catalogos = new Sylania.Catalogos.DashboardCatalogos();
 			show(catalogos);
 		}
 
 		private void MenuItemCatalogoCompras_Click(object sender, RoutedEventArgs e) {
+			if(!IsLogin) { showLogin(); return; }
 			Sylania.CatalogoCompras.DashboardCompras compras = new Sylania.CatalogoCompras.DashboardCompras();
 			show(compras);
 		}
 
 		private void MenuItemCatalogoFacturacion_Click(object sender, RoutedEventArgs e) {
+			if(!IsLogin) { showLogin(); return; }
 			Sylania.CatalogoFacturacion.DashboardFacturacion factura = new Sylania.CatalogoFacturacion.DashboardFacturacion();
 			show(factura);
 		}
 
 		private void MenuItemTraspasos_Click(object sender, RoutedEventArgs e) {
+			if(!IsLogin) { showLogin(); return; }
 			Traspasos.DashboardTraspasos traspasos = new Traspasos.DashboardTraspasos();
 			show(traspasos);
 		}
 
 		private void MenuItemBUP_Click(object sender, RoutedEventArgs e) {
+			if(!IsLogin) { showLogin(); return; }
 			Bup.DashboardBUP bup = new Bup.DashboardBUP();
 			show(bup);
 		}
 
 		private void MenuItemReportMultialmacen_Click(object sender, RoutedEventArgs e) {
+			if(!IsLogin) { showLogin(); return; }
 			Multialmacen.DashboardReporteMultialmacen multialmacen = new Multialmacen.DashboardReporteMultialmacen();
 			show(multialmacen);
 		}

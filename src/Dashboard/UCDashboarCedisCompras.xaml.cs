@@ -12,8 +12,8 @@ namespace Sylania.Dashboard
         #region Variables
 
         /// <summary>
-        /// Starts null and only becomes true or false through the IsLogin setter. The getter reads
-        /// .Value, so it throws while this is still null.
+        /// Starts null and only becomes true or false through the IsLogin setter. The getter treats
+        /// null as not logged in.
         /// </summary>
         Boolean? isLogin = null;
 
@@ -171,7 +171,7 @@ namespace Sylania.Dashboard
 
         public Boolean IsLogin
         {
-            get { return this.isLogin.Value; }
+            get { return this.isLogin ?? false; }
             set
             {
                 // When the field is null, any value differs from it, so the first assignment

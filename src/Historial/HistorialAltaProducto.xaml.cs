@@ -162,8 +162,12 @@ namespace Sylania.Historial
 
         private void btnBuildReport_Click(object sender, RoutedEventArgs e)
         {
-            // Assumes a date is selected; Loaded sets today's date, but if the user clears the
-            // picker, .Value throws.
+            // Loaded sets today's date; if the user clears the picker, nothing is generated.
+            if (!dpDateReport.SelectedDate.HasValue)
+            {
+                MessageBox.Show("Seleccione una fecha.", "Sylania", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             DateTime date = dpDateReport.SelectedDate.Value;
 
             System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
@@ -205,6 +209,11 @@ namespace Sylania.Historial
 
         private void btnBuildReportXls_Click(object sender, RoutedEventArgs e)
         {
+            if (!dpDateReport.SelectedDate.HasValue)
+            {
+                MessageBox.Show("Seleccione una fecha.", "Sylania", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             DateTime date = dpDateReport.SelectedDate.Value;
             System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
             dialog.Filter = "Excel Worksheets 2007(*.xlsx)|*.xlsx";

@@ -122,8 +122,12 @@ namespace Sylania.Historial
 
         private void btnBuildReport_Click(object sender, RoutedEventArgs e)
         {
-            // Throws if the date picker has been cleared, because this line sits outside any try
-            // block.
+            // Stops with a message if the date picker has been cleared.
+            if (!dpDateReport.SelectedDate.HasValue)
+            {
+                MessageBox.Show("Seleccione una fecha.", "Sylania", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             DateTime date = dpDateReport.SelectedDate.Value;
 
             System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
@@ -165,6 +169,11 @@ namespace Sylania.Historial
 
         private void btnBuildReportXls_Click(object sender, RoutedEventArgs e)
         {
+            if (!dpDateReport.SelectedDate.HasValue)
+            {
+                MessageBox.Show("Seleccione una fecha.", "Sylania", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             DateTime date = dpDateReport.SelectedDate.Value;
             System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
             dialog.Filter = "Excel Worksheets 2007(*.xlsx)|*.xlsx";

@@ -33,7 +33,7 @@ namespace Sylania.InventarioRotativo
 
         private void datagridInventarioRotativo_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            int currentColumnIndex = datagridInventarioRotativo.CurrentCell.Column.DisplayIndex;
+            int currentColumnIndex = datagridInventarioRotativo.CurrentCell.Column != null ? datagridInventarioRotativo.CurrentCell.Column.DisplayIndex : -1;
             var itemCurrent = datagridInventarioRotativo.CurrentCell.Item as Model.Entities.InventarioRotativo;
             if (e.Key == Key.Return)
             {

@@ -58,6 +58,10 @@ namespace Sylania.Mayoristas
           Thread.Sleep(1000);
         }).ContinueWith(prevTask =>
         {
+          if (prevTask.IsFaulted)
+          {
+            MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+          }
           // The cache is replaced only after the fetch, so search works on the last completed
           // load. Before the first load the cache is null.
           cache = productos;

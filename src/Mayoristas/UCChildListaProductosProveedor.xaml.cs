@@ -59,13 +59,18 @@ namespace Sylania.Mayoristas
 
                 Task.Factory.StartNew(() =>
                 {
-                    // If this throws, the continuation still runs and binds the empty list.
+                    // If this throws, the continuation reports the error and leaves the list as it was.
                     productos = controller.getProductosBy(MayoristaId).ToList();
 
                     System.Threading.Thread.Sleep(1000);
 
                 }).ContinueWith(prevTask =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     cache = productos;
                     this.datagridProductos.ItemsSource = cache;
                     Loading = false;

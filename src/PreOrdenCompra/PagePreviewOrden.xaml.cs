@@ -86,21 +86,28 @@ namespace Sylania.PreOrdenCompra
             if (dialog.ShowDialog() == true)
             {
                 Asistente.PreOrden.Loading = true;
+                List<PreOrdenFenix> registros = filtros?.Count > 0 && Cache != null ? Cache : Asistente.PreOrden.RegistrosSeleccionados.ToList();
                 TaskScheduler uiScheduler = TaskScheduler.FromCurrentSynchronizationContext();
                 // Per-row recalculation runs off the UI thread so the window stays responsive
                 // while Loading is true.
                 Task.Factory.StartNew(() =>
                 {
-                    foreach (PreOrdenFenix registro in Asistente.PreOrden.RegistrosSeleccionados)
+                    foreach (PreOrdenFenix registro in registros)
                     {
                         controller.setDatosPreOrden(registro, Asistente.PreOrden.Formula.From, Asistente.PreOrden.Formula.To);
                     }
                 }).ContinueWith(prevTask =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        Asistente.PreOrden.Loading = false;
+                        MessageBox.Show(prevTask.Exception.InnerException?.Message ?? prevTask.Exception.Message, "Fenix", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
+                    }
                     dgPreview.ItemsSource = Asistente.PreOrden.RegistrosSeleccionados;
                     // This snapshot is the unfiltered full list. Filtering always starts over from
                     // it, and the filter dialog offers values from it.
-                    Cache = Asistente.PreOrden.RegistrosSeleccionados.ToList();
+                    Cache = registros;
                     // Change tracking is enabled only after the reload, so the recalculation
                     // itself is not seen as a user edit.
                     Asistente.PreOrden.setListenChanges();
@@ -173,6 +180,7 @@ namespace Sylania.PreOrdenCompra
         {
             if (Asistente.PreOrden.RegistrosSeleccionados?.Count > 0)
             {
+                Cache = Cache ?? Asistente.PreOrden.RegistrosSeleccionados.ToList();
                 DialogFilterPreOrden dialog = new DialogFilterPreOrden(filtros, Cache);
                 dialog.Owner = Window.GetWindow(this);
                 if (dialog.ShowDialog() == true)

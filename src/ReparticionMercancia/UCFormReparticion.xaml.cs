@@ -105,9 +105,9 @@ namespace Sylania.ReparticionMercancia
             var dg = sender as DataGrid;
             var currentItem = dg.CurrentItem as AltaReparticionMercancia_Producto;
 
-            // CurrentCell.Column is read before the null check on the item, so an empty grid with
-            // no current column throws here.
-            var cindex = dg.CurrentCell.Column.DisplayIndex;
+            // CurrentCell.Column is null when the grid has no current cell; -1 then matches no
+            // column index.
+            var cindex = dg.CurrentCell.Column?.DisplayIndex ?? -1;
 
             // Rows that are not AltaReparticionMercancia_Producto, such as the new-item
             // placeholder, swallow every key.

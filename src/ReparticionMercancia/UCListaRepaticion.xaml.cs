@@ -52,6 +52,11 @@ namespace Sylania.ReparticionMercancia
                     Thread.Sleep(1000);
                 }).ContinueWith((prevTask) =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     cache = traspasos;
                     datagridReparticiones.ItemsSource = cache;
                     Loading = false;
@@ -108,13 +113,13 @@ namespace Sylania.ReparticionMercancia
             switch (txtSearch)
             {
                 case "":
-                    datagridReparticiones.ItemsSource = cache.ToList();
+                    datagridReparticiones.ItemsSource = cache?.ToList();
                     break;
 
                 default:
                     // Matches a distribution whose observations or folio contain the text.
-                    var query = cache.Where(c => c.Observaciones.Contains(txtSearch) || c.Folio.Contains(txtSearch));
-                    datagridReparticiones.ItemsSource = query.ToList();
+                    var query = cache?.Where(c => c.Observaciones.Contains(txtSearch) || c.Folio.Contains(txtSearch));
+                    datagridReparticiones.ItemsSource = query?.ToList();
                     break;
             }
         }

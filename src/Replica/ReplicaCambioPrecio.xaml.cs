@@ -39,8 +39,13 @@ namespace Sylania.Replica
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
+            if (!dpFrom.SelectedDate.HasValue)
+            {
+                MessageBox.Show("Seleccione una fecha.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
             DateTime dateFrom = dpFrom.SelectedDate.Value;
-            // Value throws when the picker was cleared; this handler has no catch.
+            // A cleared picker returns early above; this handler has no catch.
             List<TEMP_PROD_CHANGES> registros = controller.getRegistrosDesdeArsis(dateFrom).ToList();
             refreshDataGrid(registros);
             MessageBox.Show(String.Format("{0} Registros encontrados.", registros.Count), "Fenix", MessageBoxButton.OK, MessageBoxImage.Asterisk);

@@ -29,14 +29,18 @@ namespace Sylania.Traspasos
         }
 
         /// <summary>
-        /// The dialog closes with true only after a warehouse has been picked; the dates themselves
-        /// are not checked.
+        /// The dialog closes with true only after a warehouse has been picked and both dates are
+        /// set.
         /// </summary>
         private void btnAceptar_Click(object sender, RoutedEventArgs e)
         {
             if (Almacen == null)
             {
                 MessageBox.Show("Seleccione un almacen para continuar");
+            }
+            else if (!dpFrom.SelectedDate.HasValue || !dpTo.SelectedDate.HasValue)
+            {
+                MessageBox.Show("Seleccione las fechas para continuar");
             }
             else
             {

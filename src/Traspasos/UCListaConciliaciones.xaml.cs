@@ -21,8 +21,8 @@ namespace Sylania.Traspasos
         private Controller.FaseII.TraspasosController controller;
 
         /// <summary>
-        /// Stays null until the background load completes; refreshDataGrid and search assume it is
-        /// set.
+        /// Stays null until the background load completes; refreshDataGrid and search then do
+        /// nothing.
         /// </summary>
         public List<AltaTraspasoSae> cache;
 
@@ -65,6 +65,11 @@ namespace Sylania.Traspasos
                     // Adds a fixed one-second delay after the fetch and before the grid is filled.
                     System.Threading.Thread.Sleep(1000);
                 }).ContinueWith((Task prevTask) => {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     this.cache = traspasos;
                     datagridConciliaciones.ItemsSource = this.cache;
                     this.Loading = false;
@@ -92,6 +97,10 @@ namespace Sylania.Traspasos
         public void refreshDataGrid()
         {
             List<AltaTraspasoSae> list;
+            if (cache == null)
+            {
+                return;
+            }
             switch (tabFilter.SelectedIndex)
             {
                 case 0:
@@ -113,6 +122,7 @@ namespace Sylania.Traspasos
         /// </summary>
         public void search(String txtSearch)
         {
+            if (cache == null) return;
             String text = txtSearch;
             if (text != "")
             {

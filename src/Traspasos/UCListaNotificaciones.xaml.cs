@@ -19,7 +19,7 @@ namespace Sylania.Traspasos
         private Controller.FaseII.TraspasoNotificacionesController controller;
 
         /// <summary>
-        /// Null until the background load finishes; search before then throws.
+        /// Null until the background load finishes; search before then does nothing.
         /// </summary>
         public List<AltaTraspasoSae> cache;
 
@@ -61,6 +61,11 @@ namespace Sylania.Traspasos
                     traspasos = controller.getAll().ToList();
                     System.Threading.Thread.Sleep(1000);
                 }).ContinueWith((Task prevTask) => {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     this.cache = traspasos;
                     datagridNotificaciones.ItemsSource = this.cache;
                     this.Loading = false;
@@ -98,6 +103,7 @@ namespace Sylania.Traspasos
         /// </summary>
         public void search(String txtSearch)
         {
+            if (cache == null) return;
             String text = txtSearch;
             if (text != "")
             {

@@ -21,8 +21,8 @@ namespace Sylania.Traspasos
         private Controller.FaseII.TraspasosController controller;
 
         /// <summary>
-        /// Null until the first load completes. refreshDataGrid tolerates that via ?., but search
-        /// does not.
+        /// Null until the first load completes. refreshDataGrid tolerates that via ?., and search
+        /// then does nothing.
         /// </summary>
         public List<AltaTraspasoSae> cache;
 
@@ -63,6 +63,11 @@ namespace Sylania.Traspasos
                     traspasos = controller.getAll().ToList();
                     System.Threading.Thread.Sleep(1000);
                 }).ContinueWith((Task prevTask) => {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     this.cache = traspasos;
                     datagridTraspasos.ItemsSource = this.cache;
                     this.Loading = false;
@@ -116,6 +121,7 @@ namespace Sylania.Traspasos
         /// </summary>
         public void search(String txtSearch)
         {
+            if (cache == null) return;
             String text = txtSearch;
             if (text != "")
             {

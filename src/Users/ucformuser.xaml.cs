@@ -118,9 +118,10 @@ namespace Sylania.Users
             
             VMUser.RootList = allRoots;
             treeModulos.ItemsSource = VMUser.RootList;
-            // Refresh forces the tree to generate its item containers now. Without it,
-            // ContainerFromItem in expandNode could return null.
+            // Refresh and UpdateLayout force the tree to generate its item containers now. Without
+            // them, ContainerFromItem in expandNode could return null.
             treeModulos.Items.Refresh();
+            treeModulos.UpdateLayout();
             expandNode(allRoots[0]);
             expandNode(allRoots[1]);
             expandNode(allRoots[2]);
@@ -128,11 +129,14 @@ namespace Sylania.Users
 
         private void expandNode(RootItemSelectable rootNode)
         {
-            // The as cast yields null if no container has been generated yet, and the next line
-            // would then throw.
+            // The as cast yields null if no container has been generated yet; the node is then
+            // left collapsed.
             TreeViewItem item = treeModulos.ItemContainerGenerator.
                                      ContainerFromItem(rootNode) as TreeViewItem;
-            item.IsExpanded = true;
+            if (item != null)
+            {
+                item.IsExpanded = true;
+            }
         }
     }
 }

@@ -88,6 +88,9 @@ namespace Tests
             var vm = new Sylania.ViewModel.VMAltaProducto(true);
             Assert.False(vm.IsValid(out string mensaje));
             Assert.Contains("clave", mensaje);
+            // A new row has no units yet, and they are required.
+            Assert.Contains("unidad de entrada", mensaje);
+            Assert.Contains("unidad de salida", mensaje);
             vm.Productos[0] = Db.producto(Db.clave("G"));
             Assert.True(vm.IsValid(out mensaje));
 

@@ -53,25 +53,25 @@ namespace Sylania.ViewModel
                 msgError += "* La clave de los productos no deben estar vacias ni contener mas de 16 caracteres\n";
             }
 
-            if (this.Productos.Where(p => (p.DatosGenerales.Linea?.Length <= 0 || p.DatosGenerales.Linea?.Length > 5)).Count() > 0)
+            if (this.Productos.Where(p => ((p.DatosGenerales.Linea?.Length ?? 0) <= 0 || p.DatosGenerales.Linea?.Length > 5)).Count() > 0)
             {
                 isValid = false;
                 msgError += "* La linea de producto no deben estar vacias ni contener mas de 5 caracteres\n";
             }
 
-            if (this.Productos.Where(p => (p.DatosGenerales.UnidadEntrada?.Length <= 0 || p.DatosGenerales.UnidadEntrada?.Length > 10)).Count() > 0)
+            if (this.Productos.Where(p => ((p.DatosGenerales.UnidadEntrada?.Length ?? 0) <= 0 || p.DatosGenerales.UnidadEntrada?.Length > 10)).Count() > 0)
             {
                 isValid = false;
                 msgError += "* La unidad de entrada no deben estar vacias ni contener mas de 10 caracteres\n";
             }
 
-            if (this.Productos.Where(p => (p.DatosGenerales.UnidadSalida?.Length <= 0 || p.DatosGenerales.UnidadSalida?.Length > 10)).Count() > 0)
+            if (this.Productos.Where(p => ((p.DatosGenerales.UnidadSalida?.Length ?? 0) <= 0 || p.DatosGenerales.UnidadSalida?.Length > 10)).Count() > 0)
             {
                 isValid = false;
                 msgError += "* La unidad de salida no deben estar vacias ni contener mas de 10 caracteres\n";
             }
 
-            if (this.Productos.Where(p => (p.DatosGenerales.CodigoProdServ?.Length <= 0 || p.DatosGenerales.CodigoProdServ?.Length > 9)).Count() > 0)
+            if (this.Productos.Where(p => ((p.DatosGenerales.CodigoProdServ?.Length ?? 0) <= 0 || p.DatosGenerales.CodigoProdServ?.Length > 9)).Count() > 0)
             {
                 isValid = false;
                 msgError += "* El Codigo SAT no deben estar vacias ni contener mas de 9 caracteres\n";
@@ -119,25 +119,25 @@ namespace Sylania.ViewModel
                 msgError += "* La clave del producto no debe estar vacias ni contener mas de 16 caracteres\n";
             }
 
-            if (producto.DatosGenerales.Linea?.Length <= 0 || producto.DatosGenerales.Linea?.Length > 5)
+            if ((producto.DatosGenerales.Linea?.Length ?? 0) <= 0 || producto.DatosGenerales.Linea?.Length > 5)
             {
                 isValid = false;
                 msgError += "* La linea de producto no debe estar vacias ni contener mas de 5 caracteres\n";
             }
 
-            if (producto.DatosGenerales.UnidadEntrada?.Length <= 0 || producto.DatosGenerales.UnidadEntrada?.Length > 10)
+            if ((producto.DatosGenerales.UnidadEntrada?.Length ?? 0) <= 0 || producto.DatosGenerales.UnidadEntrada?.Length > 10)
             {
                 isValid = false;
                 msgError += "* La unidad de entrada no debe estar vacias ni contener mas de 10 caracteres\n";
             }
 
-            if (producto.DatosGenerales.UnidadSalida?.Length <= 0 || producto.DatosGenerales.UnidadSalida?.Length > 10)
+            if ((producto.DatosGenerales.UnidadSalida?.Length ?? 0) <= 0 || producto.DatosGenerales.UnidadSalida?.Length > 10)
             {
                 isValid = false;
                 msgError += "* La unidad de salida no debe estar vacias ni contener mas de 10 caracteres\n";
             }
 
-            if (producto.DatosGenerales.CodigoProdServ?.Length <= 0 || producto.DatosGenerales.CodigoProdServ?.Length > 9)
+            if ((producto.DatosGenerales.CodigoProdServ?.Length ?? 0) <= 0 || producto.DatosGenerales.CodigoProdServ?.Length > 9)
             {
                 isValid = false;
                 msgError += "* El Codigo SAT no debe estar vacio ni contener mas de 9 caracteres\n";

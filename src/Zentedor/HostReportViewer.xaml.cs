@@ -46,7 +46,7 @@ namespace Sylania.Zentedor
             rds.Name = "EmployeeDataSet";
             rds.Value = dt;
 
-            _reportViewer.LocalReport.ReportPath = @"C:\Users\usuario\Documents\Visual Studio 2015\Projects\Fenix\Fenix\Zentedor\EmployeeReport.rdlc";
+            _reportViewer.LocalReport.ReportPath = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Zentedor", "EmployeeReport.rdlc");
             _reportViewer.LocalReport.DataSources.Add(rds);
             // Called after the data source is added so that the viewer renders with the data.
             _reportViewer.RefreshReport();

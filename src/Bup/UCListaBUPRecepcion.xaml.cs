@@ -137,6 +137,10 @@ namespace Sylania.Bup
               
             }).ContinueWith(prevTask =>
             {
+                if (prevTask.IsFaulted)
+                {
+                    MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                }
                 cache = boletines;
                 datagridBoletines.ItemsSource = cache;
                 this.Loading = false;

@@ -42,8 +42,8 @@ namespace Sylania.CatalogoFacturacion
                 TaskScheduler uiThreadContext = TaskScheduler.FromCurrentSynchronizationContext();
                 List<FACTC> clientes = new List<FACTC>();
                 // The fetch runs off the UI thread. The continuation runs on the UI thread through
-                // uiThreadContext, because it touches the DataGrid. It runs even if the fetch
-                // fails, leaving the list empty.
+                // uiThreadContext, because it touches the DataGrid. If the fetch fails, it shows
+                // the error and Loading stays true, so the next Loaded fetches again.
                 Task.Factory.StartNew(() =>
                 {
                     clientes = controller.getAll().ToList();
@@ -51,6 +51,11 @@ namespace Sylania.CatalogoFacturacion
 
                 }).ContinueWith(prevTask =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     this.cache = clientes;
                     this.datagridCotizaciones.ItemsSource = this.cache;
                     Loading = false;
@@ -117,6 +122,7 @@ namespace Sylania.CatalogoFacturacion
         /// </summary>
         public void search(string txtSearch)
         {
+            if (cache == null) return;
             string searchValue = txtSearch;
 
             if (searchValue != "")

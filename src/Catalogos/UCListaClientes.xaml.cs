@@ -41,7 +41,9 @@ namespace Sylania.Catalogos
                 // assigned in the continuation on the UI scheduler, because WPF controls may only
                 // be touched from their own thread.
                 Task.Factory.StartNew(() => { clientes = controller.getClientesErp().ToList(); System.Threading.Thread.Sleep(1000); })
-                    .ContinueWith((prevTask) => { cache = clientes; refreshDataGrid(); Loading = false; }
+                    .ContinueWith((prevTask) => {
+                        if (prevTask.IsFaulted) { MessageBox.Show(prevTask.Exception.GetBaseException().Message); return; }
+                        cache = clientes; refreshDataGrid(); Loading = false; }
                     , uiScheduler);
             }
         }
@@ -83,6 +85,7 @@ namespace Sylania.Catalogos
          */
         public void refreshDataGrid()
         {
+            if (cache == null) return;
             List<ClienteErp> result;
             switch (tabFilter.SelectedIndex)
             {
@@ -109,6 +112,7 @@ namespace Sylania.Catalogos
         /// </summary>
         public void search(string txtSearch)
         {
+            if (cache == null) return;
             string filtro = txtSearch;
             if (filtro != "")
             {

@@ -40,7 +40,9 @@ namespace Sylania.Catalogos
                 // set in the continuation on the UI scheduler, because WPF controls may only be
                 // touched from their own thread.
                 Task.Factory.StartNew(() => { proveedores = controller.getProveedoresErp().ToList(); System.Threading.Thread.Sleep(3000); })
-                    .ContinueWith((prevTask) => { cache = proveedores; refreshDataGrid(); Loading = false; }
+                    .ContinueWith((prevTask) => {
+                        if (prevTask.IsFaulted) { MessageBox.Show(prevTask.Exception.GetBaseException().Message); return; }
+                        cache = proveedores; refreshDataGrid(); Loading = false; }
                     , uiScheduler);
             }
         }
@@ -58,6 +60,7 @@ namespace Sylania.Catalogos
           */
         public void refreshDataGrid()
         {
+            if (cache == null) return;
             List<ProveedorErp> result = cache.ToList();
             switch (tabFilter.SelectedIndex)
             {
@@ -104,6 +107,7 @@ namespace Sylania.Catalogos
         /// </summary>
         public void search(string txtSearch)
         {
+            if (cache == null) return;
             string filtro = txtSearch;
             if (filtro != "")
             {

@@ -71,13 +71,18 @@ namespace Sylania.Multialmacen
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     // The continuation reads this captured local after the task finishes. If
-                    // getAll throws, the continuation still runs with the initial empty list.
+                    // getAll throws, the continuation shows the error and Loading stays true.
                     reporte = controller.getAll().ToList();
 
                     System.Threading.Thread.Sleep(1000);
 
                 }).ContinueWith(prevTask =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     // Cache keeps the whole report, and ListaActual holds whatever view is
                     // currently shown.
                     Cache = reporte;
@@ -97,6 +102,7 @@ namespace Sylania.Multialmacen
         /// </summary>
         public void search(string text)
         {
+            if (Cache == null) return;
             if (text != "")
             {
                 IEnumerable<RegistroReporteMultialmacen> clientes = Cache.Where(c => c.CVE_ART.Contains(text) );

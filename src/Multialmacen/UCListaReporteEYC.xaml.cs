@@ -69,13 +69,18 @@ namespace Sylania.Multialmacen
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     // The continuation reads this local once the task ends. If this call fails,
-                    // the empty list set above is what gets shown.
+                    // it shows the error and Loading stays true.
                     reporte = controller.getAll().ToList();
 
                     System.Threading.Thread.Sleep(1000);
 
                 }).ContinueWith(prevTask =>
                 {
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     Cache = reporte;
 
                     ListaActual = Cache;
@@ -89,10 +94,11 @@ namespace Sylania.Multialmacen
         }
         /// <summary>
         /// Search always works over the full Cache, and an empty string restores it. Calling this
-        /// before the load finishes throws, because Cache is still null.
+        /// before the load finishes does nothing, because Cache is still null.
         /// </summary>
         public void search(string text)
         {
+            if (Cache == null) return;
             if (text != "")
             {
                 IEnumerable<RegistroReporteMultialmacen> clientes = Cache.Where(c => c.CVE_ART.Contains(text) );

@@ -63,8 +63,13 @@ namespace Sylania.Users
                 });
                 task.ContinueWith((prevTask) =>
                 {
-                    // The continuation also runs when the fetch throws; cache then stays an empty
-                    // list and Loading still becomes false.
+                    // When the fetch throws, the error is shown and Loading stays true, so the
+                    // next Loaded fetches again.
+                    if (prevTask.IsFaulted)
+                    {
+                        MessageBox.Show(prevTask.Exception.GetBaseException().Message);
+                        return;
+                    }
                     cache = traspasos;
                     datagridUsers.ItemsSource = cache;
                     Loading = false;
@@ -105,9 +110,10 @@ namespace Sylania.Users
         }
         public void search(string txtSearch)
         {
+            if (cache == null) return;
             string valueSearch = txtSearch;
-            // The match is case-sensitive. Calling this before the load finishes, or with a null
-            // text, throws, because cache is then null.
+            // The match is case-sensitive. Before the load finishes cache is null and nothing is
+            // searched; a null text throws.
             if (valueSearch != "")
             {
                 var search = cache.Where(c =>

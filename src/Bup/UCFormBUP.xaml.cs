@@ -172,7 +172,7 @@ namespace Sylania.Bup
             if (e.Key == Key.Return)
             {
                 DataGrid dg = sender as DataGrid;
-                int column = dg.CurrentCell.Column.DisplayIndex;
+                int column = dg.CurrentCell.Column?.DisplayIndex ?? -1;
 
                 if (column == 3)
                 {

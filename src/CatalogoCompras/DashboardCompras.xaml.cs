@@ -243,6 +243,9 @@ namespace Sylania.CatalogoCompras
         void Ribbon_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             int selected = RibbonCompras.SelectedIndex;
+            // A tab shows its list, so the form-only groups hide; only the order form opened as
+            // such keeps them.
+            this.IsModeForm = OpenAsFormOrden && selected == INDEX_ORDEN;
             if (selected == INDEX_COMPRA)
             {
                 this.addChildToMainGrid(ucChildCompras);

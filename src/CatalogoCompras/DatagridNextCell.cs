@@ -27,7 +27,7 @@ namespace Sylania.CatalogoCompras
                 // when the current column is not in the list.
                 e.Handled = true;
                 DataGrid dg = (sender as DataGrid);
-                int currentColumnIndex = dg.CurrentCell.Column.DisplayIndex;
+                int currentColumnIndex = dg.CurrentCell.Column?.DisplayIndex ?? -1;
                 int idx = dg.Items.IndexOf(dg.CurrentCell.Item);//row idx
                 DataGridRow currentRow = dg.ItemContainerGenerator.ContainerFromIndex(idx) as DataGridRow;
                 if (FLUJO_FOCUS_DATAGRID.Contains(currentColumnIndex))

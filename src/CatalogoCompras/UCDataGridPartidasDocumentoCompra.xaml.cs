@@ -237,7 +237,7 @@ namespace Sylania.CatalogoCompras
         {
             var grid = sender as DataGrid;            
             var producto = grid.CurrentItem as IDocumentoBaseCompra_Partida;
-            int cIndex = grid.CurrentCell.Column.DisplayIndex;
+            int cIndex = grid.CurrentCell.Column?.DisplayIndex ?? -1;
             // With no current line, every key is swallowed.
             if (producto == null)
             {

@@ -54,7 +54,9 @@ namespace Sylania.CatalogoFacturacion
 
         private void UCFormFactura_Loaded(object sender, RoutedEventArgs e)
         {
-            Reset();
+            // Shown again with the same return (a tab switch), nothing is rebuilt.
+            if (ucPartidas == null || ucPartidas.VmDocumentoSae != VMFacturaDevolucionSae)
+                Reset();
         }
 
         /// <summary>
@@ -86,8 +88,8 @@ namespace Sylania.CatalogoFacturacion
             // so this must run after the branch above has ensured the view model exists.
             this.DataContext = VMFacturaDevolucionSae.DevolucionSae;
 
-            // A new lines grid is created and added on every call, so each Reset adds another
-            // child to gridPartidas. The column indexes here must match the grid's layout.
+            // A new lines grid is created on every call and replaces the one in gridPartidas.
+            // The column indexes here must match the grid's layout.
             ucPartidas = new UCDataGridPartidasDocumentoFactura()
             {
                 TipoPartida = TipoPartidaFactura.D,
@@ -97,6 +99,7 @@ namespace Sylania.CatalogoFacturacion
                 INDEX_COLUMN_END = INDEX_COLUMN_END,
                 ActionNuevoProducto = addNuevoProducto
             };
+            gridPartidas.Children.Clear();
             gridPartidas.Children.Add(ucPartidas);
         }
 

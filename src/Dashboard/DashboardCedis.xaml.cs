@@ -216,19 +216,22 @@ namespace Sylania.Dashboard
 		#endregion
 
 		/// <summary>
-		/// Catalog, bulletin and multi-warehouse buttons open without checking IsLogin.
+		/// Catalog, bulletin and multi-warehouse buttons show the login while not signed in.
 		/// </summary>
 		private void btnProvAndClientes_Click(object sender, RoutedEventArgs e) {
+			if(!IsLogin) { showLogin(); return; }
 			Sylania.Catalogos.DashboardCatalogos catalogos = new Sylania.Catalogos.DashboardCatalogos();
 			show(catalogos);
 		}
 
 		private void btnBoletines_Click(object sender, RoutedEventArgs e) {
+			if(!IsLogin) { showLogin(); return; }
 			Bup.DashboardBUP bup = new Bup.DashboardBUP();
 			show(bup);
 		}
 
 		private void btnMultialmacen_Click(object sender, RoutedEventArgs e) {
+			if(!IsLogin) { showLogin(); return; }
 			Multialmacen.DashboardReporteMultialmacen multialmacen = new Multialmacen.DashboardReporteMultialmacen();
 			show(multialmacen);
 		}

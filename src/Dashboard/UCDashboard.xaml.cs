@@ -536,8 +536,9 @@ namespace Sylania.Dashboard
         /// <param name="e"></param>
         private void MenuItemCatalogoProvClie_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            // None of the Catalogos submenu handlers check IsLogin or catch exceptions. A
-            // constructor failure in any of them propagates out of the click handler.
+            // The Catalogos submenu handlers show the login while not signed in; none catches
+            // exceptions, so a constructor failure propagates out of the click handler.
+            if (!IsLogin) { showLogin(); return; }
             Sylania.Catalogos.DashboardCatalogos dash = new DashboardCatalogos();
             show(dash);
         }
@@ -548,6 +549,7 @@ namespace Sylania.Dashboard
         /// <param name="e"></param>
         private void MenuItemCatalogoCompras_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (!IsLogin) { showLogin(); return; }
             Sylania.CatalogoCompras.DashboardCompras catComp = new DashboardCompras();
             show(catComp);
         }
@@ -558,6 +560,7 @@ namespace Sylania.Dashboard
         /// <param name="e"></param>
         private void MenuItemCatalogoFacturacion_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (!IsLogin) { showLogin(); return; }
             Sylania.CatalogoFacturacion.DashboardFacturacion catfac = new DashboardFacturacion();
             show(catfac);
         }
@@ -568,6 +571,7 @@ namespace Sylania.Dashboard
         /// <param name="e"></param>
         private void MenuItemTraspasos_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (!IsLogin) { showLogin(); return; }
             Sylania.Traspasos.DashboardTraspasos traspaso = new DashboardTraspasos();
             show(traspaso);
         }
@@ -578,6 +582,7 @@ namespace Sylania.Dashboard
         /// <param name="e"></param>
         private void MenuItemBUP_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (!IsLogin) { showLogin(); return; }
             Sylania.Bup.DashboardBUP dashBup = new DashboardBUP();
             show(dashBup);
         }
@@ -588,6 +593,7 @@ namespace Sylania.Dashboard
         /// <param name="e"></param>
         private void MenuItemReportMultialmacen_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (!IsLogin) { showLogin(); return; }
             Sylania.Multialmacen.DashboardReporteMultialmacen multi = new DashboardReporteMultialmacen();
             show(multi);
         }

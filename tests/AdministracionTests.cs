@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J03-J08: users, profile, configuration, tax schemes, branches and the linked server.</summary>
+    /// <summary>Users, profile, configuration, tax schemes, branches and the linked server.</summary>
     public class AdministracionTests
     {
         private static LoginController login() =>

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J16 and J17: registering products, one in AltaForm or several in AltaFormDataGrid.</summary>
+    /// <summary>Registering products, one in AltaForm or several in AltaFormDataGrid.</summary>
     public class AltaProductoTests
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J25: a day's Arsis sales against SAE and their remisión, through ArsisController built as Arsis.xaml.cs builds it.</summary>
+    /// <summary>A day's Arsis sales against SAE and their remisión, through ArsisController built as Arsis.xaml.cs builds it.</summary>
     public class ArsisTests
     {
         private static readonly Usuario usuario = new Usuario { Name = "sistemas" };

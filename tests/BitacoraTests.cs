@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J21: the log shown by UCBitacora.</summary>
+    /// <summary>The log shown by UCBitacora.</summary>
     public class BitacoraTests
     {
         [Fact]

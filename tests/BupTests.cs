@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J46: price bulletins made here, and those received from the central server.</summary>
+    /// <summary>Price bulletins made here, and those received from the central server.</summary>
     public class BupTests
     {
         [Fact]

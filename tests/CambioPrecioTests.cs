@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J18: changing prices in CambioPrecio, which commits the shared transaction itself.</summary>
+    /// <summary>Changing prices in CambioPrecio, which commits the shared transaction itself.</summary>
     public class CambioPrecioTests
     {
         /// <summary>Built as CambioPrecio_Loaded builds it.</summary>

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J10-J12: customers, suppliers and their pickers, through the controllers the catalogue screens use.</summary>
+    /// <summary>Customers, suppliers and their pickers, through the controllers the catalogue screens use.</summary>
     public class CatalogosTests
     {
         private static readonly string sufijo = DateTime.Now.Ticks.ToString().Substring(8);

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J35: the output folders and file prefixes, through SettingsModuloCompra as DialogConfigPath uses it.</summary>
+    /// <summary>The output folders and file prefixes, through SettingsModuloCompra as DialogConfigPath uses it.</summary>
     public class ConfigPathTests
     {
         [Fact]

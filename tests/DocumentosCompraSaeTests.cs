@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J32-J34: SAE purchases, purchase orders and returns, through the controllers as CatalogoCompras uses them.</summary>
+    /// <summary>SAE purchases, purchase orders and returns, through the controllers as CatalogoCompras uses them.</summary>
     public class DocumentosCompraSaeTests
     {
         private static readonly Usuario usuario = new Usuario { Name = "sistemas" };

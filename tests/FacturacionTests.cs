@@ -15,8 +15,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// J37-J40: invoices, delivery notes, returns and quotes, through the controllers as DashboardFacturacion and its
-    /// forms build and call them, against the SAE stand-in schema; J41: the XML export of delivery notes.
+    /// Invoices, delivery notes, returns and quotes, through the controllers as DashboardFacturacion and its
+    /// forms build and call them, against the SAE stand-in schema; and the XML export of delivery notes.
     /// </summary>
     public class FacturacionTests
     {
@@ -48,7 +48,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J37_FacturaGuardadaSeLeeConSusPartidasBajaExistenciaAvanzaFolioYCancelarLoRestaura()
+        public void FacturaGuardadaSeLeeConSusPartidasBajaExistenciaAvanzaFolioYCancelarLoRestaura()
         {
             SaeDatos.catalogos("J37");
             FacturaController controller = FacturaController.getInstance();
@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J37_FacturaEnlazadaTomaLasPartidasPendientesDeLasCotizacionesElegidas()
+        public void FacturaEnlazadaTomaLasPartidasPendientesDeLasCotizacionesElegidas()
         {
             SaeDatos.catalogos("J37C");
             CotizacionController cotizaciones = CotizacionController.getInstance();
@@ -131,7 +131,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J38_RemisionGuardadaBajaExistenciaYAlFacturarlaNoVuelveABajar()
+        public void RemisionGuardadaBajaExistenciaYAlFacturarlaNoVuelveABajar()
         {
             SaeDatos.catalogos("J38");
             FacturaRemisionController remisiones = FacturaRemisionController.getInstance();
@@ -169,7 +169,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J39_DevolucionDeUnaFacturaRegresaExistenciaYBajaElSaldo()
+        public void DevolucionDeUnaFacturaRegresaExistenciaYBajaElSaldo()
         {
             SaeDatos.catalogos("J39");
             FacturaController facturas = FacturaController.getInstance();
@@ -203,7 +203,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J40_CotizacionGuardadaSeAbreEImprimeSinMoverExistencia()
+        public void CotizacionGuardadaSeAbreEImprimeSinMoverExistencia()
         {
             SaeDatos.catalogos("J40");
             CotizacionController controller = CotizacionController.getInstance();
@@ -228,7 +228,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J41_ElXmlDeUnaRemisionSeEscribeConSusDatos()
+        public void ElXmlDeUnaRemisionSeEscribeConSusDatos()
         {
             SaeDatos.catalogos("J41");
             FacturaRemisionController remisiones = FacturaRemisionController.getInstance();

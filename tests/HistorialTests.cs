@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J20: the registration and price-change histories with their PDF and XLSX reports.</summary>
+    /// <summary>The registration and price-change histories with their PDF and XLSX reports.</summary>
     public class HistorialTests
     {
         /// <summary>Built as HistorialAltaProducto builds it.</summary>

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J01: sign in as LoginValidation does, then the permission check of the dashboards' buttons.</summary>
+    /// <summary>Sign in as LoginValidation does, then the permission check of the dashboards' buttons.</summary>
     public class InicioTests
     {
         /// <summary>The module ids the dashboards' buttons carry in their Tag.</summary>

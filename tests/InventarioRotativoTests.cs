@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J45: the rotating count's differences and its worksheet.</summary>
+    /// <summary>The rotating count's differences and its worksheet.</summary>
     public class InventarioRotativoTests
     {
         [Fact]

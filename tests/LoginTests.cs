@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J02: sign in, through LoginController built as Login.xaml.cs builds it.</summary>
+    /// <summary>Sign in, through LoginController built as Login.xaml.cs builds it.</summary>
     public class LoginTests
     {
         private static LoginController controller() =>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J15: wholesalers' price files, imported as Mayoristas/DashBoard does.</summary>
+    /// <summary>Wholesalers' price files, imported as Mayoristas/DashBoard does.</summary>
     public class MayoristasTests
     {
         private static string archivo(params string[] lineas)

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J30: the phase I purchase order, through OrdenCompraController built as Orden/OrdenCompra builds it.</summary>
+    /// <summary>The phase I purchase order, through OrdenCompraController built as Orden/OrdenCompra builds it.</summary>
     public class OrdenCompraTests
     {
         private static readonly Usuario usuario = new Usuario { Name = "sistemas" };

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J13 product lines (CrudLineaProducto, DialogLinea) and J14 pickers, built as their dialogs build them.</summary>
+    /// <summary>Product lines (CrudLineaProducto, DialogLinea) and the pickers, built as their dialogs build them.</summary>
     public class PickersTests
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J36: the pre-order wizard, through PreviewOrdenController and MultiOrdenComprasController as its pages use them.</summary>
+    /// <summary>The pre-order wizard, through PreviewOrdenController and MultiOrdenComprasController as its pages use them.</summary>
     public class PreOrdenCompraTests
     {
         [Fact]

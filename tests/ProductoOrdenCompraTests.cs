@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J31: the product finder of the purchase order, through ProductoOrdenCompraController as UCBuscadorProductoOrdenCompra builds it.</summary>
+    /// <summary>The product finder of the purchase order, through ProductoOrdenCompraController as UCBuscadorProductoOrdenCompra builds it.</summary>
     public class ProductoOrdenCompraTests
     {
         private static string[] claves(ProductoOrdenCompraController c) => c.ProductosFiltrados.Cast<ProductoOrdenCompra>().Select(p => p.Clave).ToArray();

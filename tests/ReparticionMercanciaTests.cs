@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J43: goods distribution, and the three transfers (CM, CB, FM) made from it.</summary>
+    /// <summary>Goods distribution, and the three transfers (CM, CB, FM) made from it.</summary>
     public class ReparticionMercanciaTests
     {
         private static AltaReparticionMercancia_Producto Linea(string clave, float cm, float cb, float fm) =>

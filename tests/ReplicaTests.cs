@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J19: applying the Arsis point of sale's product changes (ReplicaCambioPrecio).</summary>
+    /// <summary>Applying the Arsis point of sale's product changes (ReplicaCambioPrecio).</summary>
     public class ReplicaTests
     {
         private static ControllerHistorialArsisProdChanges controller() =>

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J44: the multi-warehouse report, its filter tree, column filters, favourites and worksheet.</summary>
+    /// <summary>The multi-warehouse report, its filter tree, column filters, favourites and worksheet.</summary>
     public class ReporteMultialmacenTests
     {
         private static void producto(string clave, string linea, string proveedor, string categoria, double exist, double exist02)

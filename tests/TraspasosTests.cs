@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J42: transfers out, their reception at the destination, reconciliations, cancellation and reports.</summary>
+    /// <summary>Transfers out, their reception at the destination, reconciliations, cancellation and reports.</summary>
     public class TraspasosTests
     {
         private static object Remoto(string sql, params object[] args) => Db.Scalar(c => c.Sucursales, sql, args);

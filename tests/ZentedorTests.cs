@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J22-J24, J26-J28: the SAE reports of Zentedor and RVUConsolidado, through their controllers built as the screens build them.</summary>
+    /// <summary>The SAE reports of Zentedor and RVUConsolidado, through their controllers built as the screens build them.</summary>
     public class ZentedorTests
     {
         private static string archivo(string extension) => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
@@ -53,7 +53,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J22_PurchasesOfTodayAreListedWithTheirLinesAndExported()
+        public void PurchasesOfTodayAreListedWithTheirLinesAndExported()
         {
             compra("T22-HOY", DateTime.Today.AddHours(9), ("T22-A", 2, 10), ("T22-B", 1, 5));
             compra("T22-ANTES", DateTime.Today.AddDays(-3), ("T22-A", 1, 10));
@@ -73,7 +73,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J23_TheInventoryIsExportedToCsvAndXlsx()
+        public void TheInventoryIsExportedToCsvAndXlsx()
         {
             inve("T23-A", "L23", "PROV1", "CAT1", 7, 2.5f);
             Db.exec("UPDATE INVE SET DESCR = 'Tornillo, 1/4' WHERE CVE_ART = 'T23-A'");
@@ -93,7 +93,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J24_RvuSumsTheUnitsOutOfTheRangeByCodeAndByDepartment()
+        public void RvuSumsTheUnitsOutOfTheRangeByCodeAndByDepartment()
         {
             Db.exec("DELETE FROM MINVE WHERE CVE_ART LIKE 'T24%'");
             inve("T24-A", "L24A", "PROV1", "CAT1", 50, 4);
@@ -128,7 +128,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_StockAndCostsByCodeOfADepartmentAndByDepartment()
+        public void StockAndCostsByCodeOfADepartmentAndByDepartment()
         {
             inve("T26-A", "L26", "PROV1", "CAT1", 10, 2);
             inve("T26-B", "L26", "PROV1", "CAT1", 3, 5);
@@ -153,7 +153,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J27_PurchasesAreSummedByDepartment()
+        public void PurchasesAreSummedByDepartment()
         {
             inve("T27-A", "L27", "PROV1", "CAT1", 0, 1);
             inve("T27-B", "L27", "PROV1", "CAT1", 0, 1);
@@ -175,7 +175,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J28_ConsolidatedRvuSumsTheBranches()
+        public void ConsolidatedRvuSumsTheBranches()
         {
             Db.execRemoto("DELETE FROM INVE WHERE CVE_ART LIKE 'T28%'");
             Db.execRemoto("DELETE FROM MINVE WHERE CVE_ART LIKE 'T28%'");

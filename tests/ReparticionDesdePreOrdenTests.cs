@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J36 and J43: the distribution made from the pre-order, and the dialog that links a distribution to purchase orders.</summary>
-    public class ResueltosTests
+    /// <summary>The distribution made from the pre-order, and the dialog that links a distribution to purchase orders.</summary>
+    public class ReparticionDesdePreOrdenTests
     {
         [Fact]
         public void PreOrderRowsBecomeADistributionOfTheFirstRowsSupplier()

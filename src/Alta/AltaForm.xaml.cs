@@ -285,9 +285,9 @@ namespace Sylania.Alta
         }
 
         /// <summary>
-        /// Despite its name, this button only closes the form.
+        /// This button only closes the form.
         /// </summary>
-        private void btnSaveSae_Click(object sender, RoutedEventArgs e)
+        private void btnCerrar_Click(object sender, RoutedEventArgs e)
         {
             Close();
         }

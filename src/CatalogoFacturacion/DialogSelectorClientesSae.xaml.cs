@@ -32,8 +32,8 @@ namespace Sylania.CatalogoFacturacion
                 // client list fills the grid before any filter is applied.
                 if (controller == null) controller = new SelectorClienteSaeController(new SqlClienteSaeRepository(null));
 
-                IEnumerable<ClienteSae> agentes = controller.getClientes();
-                refrehsDataGrid(agentes);
+                IEnumerable<ClienteSae> clientes = controller.getClientes();
+                refrehsDataGrid(clientes);
             }
             catch (Exception ex)
             {
@@ -55,8 +55,8 @@ namespace Sylania.CatalogoFacturacion
 
                 if (e.Key == Key.Enter)
                 {
-                    IEnumerable<ClienteSae> agentes = controller.filter(filtro);
-                    refrehsDataGrid(agentes);
+                    IEnumerable<ClienteSae> clientes = controller.filter(filtro);
+                    refrehsDataGrid(clientes);
                 }
             }
             catch(Exception ex)

@@ -155,9 +155,9 @@ namespace Sylania.CatalogoFacturacion
         public bool Cancel()
         {
             bool flag = false;
-            var xd = VMFacturaSae.FacturaSae;
+            var factura = VMFacturaSae.FacturaSae;
             var usuario = SingletonSession.Usuario;
-            flag = controller.cancel(xd, usuario);
+            flag = controller.cancel(factura, usuario);
             var message = controller.getLog();
             // An error is shown only when the cancel failed and the log has text. A failure with
             // an empty log returns false without a message.

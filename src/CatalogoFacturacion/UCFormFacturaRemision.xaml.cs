@@ -234,9 +234,9 @@ namespace Sylania.CatalogoFacturacion
                     hostPdf.ShowDialog();
                 }
             }
-            catch (Exception esPasss)
+            catch (Exception ex)
             {
-                MessageBox.Show($"Error al generar pdf. {esPasss}", "Fenix", MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show($"Error al generar pdf. {ex}", "Fenix", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

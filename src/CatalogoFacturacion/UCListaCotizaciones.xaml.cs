@@ -40,13 +40,13 @@ namespace Sylania.CatalogoFacturacion
             if (Loading == true)
             {
                 TaskScheduler uiThreadContext = TaskScheduler.FromCurrentSynchronizationContext();
-                List<FACTC> clientes = new List<FACTC>();
+                List<FACTC> cotizaciones = new List<FACTC>();
                 // The fetch runs off the UI thread. The continuation runs on the UI thread through
                 // uiThreadContext, because it touches the DataGrid. If the fetch fails, it shows
                 // the error and Loading stays true, so the next Loaded fetches again.
                 Task.Factory.StartNew(() =>
                 {
-                    clientes = controller.getAll().ToList();
+                    cotizaciones = controller.getAll().ToList();
                     System.Threading.Thread.Sleep(1000);
 
                 }).ContinueWith(prevTask =>
@@ -56,7 +56,7 @@ namespace Sylania.CatalogoFacturacion
                         MessageBox.Show(prevTask.Exception.GetBaseException().Message);
                         return;
                     }
-                    this.cache = clientes;
+                    this.cache = cotizaciones;
                     this.datagridCotizaciones.ItemsSource = this.cache;
                     Loading = false;
                 }, uiThreadContext);

@@ -50,14 +50,14 @@ namespace Sylania.CatalogoFacturacion
                 // The continuation runs on this UI context, because grid access off the dispatcher
                 // thread throws.
                 var UIContext = TaskScheduler.FromCurrentSynchronizationContext();
-                List<FACTD> clientes = new List<FACTD>();
+                List<FACTD> devoluciones = new List<FACTD>();
 
 
                 Task.Factory.StartNew(() =>
                 {
-                    // If getAll throws, clientes stays empty and the continuation shows the
+                    // If getAll throws, devoluciones stays empty and the continuation shows the
                     // error message.
-                    clientes = controller.getAll().ToList();
+                    devoluciones = controller.getAll().ToList();
                     System.Threading.Thread.Sleep(1000);
                 }).ContinueWith((prevTask) =>
                 {
@@ -65,7 +65,7 @@ namespace Sylania.CatalogoFacturacion
                     {
                         MessageBox.Show(prevTask.Exception.GetBaseException().Message);
                     }
-                    cache = clientes;
+                    cache = devoluciones;
                     datagridDevoluciones.ItemsSource = cache;
                     Loading = false;
                 }, UIContext);

@@ -49,14 +49,14 @@ namespace Sylania.CatalogoFacturacion
                 // Captured here on the UI thread so that the continuation can touch the grid and
                 // raise PropertyChanged safely.
                 var UIContext = TaskScheduler.FromCurrentSynchronizationContext();
-                List<FACTF> clientes = new List<FACTF>();
+                List<FACTF> facturas = new List<FACTF>();
                 
 
                 Task.Factory.StartNew(() =>
                 {
-                    // Runs on a pool thread; an exception here leaves clientes as the empty list,
+                    // Runs on a pool thread; an exception here leaves facturas as the empty list,
                     // and the continuation still runs, reports the error and shows the list.
-                    clientes = controller.getAll().ToList();
+                    facturas = controller.getAll().ToList();
                     System.Threading.Thread.Sleep(1000);
                 }).ContinueWith((prevTask) =>
                 {
@@ -65,7 +65,7 @@ namespace Sylania.CatalogoFacturacion
                         MessageBox.Show(prevTask.Exception.GetBaseException().Message, "Error",
                             MessageBoxButton.OK, MessageBoxImage.Error);
                     }
-                    cache = clientes;
+                    cache = facturas;
                     datagridFacturas.ItemsSource = cache;
                     // Raises PropertyChanged on the UI thread, and the XAML may bind a busy
                     // indicator to this property.

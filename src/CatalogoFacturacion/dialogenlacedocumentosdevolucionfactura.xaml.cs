@@ -91,8 +91,8 @@ namespace Sylania.CatalogoFacturacion
         private void buscarOrdenesPorCliente()
         {
             // Requires Cliente to be set; both callers assign it first.
-            List<AltaFacturaSae> ordenes = controller.getDocumentosPorCliente(Cliente.CLAVE);
-            datagridFacturas.ItemsSource = ordenes;
+            List<AltaFacturaSae> facturas = controller.getDocumentosPorCliente(Cliente.CLAVE);
+            datagridFacturas.ItemsSource = facturas;
                 
         }
         public ClienteSae Cliente

@@ -91,8 +91,8 @@ namespace Sylania.CatalogoFacturacion
         private void buscarOrdenesPorCliente()
         {
             // Requires Cliente to be set; both callers assign it first.
-            List<AltaCotizacionSae> ordenes = controller.getDocumentosPorCliente(Cliente.CLAVE);
-            datagridCotizaciones.ItemsSource = ordenes;
+            List<AltaCotizacionSae> cotizaciones = controller.getDocumentosPorCliente(Cliente.CLAVE);
+            datagridCotizaciones.ItemsSource = cotizaciones;
                 
         }
         public ClienteSae Cliente

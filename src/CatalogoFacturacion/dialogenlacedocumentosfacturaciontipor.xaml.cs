@@ -91,8 +91,8 @@ namespace Sylania.CatalogoFacturacion
         private void buscarRemisionesPorCliente()
         {
             // Requires Cliente to be set; both callers assign it first.
-            List<AltaFacturaRemisionSae> ordenes = controller.getDocumentosPorCliente(Cliente.CLAVE);
-            datagridRemisiones.ItemsSource = ordenes;
+            List<AltaFacturaRemisionSae> remisiones = controller.getDocumentosPorCliente(Cliente.CLAVE);
+            datagridRemisiones.ItemsSource = remisiones;
                 
         }
         public ClienteSae Cliente

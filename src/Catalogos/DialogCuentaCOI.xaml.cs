@@ -56,8 +56,8 @@ namespace Sylania.Catalogos
             {
                 string query = txtSearchName.Text;
                 // The query text is passed unchanged, including an empty string.
-                IEnumerable<CuentaCOI> clientes = controller.getCuentas(query);
-                datagridClientes.ItemsSource = clientes;
+                IEnumerable<CuentaCOI> cuentas = controller.getCuentas(query);
+                datagridClientes.ItemsSource = cuentas;
             }
         }
 

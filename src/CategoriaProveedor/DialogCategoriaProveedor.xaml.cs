@@ -56,8 +56,8 @@ namespace Sylania.CategoriaProveedor
 
                 if (e.Key == Key.Enter)
                 {
-                    var clientes = controller.filter(filtro);
-                    refrehsDataGrid(clientes);
+                    var categorias = controller.filter(filtro);
+                    refrehsDataGrid(categorias);
                 }
             }
             catch (Exception ex)

@@ -48,8 +48,8 @@ namespace Sylania.CodigoProdServ
                 {
                     controller = new CodigoProdServController(new SqlCodigoProdServRepository());
                 }
-                IEnumerable<Model.Entities.CodigoProdServ> lineas = controller.getCodigos();
-                refrehsDataGrid(lineas);
+                IEnumerable<Model.Entities.CodigoProdServ> codigos = controller.getCodigos();
+                refrehsDataGrid(codigos);
             }
             catch (Exception ex)
             {
@@ -69,8 +69,8 @@ namespace Sylania.CodigoProdServ
                 string value = textBox.Text;
                 if (e.Key == Key.Return)
                 {
-                    IEnumerable<Model.Entities.CodigoProdServ> lineas = controller.filter(value);
-                    refrehsDataGrid(lineas);
+                    IEnumerable<Model.Entities.CodigoProdServ> codigos = controller.filter(value);
+                    refrehsDataGrid(codigos);
                 }
             }
             catch (Exception ex)
@@ -83,10 +83,10 @@ namespace Sylania.CodigoProdServ
         /// Clearing ItemsSource first forces the grid to rebind even when the same collection
         /// instance comes back.
         /// </summary>
-        private void refrehsDataGrid(IEnumerable<Model.Entities.CodigoProdServ> lineas)
+        private void refrehsDataGrid(IEnumerable<Model.Entities.CodigoProdServ> codigos)
         {
             datagridLineas.ItemsSource = null;
-            datagridLineas.ItemsSource = lineas;
+            datagridLineas.ItemsSource = codigos;
         }
 
         /// <summary>

@@ -65,9 +65,9 @@ namespace Sylania.Esquema
                 // without the box consuming the key.
                 if (e.Key == Key.Return)
                 {
-                    IEnumerable<Model.Entities.Esquema> uniEnti = controller.filter(filtro);
+                    IEnumerable<Model.Entities.Esquema> esquemas = controller.filter(filtro);
 
-                    refrehsDataGrid(uniEnti);
+                    refrehsDataGrid(esquemas);
                 }
             }
             catch(Exception ex)

@@ -101,9 +101,9 @@ namespace Sylania.Multialmacen
             if (Cache == null) return;
             if (text != "")
             {
-                IEnumerable<RegistroReporteMultialmacen> clientes = Cache.Where(c => c.CVE_ART.Contains(text) );
+                IEnumerable<RegistroReporteMultialmacen> registros = Cache.Where(c => c.CVE_ART.Contains(text) );
 
-                ListaActual = clientes.ToList();
+                ListaActual = registros.ToList();
 
                 datagridReporte.ItemsSource = ListaActual;
 

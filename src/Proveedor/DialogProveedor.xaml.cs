@@ -35,8 +35,8 @@ namespace Sylania.Proveedor
                 {
                     this.controller = new ProveedorController(new SqlProveedorRepository());
                 }
-                var lineas = controller.getProveedores();
-                refrehsDataGrid(lineas);
+                var proveedores = controller.getProveedores();
+                refrehsDataGrid(proveedores);
             }
             catch (Exception ex)
             {

@@ -15,9 +15,9 @@ namespace Sylania.ViewModel
             RemisionSae = new AltaFacturaRemisionSae();
         }
 
-        public VMFacturaRemisionSae(FACTR factF, ClienteSae cliente, VEND vendedor) : this()
+        public VMFacturaRemisionSae(FACTR factR, ClienteSae cliente, VEND vendedor) : this()
         {
-            RemisionSae.copyFrom(factF, cliente, vendedor);
+            RemisionSae.copyFrom(factR, cliente, vendedor);
             this.IsModeUpdate = true;
         }
 

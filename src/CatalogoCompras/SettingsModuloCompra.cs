@@ -2,7 +2,6 @@ using System;
 
 namespace Sylania.CatalogoCompras
 {
-    using Properties = Sylania;
     public class SettingsModuloCompra
     {
         /// <summary>
@@ -10,42 +9,42 @@ namespace Sylania.CatalogoCompras
         /// </summary>
         public static string getPathCompras()
         {
-            string result =  Properties.Settings.Default.PathCompras;
+            string result =  Settings.Default.PathCompras;
             return result;
         }
         public static void setPathCompras(string value)
         {
-            Properties.Settings.Default.PathCompras = value;
+            Settings.Default.PathCompras = value;
             update();
         }
 
         public static string getPathOrdenes()
         {
-          string result =  Properties.Settings.Default.PathOrdenes;
+          string result =  Settings.Default.PathOrdenes;
           return result;
         }
 
         public static void setPathOrdenes(string value)
         {
-            Properties.Settings.Default.PathOrdenes = value;
+            Settings.Default.PathOrdenes = value;
             update();
         }
 
         public static string getPathDevoluciones()
         {
-            string result = Properties.Settings.Default.PathDevoluciones;
+            string result = Settings.Default.PathDevoluciones;
             return result;
         }
 
         public static void setPathDevoluciones(string value)
         {
-            Properties.Settings.Default.PathDevoluciones = value;
+            Settings.Default.PathDevoluciones = value;
             update();
         }
 
         public static string getNombreArchivoCompras()
         {
-            string result =  Properties.Settings.Default.NombreArchivoCompras;
+            string result =  Settings.Default.NombreArchivoCompras;
             // An empty or whitespace-only name falls back to the default base name; any other name
             // is returned untrimmed.
             if (string.IsNullOrEmpty(result.Trim()))
@@ -55,13 +54,13 @@ namespace Sylania.CatalogoCompras
 
         public static void setNombreArchivoCompras(string value)
         {
-            Properties.Settings.Default.NombreArchivoCompras = value;
+            Settings.Default.NombreArchivoCompras = value;
             update();
         }
 
         public static string getNombreArchivoOrdenes()
         {
-            string result = Properties.Settings.Default.NombreArchivoOrdenes;
+            string result = Settings.Default.NombreArchivoOrdenes;
             if (string.IsNullOrEmpty(result.Trim()))
                 result = "Orden";
             return result;
@@ -69,13 +68,13 @@ namespace Sylania.CatalogoCompras
 
         public static void setNombreArchivoOrdenes(string value)
         {
-            Properties.Settings.Default.NombreArchivoOrdenes = value;
+            Settings.Default.NombreArchivoOrdenes = value;
             update();
         }
 
         public static string getNombreArchivoDevoluciones()
         {
-            string result = Properties.Settings.Default.NombreArchivoDevoluciones;
+            string result = Settings.Default.NombreArchivoDevoluciones;
             if (string.IsNullOrEmpty(result.Trim()))
                 result = "Devolucion";
             return result;
@@ -83,7 +82,7 @@ namespace Sylania.CatalogoCompras
 
         public static void setNombreArchivoDevoluciones(string value)
         {
-            Properties.Settings.Default.NombreArchivoDevoluciones = value;
+            Settings.Default.NombreArchivoDevoluciones = value;
             update();
         }
 
@@ -93,7 +92,7 @@ namespace Sylania.CatalogoCompras
         /// </summary>
         private static void update()
         {
-            Properties.Settings.Default.Save();
+            Settings.Default.Save();
         }
 
         /// <summary>

@@ -163,8 +163,7 @@ namespace Sylania.CatalogoCompras {
         /// Only documents not yet saved (not in update mode) can be saved again.
         /// </summary>
         private bool canSave() {
-            var new_ = !VMCompraSae.IsModeUpdate;
-            return new_;
+            return !VMCompraSae.IsModeUpdate;
         }
 
         private void btnSearchProveedor_Click(object sender, RoutedEventArgs e) {

@@ -128,8 +128,7 @@ namespace Sylania.CatalogoCompras {
         }
 
         private bool canSave() {
-            var new_ = !VMDevolucionSae.IsModeUpdate;
-            return new_;
+            return !VMDevolucionSae.IsModeUpdate;
         }
 
         private void setPartidas() {

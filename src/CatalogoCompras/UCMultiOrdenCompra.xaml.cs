@@ -86,9 +86,7 @@ namespace Sylania.CatalogoCompras
             var dialogTotal = new DialogMultiTotalOrdenCompra(ordenes);
             dialogTotal.Owner = Window.GetWindow(this);
             bool? result = dialogTotal.ShowDialog();
-            Boolean pr = true;
-
-            if (result == pr) {
+            if (result == true) {
                 // Second confirmation after the totals dialog; the save runs only if both are
                 // accepted.
                 MessageBoxResult res = MessageBox.Show("Se guardaran todas las ordenes, ¿Desea continuar?: ",

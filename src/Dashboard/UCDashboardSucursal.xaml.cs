@@ -51,8 +51,7 @@ namespace Sylania.Dashboard
                 // ShowDialog returns null when the window closes without a result, so only an
                 // explicit true counts as a successful sign-in.
                 bool? res = login.ShowDialog();
-                Boolean pr = true;
-                if (res == pr)
+                if (res == true)
                 {
                     // Cancelling leaves the flag as it was; the menu items then keep the state
                     // they had before.

@@ -26,7 +26,7 @@ namespace Sylania.ValidationRules
                 }
                 // Both prices are rounded to 2 decimals first, so 10.004 against 10.00 passes as
                 // equal.
-                if(Math.Round((double)partida.PrecioUnitario,2) < Math.Round((double)partida.PrecioConMargen,2))
+                if(Math.Round(partida.PrecioUnitario,2) < Math.Round(partida.PrecioConMargen,2))
                 {
                     error += String.Format("El precio unitario debe ser mayor o igual al margen establecido. Margen:[{0}].", partida.PrecioConMargen);                    
                 }

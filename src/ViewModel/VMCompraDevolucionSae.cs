@@ -94,8 +94,7 @@ namespace Sylania.ViewModel
         /// </summary>
         public bool ExistProduct(string clave)
         {
-            bool exist = false;
-            return exist;
+            return false;
         }
 
         public void addProducto()

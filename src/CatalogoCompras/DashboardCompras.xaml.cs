@@ -548,13 +548,13 @@ namespace Sylania.CatalogoCompras
         private void CommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             if (!IsModeForm) return;
-            if (RibbonCompras.SelectedIndex == 0)
+            if (RibbonCompras.SelectedIndex == INDEX_COMPRA)
                 this.guardarCompra_Click(sender, e);
 
-            if (RibbonCompras.SelectedIndex == 1)
+            if (RibbonCompras.SelectedIndex == INDEX_ORDEN)
                 this.guardarOrden_Click(sender, e);
 
-            if (RibbonCompras.SelectedIndex == 2)
+            if (RibbonCompras.SelectedIndex == INDEX_DEVOLUCION)
                 this.guardarDevolucion_Click(sender, e);
         
         }
@@ -649,8 +649,7 @@ namespace Sylania.CatalogoCompras
         }
 
         /// <summary>
-        /// These must stay in the same order as the ribbon tabs; CommandBinding_Executed uses 0, 1
-        /// and 2 directly instead of these fields.
+        /// These must stay in the same order as the ribbon tabs.
         /// </summary>
         private int INDEX_COMPRA = 0, INDEX_ORDEN = 1, INDEX_DEVOLUCION = 2;
 

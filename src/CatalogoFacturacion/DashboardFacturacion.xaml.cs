@@ -806,22 +806,20 @@ namespace Sylania.CatalogoFacturacion
         /// <param name="e">Argumentos de la acción</param>
         void CommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            // These literal indexes match INDEX_FACTURACION through INDEX_COTIZACION and the order
-            // of the tabs in the XAML. If tabs are reordered, this method and
-            // Ribbon_SelectionChanged must both change together. When no tab is selected (-1),
-            // nothing runs.
-            if (Ribbon.SelectedIndex == 0)
+            // INDEX_FACTURACION through INDEX_COTIZACION follow the order of the tabs in the XAML.
+            // When no tab is selected (-1), nothing runs.
+            if (Ribbon.SelectedIndex == INDEX_FACTURACION)
                 guardarFactura_Click(sender, e);
 
-            if (Ribbon.SelectedIndex == 1)
+            if (Ribbon.SelectedIndex == INDEX_REMISION)
                 guardarRemision_Click(sender, e);
 
-            if (Ribbon.SelectedIndex == 2)
+            if (Ribbon.SelectedIndex == INDEX_DEVOLUCION)
                 guardarDevolucion_Click(sender, e);
 
             // Ctrl+S on the quotes tab only shows the "not available" message, because
             // guardarCotizacion_Click never saves.
-            if (Ribbon.SelectedIndex == 3)
+            if (Ribbon.SelectedIndex == INDEX_COTIZACION)
                 guardarCotizacion_Click(sender, e);
 
             return;

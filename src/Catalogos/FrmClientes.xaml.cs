@@ -173,7 +173,7 @@ namespace Sylania.Catalogos {
             }
 
             // For type "M" the record is its own MATRIZ, set to its own CLAVE.
-            if(this.Cliente.TIPO_EMPRESA == "M") {
+            if(this.Cliente.TIPO_EMPRESA == ClienteErp.TIPO_MATRIZ) {
                 this.Cliente.MATRIZ = this.Cliente.CLAVE;
             }
 

@@ -75,7 +75,7 @@ namespace Sylania.Catalogos
                 {
                     // Any value other than "FISICA", null included, is shown as a legal entity
                     // (persona moral).
-                    if ( ClienteSeleccionado.TIPO_PERSONA == "FISICA")
+                    if ( ClienteSeleccionado.TIPO_PERSONA == PersonaErp.FISICA)
                     {
                         rbPersonaFisica.IsChecked = true;
                         rbPersonaMoral.IsChecked = false;

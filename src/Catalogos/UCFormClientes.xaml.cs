@@ -181,7 +181,7 @@ namespace Sylania.Catalogos
             }
 
             // A customer of type "M" becomes its own MATRIZ.
-            if (Cliente.TIPO_EMPRESA == "M")
+            if (Cliente.TIPO_EMPRESA == ClienteErp.TIPO_MATRIZ)
             {
                 Cliente.MATRIZ = Cliente.CLAVE;
             }

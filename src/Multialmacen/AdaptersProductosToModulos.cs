@@ -146,9 +146,9 @@ namespace Sylania.Multialmacen
                 Proveedor2 = item.NombreCategoria,
                 Iva = item.IVA,
                 Ieps = item.IEPS,
-                ExistenciaCM = getExistencias(item, 16),
-                ExistenciaCB = getExistencias( item, 23 ),
-                ExistenciaFM = getExistencias( item, 26 )
+                ExistenciaCM = getExistencias(item, PreOrdenFenix.ALMACEN_CM),
+                ExistenciaCB = getExistencias( item, PreOrdenFenix.ALMACEN_CB ),
+                ExistenciaFM = getExistencias( item, PreOrdenFenix.ALMACEN_FM )
             };
 
             return po;

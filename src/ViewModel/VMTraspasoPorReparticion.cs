@@ -19,11 +19,11 @@ namespace Sylania.ViewModel
             traspasoCM = new AltaTraspasoSae();
             // Each branch list is built from reparticion.Partidas in the same order, so index c in
             // one list matches index c in the others.
-            traspasoCM.Partidas = getPartidasPorSucursal(16);
+            traspasoCM.Partidas = getPartidasPorSucursal(PreOrdenFenix.ALMACEN_CM);
             traspasoCB = new AltaTraspasoSae();
-            traspasoCB.Partidas = getPartidasPorSucursal(23);
+            traspasoCB.Partidas = getPartidasPorSucursal(PreOrdenFenix.ALMACEN_CB);
             traspasoFM = new AltaTraspasoSae();
-            traspasoFM.Partidas = getPartidasPorSucursal(26);            
+            traspasoFM.Partidas = getPartidasPorSucursal(PreOrdenFenix.ALMACEN_FM);            
 
             setDatosSalida();
         }
@@ -137,13 +137,13 @@ namespace Sylania.ViewModel
                 // at its default.
                 switch (sucursal)
                 {
-                    case 16:
+                    case PreOrdenFenix.ALMACEN_CM:
                         setPartidaCantidadByType(p, producto.CantidadCMPXR);
                         break;
-                    case 23:
+                    case PreOrdenFenix.ALMACEN_CB:
                         setPartidaCantidadByType(p, producto.CantidadCBPXR);
                         break;
-                    case 26:
+                    case PreOrdenFenix.ALMACEN_FM:
                         setPartidaCantidadByType(p, producto.CantidadFMPXR);
                         break;                   
                 }

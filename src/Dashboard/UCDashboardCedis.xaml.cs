@@ -367,8 +367,8 @@ namespace Sylania.Dashboard
         /// </summary>
         private void showMasterLogin()
         {
-            DashboardMultiScreen tds = Window.GetWindow(this) as DashboardMultiScreen;
-            tds.refreshContent();
+            DashboardMultiScreen dashboard = Window.GetWindow(this) as DashboardMultiScreen;
+            dashboard.refreshContent();
         }
 
         /// <summary>

@@ -157,8 +157,8 @@ namespace Sylania.Dashboard
         }
         private void showMasterLogin()
         {
-            DashboardMultiScreen tds = Window.GetWindow(this) as DashboardMultiScreen;
-            tds.refreshContent();
+            DashboardMultiScreen dashboard = Window.GetWindow(this) as DashboardMultiScreen;
+            dashboard.refreshContent();
         }
 
         /// <summary>

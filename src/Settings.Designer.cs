@@ -84,5 +84,14 @@ namespace Sylania {
                 this["NombreArchivoDevoluciones"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("CONTADOR")]
+        public string PasswordCancelacion {
+            get {
+                return ((string)(this["PasswordCancelacion"]));
+            }
+        }
     }
 }

@@ -9,9 +9,10 @@ namespace Sylania.CatalogoCompras
     public partial class DialogPasswordCancelacion : Window
     {
         /// <summary>
-        /// Compared with String.Equals, so case and spaces must match exactly.
+        /// Compared with String.Equals, so case and spaces must match exactly. It is the application
+        /// setting PasswordCancelacion, so it can be changed in Sylania.exe.config.
         /// </summary>
-        private string PASS = "CONTADOR";
+        private string PASS = Settings.Default.PasswordCancelacion;
 
         public DialogPasswordCancelacion()
         {

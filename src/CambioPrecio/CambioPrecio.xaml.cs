@@ -416,16 +416,20 @@ namespace Sylania.CambioPrecio
                                 numberSuccess += success ? 1 : 0;
                             }
                         }
-                        // This count reports the rows accepted by the controller before the commit
-                        // or rollback in finally; if a later row fails, the rows counted here are
-                        // still rolled back.
-                        MessageBox.Show(numberSuccess + " Elementos insertados con éxito", "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
+                        // The rows are committed only when all of them succeeded; after a failure
+                        // the finally block rolls back the rows counted here as well.
+                        if (result)
+                            MessageBox.Show(numberSuccess + " Elementos insertados con éxito", "Fenix", MessageBoxButton.OK, MessageBoxImage.Information);
+                        else
+                            MessageBox.Show("Error al guardar cambios. No se guardó ningún elemento.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 }
                 else
                 {
                     result = false;
                     MessageBox.Show("Revise que las celdas tengan los valores permitidos.", "Fenix", MessageBoxButton.OK, MessageBoxImage.Error);
+                    // The window stays open so the cells can be corrected; finally still runs.
+                    return;
                 }
 
             }
@@ -455,8 +459,8 @@ namespace Sylania.CambioPrecio
                 this.sharedTransactionConnection.open();
                 this.Success = result;
             }
-            // The window closes after every save attempt, valid or not, including when validation
-            // fails and nothing was written; Success tells the caller which case happened.
+            // The window closes after every save attempt but a failed validation; Success tells the
+            // caller whether the changes were written.
             this.Close();
         }
 

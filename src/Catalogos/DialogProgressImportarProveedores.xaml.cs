@@ -49,7 +49,7 @@ namespace Sylania.Catalogos
             });
             int x = 0;
             // Each supplier is imported on its own; a failure is written to the console and the
-            // loop goes on, so the final count includes failed rows.
+            // loop goes on. Only imported rows are counted, and the count is the worker's result.
             foreach (ProveedorSae proveedor in proveedores)
             {
                 try
@@ -59,11 +59,13 @@ namespace Sylania.Catalogos
                 catch (Exception ex)
                 {
                     Console.WriteLine("Error: {0}", ex);
+                    continue;
                 }
                 // Reports the running count, not a percentage, because Maximum equals the list
                 // size; with 80 suppliers the bar ends at 80 of 80.
                 worker.ReportProgress(x = x + 1);
             }
+            e.Result = x;
 
 
         }
@@ -77,7 +79,8 @@ namespace Sylania.Catalogos
         }
 
         /// <summary>
-        /// Fires even if DoWork threw; in that case the error is shown and DialogResult is false.
+        /// Fires even if DoWork threw; in that case, or when some suppliers failed to import, the
+        /// error is shown and DialogResult is false.
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -90,7 +93,11 @@ namespace Sylania.Catalogos
                 {
                     MessageBox.Show(e.Error.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
-                DialogResult = e.Error == null;
+                else if ((int)e.Result < proveedores.Count)
+                {
+                    MessageBox.Show(string.Format("{0} de {1} proveedores no se pudieron importar.", proveedores.Count - (int)e.Result, proveedores.Count), "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+                DialogResult = e.Error == null && (int)e.Result == proveedores.Count;
             });
         }
 

@@ -211,8 +211,8 @@ namespace Sylania.Multialmacen {
             }
         }
         private void filtrarREYC_Click(object sender, RoutedEventArgs e) {
-            if (ucChildReporte.Cache?.Count > 0) {
-                Sylania.Filtros.DialogFilterMultialmacen dialog = new Sylania.Filtros.DialogFilterMultialmacen(ucChildReporte.Cache, rootEYC, filtrosEYC);
+            if (ucChildReporteEYC.Cache?.Count > 0) {
+                Sylania.Filtros.DialogFilterMultialmacen dialog = new Sylania.Filtros.DialogFilterMultialmacen(ucChildReporteEYC.Cache, rootEYC, filtrosEYC);
                 dialog.Owner = Window.GetWindow(this);
                 bool? success = dialog.ShowDialog();
                 if (success.HasValue && success.Value) {

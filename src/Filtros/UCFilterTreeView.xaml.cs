@@ -155,6 +155,9 @@ namespace Sylania.Filtros
                 if (root?.Description.Equals(RootList[0].Description) == true)
                 {
                     string text = selectedItem?.Description;
+                    // The combo writes its text back only when it loses focus, so the entry being
+                    // edited takes the chosen value here, before narrowing reads it.
+                    itemChild.Description = text;
                     refreshTreeView(root, text);
                 }
 
@@ -274,12 +277,11 @@ namespace Sylania.Filtros
         {
             foreach (ItemSelectable item in root.Items)
             {
-                // An entry just added with "Agregar" has an empty Description until the combo
-                // commits. The selected text is written into it, so the entry being edited takes
-                // the chosen value before it is matched against Productos.
+                // An entry just added with "Agregar" has an empty Description until a value is
+                // chosen in it, and it narrows nothing until then.
                 if (string.IsNullOrEmpty(item.Description))
                 {
-                    item.Description = text;
+                    continue;
                 }
 
                 // Matching trims both sides because the codes in Productos may carry padding. The
@@ -298,7 +300,7 @@ namespace Sylania.Filtros
             {
                 if (string.IsNullOrEmpty(item.Description))
                 {
-                    item.Description = text;
+                    continue;
                 }
 
                 List<ItemSelectable> subRango = this.Productos.Where(p => p.CVE_PROVCAT.Trim() == item.Description.Trim())
@@ -314,7 +316,7 @@ namespace Sylania.Filtros
             {
                 if (string.IsNullOrEmpty(item.Description))
                 {
-                    item.Description = text;
+                    continue;
                 }
 
                 List<ItemSelectable> subRango = this.Productos.Where(p => p.CVE_PROV.Trim() == item.Description.Trim())
@@ -330,7 +332,7 @@ namespace Sylania.Filtros
             {
                 if (string.IsNullOrEmpty(item.Description))
                 {
-                    item.Description = text;
+                    continue;
                 }
 
                 List<ItemSelectable> subRango = this.Productos.Where(p => p.CVE_PROVCAT.Trim() == item.Description.Trim())
@@ -346,7 +348,7 @@ namespace Sylania.Filtros
             {
                 if (string.IsNullOrEmpty(item.Description))
                 {
-                    item.Description = text;
+                    continue;
                 }
 
                 List<ItemSelectable> subRango = this.Productos.Where(p => p.LIN_PROD.Trim() == item.Description.Trim())
@@ -362,7 +364,7 @@ namespace Sylania.Filtros
             {
                 if (string.IsNullOrEmpty(item.Description))
                 {
-                    item.Description = text;
+                    continue;
                 }
 
                 List<ItemSelectable> subRango = this.Productos.Where(p => p.CVE_PROV.Trim() == item.Description.Trim())

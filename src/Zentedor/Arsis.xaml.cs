@@ -143,6 +143,8 @@ namespace Sylania.Zentedor
 
         private void dgPos_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            // Before the first search there is nothing to consolidate.
+            if (registros == null) return;
             /*Agrupamos y sumamos las unidades de las coincidencias*/
             List<PosVsSae> grpPos = registros.GroupBy(p => p.ProductID).Select(g => agrupar(g)).ToList();
             // Only the grid shows the grouped rows; registros still holds the ungrouped list, and
@@ -285,8 +287,9 @@ namespace Sylania.Zentedor
             else
             {
                 // The barcode must match exactly. The query runs again each time the grid
-                // enumerates it, so it always uses the current text and list.
-                var filtrados = registros.Where(r => r.BarCode == txtFiltrar.Text);
+                // enumerates it, so it always uses the current text and list; before a search
+                // there is no list, and the grid stays empty.
+                var filtrados = registros?.Where(r => r.BarCode == txtFiltrar.Text);
                 dgPos.ItemsSource = filtrados;
             }
         }

@@ -69,9 +69,9 @@ namespace Sylania.Dashboard
 			// default scheduler rather than the UI thread.
 			TaskScheduler scheduler = TaskScheduler.FromCurrentSynchronizationContext();
 			Task _daemonToaster = Task.Factory.StartNew(() => {
-				// IsVisible is read from the background thread, where it is not wrapped in
-				// Dispatcher.Invoke.
-				while(this.IsVisible) {
+				// IsVisible belongs to the UI thread, so the background loop reads it through the
+				// Dispatcher.
+				while(this.Dispatcher.Invoke(() => this.IsVisible)) {
 					try {
 						// The toast is a window, so it must be created and shown on the UI thread
 						// through the Dispatcher.

@@ -63,11 +63,9 @@ namespace Sylania.Dashboard
             // loop is not reported anywhere.
             Task t = Task.Factory.StartNew(() =>
                 {
-                    // The loop exits only when a check finds the control hidden. IsVisible is read
-                    // from the worker thread without the Dispatcher, and DependencyObject raises
-                    // InvalidOperationException off its owning thread. That exception is thrown
-                    // outside the try and ends the task silently.
-                    while (this.IsVisible)
+                    // The loop exits only when a check finds the control hidden. IsVisible belongs
+                    // to the UI thread, so it is read through the Dispatcher.
+                    while (this.Dispatcher.Invoke(() => this.IsVisible))
                     {
                         try
                         {                            

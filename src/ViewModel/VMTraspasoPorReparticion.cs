@@ -94,8 +94,7 @@ namespace Sylania.ViewModel
                 copyDatosPartida(partidaCB, pXReparticion);
                 copyDatosPartida(partidaFM, pXReparticion);
 
-                // Quantities are written after the copy, so the lookup above is done with the
-                // quantities the branch lines had before this pass.
+                // The quantities edited in the merged row are written back after the copy.
                 partidaCM.Cantidad = pXReparticion.CantidadCM;
                 partidaCB.Cantidad = pXReparticion.CantidadCB;
                 partidaFM.Cantidad = pXReparticion.CantidadFM;
